@@ -1,0 +1,9 @@
+namespace NetComm
+{
+    public enum ConnectionType
+    {
+        GET  = 0,
+        POST = 1,
+    }
+
+}

@@ -1,0 +1,4 @@
+namespace UIComm
+{
+    public delegate void VoidFunc();
+}

@@ -1,0 +1,12 @@
+namespace AnimationOrTween
+{
+	/// <summary>
+	/// Enable conditions.
+	/// </summary>
+
+	public enum EnableCondition
+	{
+		DoNothing = 0,
+		EnableThenPlay,
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShaderKeeper : MonoBehaviour {
+
+	// Property
+	public Shader[] m_pShaders;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BankerResult : MonoBehaviour 
+{
+	public void Init(int times)
+	{
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Loading : MonoBehaviour 
+{
+	void Awake() 
+	{
+		LoadLevel();
+	}
+	
+	void LoadLevel()
+	{
+		Application.LoadLevel("Game");	
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PlayerTimes : MonoBehaviour 
+{
+	public UILabel timeLabel;
+
+	public void Init(int times)
+	{
+		timeLabel.text = times.ToString();
+	}
+}
