@@ -31,6 +31,7 @@ public interface IAssetAsyncLoader : IAssetLoader {
     void UnloadAllAsset();
     void FreeMemory();
     void AutoFreeMemory(int iSeconds);
+    void SetConcurrentCount(int iCount);
 
     //Attention This : LoopLogic is block logic
     void LoopLogic();   

@@ -38,7 +38,7 @@ public class PromptPanel : MsgBoxLogic {
             determineBtn.gameObject.transform.localPosition = new Vector3(-73f,-47f,0);
 		} else {
 			msgLabel.text = m_sConfig.strMsg;
-            if (m_sConfig.btnType == BUTTON_TYPE.ONLY_OK_12)
+            if (m_sConfig.btnType == BUTTON_TYPE.BTN_OK)
             {
                 cancelBtn.gameObject.SetActive(false);
                 tipsTemp.gameObject.SetActive(false);
@@ -46,7 +46,7 @@ public class PromptPanel : MsgBoxLogic {
                 determineBtn.gameObject.transform.localPosition = new Vector3(0f,-47f,0);
                 tipsLabel.gameObject.transform.localPosition = new Vector3(80f, -45.5f, 0);
             }
-            else if (m_sConfig.btnType == BUTTON_TYPE.OK_CANCEL)
+            else if (m_sConfig.btnType == BUTTON_TYPE.BTN_OKCANCEL)
             {
                 cancelBtn.gameObject.SetActive(true); 
                 tipsTemp.gameObject.SetActive(true);

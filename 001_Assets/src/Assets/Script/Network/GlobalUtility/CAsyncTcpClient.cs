@@ -32,7 +32,7 @@ namespace NetComm
                         if (ipaddress.AddressFamily == AddressFamily.InterNetwork)
                             list.Add(ipaddress.ToString());
                     }
-                    var rnd = new Random(DateTime.Now.Second);
+                    var rnd = new System.Random(DateTime.Now.Second);
                     var id = rnd.Next()%list.Count;
                     Debug.Log("use: " + list[id]);
                     return list[id];

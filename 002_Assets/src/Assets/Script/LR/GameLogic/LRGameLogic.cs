@@ -60,7 +60,7 @@ namespace Game
 			}
 		}
 		
-		public override bool HandleOtherMsg(int iMsgType,Object pMsg,int iMsgLen)
+		public override bool HandleOtherMsg(int iMsgType,object pMsg,int iMsgLen)
 		{
 			switch(iMsgType)
 			{

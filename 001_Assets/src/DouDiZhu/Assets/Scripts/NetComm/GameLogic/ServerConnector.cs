@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Utilities;
 using NetComm;
 using Platform;
+using UIComm;
 namespace NetComm.GameLogic
 {
     //服务器连接器

@@ -26,19 +26,19 @@ namespace Game
             switch (errCode)
             {
                 /*! 获取房间信息 */
-                case RoomInfoErrCode._OK:
+                case RoomInfoErrCode.RIEC_OK:
                     m_pRunner.ChooseRoom(5);
                     break;
 
-                case RoomInfoErrCode._HttpFailed:
+                case RoomInfoErrCode.RIEC_HTTP_FAILED:
                     CMsgBox.sharedInst().Show("网络异常, 请求房间信息失败!");
                     break;
 
-                case RoomInfoErrCode._ResponseError:
+                case RoomInfoErrCode.RIEC_RETURN_ERROR:
                     CMsgBox.sharedInst().Show(strExtra);
                     break;
 
-                case RoomInfoErrCode._DataFailed:
+                case RoomInfoErrCode.RIEC_EXCEPTION_THROWED:
                     CMsgBox.sharedInst().Show("房间信息数据错误, 获取失败!");
                     break;
 

@@ -1,0 +1,99 @@
+// The host's part of the Unity player: it registers the game's scenes, loads Loading with the lobby's command
+// line handed to the platform plug-in, runs frames in real time and reads typed lines:
+//   click NAME   press and release the named object (its UIEventListener and OnClick scripts)
+//   show         print every active widget: path, label text, sprite name
+//   quit         quit the application
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using UnityEngine;
+
+public static class PlayerHost
+{
+    /// <summary>The Game scene's root components.</summary>
+    public static readonly Type[] GameScene = { typeof(SoundFactory), typeof(FPS) };
+
+    public static void Main(string[] args)
+    {
+        PlatformAPIWrapper.CommandLine = args.Length > 0 ? string.Join(" ", args) : null;
+        Platform.CPlatformAPI.sharedInst().ImpPlatformAPI(new PlatformAPIWrapper());
+        EngineHost.RegisterScene("Loading", typeof(Loading));
+        EngineHost.RegisterScene("Game", GameScene);
+        Thread input = new Thread(ReadInput);
+        input.IsBackground = true;
+        input.Start();
+        EngineHost.LoadScene("Loading");
+        EngineHost.RunRealtime(30);
+        Console.WriteLine("[player] quit");
+    }
+
+    static void ReadInput()
+    {
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            string cmd = line.Trim();
+            EngineHost.Post(delegate { Execute(cmd); });
+        }
+    }
+
+    static void Execute(string cmd)
+    {
+        if (cmd == "quit")
+        {
+            Application.Quit();
+        }
+        else if (cmd == "show")
+        {
+            Show();
+        }
+        else if (cmd.StartsWith("click "))
+        {
+            Click(cmd.Substring(6).Trim());
+        }
+        else if (cmd.Length > 0)
+        {
+            Console.WriteLine("[player] commands: click NAME | show | quit");
+        }
+    }
+
+    static void Click(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        if (go == null)
+        {
+            Console.WriteLine("[player] no active object named " + name);
+            return;
+        }
+        UIButton button = go.GetComponent<UIButton>();
+        if (button != null && !button.isEnabled)
+        {
+            Console.WriteLine("[player] " + name + " is disabled");
+            return;
+        }
+        go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    static void Show()
+    {
+        Console.WriteLine("[show] scene " + Application.loadedLevelName);
+        foreach (GameObject go in EngineHost.AllObjects())
+        {
+            if (!go.activeInHierarchy) continue;
+            foreach (UIWidget w in go.GetComponents<UIWidget>())
+            {
+                string text = w is UILabel ? " text=\"" + ((UILabel)w).text + "\"" : "";
+                string sprite = w is UISprite ? " sprite=" + ((UISprite)w).spriteName : "";
+                Console.WriteLine("[show] " + PathOf(go.transform) + " " + w.GetType().Name + text + sprite);
+            }
+        }
+        Console.WriteLine("[show] end");
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+}
