@@ -1,5 +1,6 @@
 using System;
 using NetComm;
+using CHttpBaseMsg = NetComm.CHttpBaseMsg;
 using NetComm.GameLogic;
 using UnityEngine;
 

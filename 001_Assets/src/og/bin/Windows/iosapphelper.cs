@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 using NetComm;
+using CHttpBaseMsg = NetComm.CHttpBaseMsg;
 using Platform;
 using UnityEngine;
 namespace Utilities

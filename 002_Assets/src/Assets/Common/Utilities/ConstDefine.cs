@@ -70,3 +70,14 @@ public enum ResourceLoadType
     RLT_RESOURCE = 0,
     RLT_ASSETBUNDLE,
 }
+
+/* 1下注2加注3跟注4过5弃牌6全押 */
+public enum POKER_ROOM_OPT_TYPE
+{
+    POKER_ROOM_OPT_CHIPIN = 1,
+    POKER_ROOM_OPT_BIPIN = 2,
+    POKER_ROOM_OPT_FOLLOWBET = 3,
+    POKER_ROOM_OPT_GIVEUP = 4,
+    POKER_ROOM_OPT_FOLD = 5,
+    POKER_ROOM_OPT_ALLIN = 6,
+}

@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using NetComm;
+using CTcpBaseMsg = NetComm.CTcpBaseMsg;
 
 //通知牌型
 [StructLayout(LayoutKind.Sequential)]

@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using NetComm;
+using CTcpBaseMsg = NetComm.CTcpBaseMsg;
 
 //抢庄请求
 [StructLayout(LayoutKind.Sequential)]

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using NetComm;
+using CTcpBaseMsg = NetComm.CTcpBaseMsg;
 using NetComm.GameLogic;
 
 //鬼牌赠送金币广播

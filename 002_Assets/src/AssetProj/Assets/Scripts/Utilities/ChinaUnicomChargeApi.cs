@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using NetComm;
+using CHttpBaseMsg = NetComm.CHttpBaseMsg;
 using Platform;
 
 namespace Utilities

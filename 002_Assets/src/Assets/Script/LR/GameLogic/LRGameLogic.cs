@@ -5,6 +5,7 @@ using System.Net;
 
 using NetComm.GameLogic;
 using NetComm.CTcpBaseMsg;
+using CTcpBaseMsg = NetComm.CTcpBaseMsg;
 using Utilities;
 
 namespace Game
