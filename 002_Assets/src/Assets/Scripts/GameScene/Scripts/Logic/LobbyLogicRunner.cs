@@ -1,7 +1,6 @@
 using UnityEngine;
 using NetComm;
 using NetComm.LobbyLogic;
-using Common;
 using UIComm;
 
 namespace Game
