@@ -10,15 +10,19 @@ using UnityEngine;
 
 public static class PlayerHost
 {
-    /// <summary>The Game scene's root components.</summary>
-    public static readonly Type[] GameScene = { typeof(SoundFactory), typeof(FPS) };
+    /// <summary>The game's scenes: Loading, then Game with the controllers; the scene table gives the arrays their lengths.</summary>
+    public static void RegisterScenes()
+    {
+        EngineHost.RegisterScene("Loading", typeof(Loading));
+        EngineHost.RegisterScene("Game", typeof(LobbyController), typeof(GameController), typeof(SystemController));
+        EngineHost.SetArrayLength("BagPanel.props", PropProperty.BAG_SHOW_PROPS.Length);
+        EngineHost.SetArrayLength("BagTips.propTips", 2);
+    }
 
     public static void Main(string[] args)
     {
         PlatformAPIWrapper.CommandLine = args.Length > 0 ? string.Join(" ", args) : null;
-        Platform.CPlatformAPI.sharedInst().ImpPlatformAPI(new PlatformAPIWrapper());
-        EngineHost.RegisterScene("Loading", typeof(Loading));
-        EngineHost.RegisterScene("Game", GameScene);
+        RegisterScenes();
         Thread input = new Thread(ReadInput);
         input.IsBackground = true;
         input.Start();

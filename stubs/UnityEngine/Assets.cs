@@ -407,7 +407,7 @@ namespace UnityEngine
                     EngineHost.m_listRoots.Remove(go);
                     go.m_bAsset = true;
                     go.m_bPlaceholder = true;
-                    go.m_iPlaceholderDepth = EngineHost.MaxPlaceholderDepth;
+                    go.m_iPlaceholderDepth = 1;
                     o = go;
                     break;
                 case "AudioClip":

@@ -354,7 +354,7 @@ namespace UnityEngine
             {
                 if (f.GetValue(c) != null) continue;
                 Type ft = f.FieldType;
-                if (ft.IsArray && IsSceneType(ft.GetElementType()))
+                if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                 {
                     int len;
                     m_dictArrayLengths.TryGetValue(c.GetType().Name + "." + f.Name, out len);
@@ -365,7 +365,7 @@ namespace UnityEngine
                     }
                     f.SetValue(c, arr);
                 }
-                else if (IsSceneType(ft))
+                else if (typeof(Object).IsAssignableFrom(ft))
                 {
                     Component root = sceneRoots == null ? null : sceneRoots.Find(delegate(Component r) { return r.GetType() == ft; });
                     if (root != null) f.SetValue(c, root);
@@ -375,8 +375,17 @@ namespace UnityEngine
             FillDefaults(c);
         }
 
+        /// <summary>A blank child object (with the component the field wants), or a blank asset.</summary>
         static object MakePlaceholder(Component owner, string name, Type type, int depth)
         {
+            if (type.IsAbstract) return null;
+            if (!IsSceneType(type))
+            {
+                if (type.GetConstructor(Type.EmptyTypes) == null) return null;
+                Object asset = (Object)Activator.CreateInstance(type);
+                asset.name = name;
+                return asset;
+            }
             GameObject go = new GameObject(name);
             go.m_bPlaceholder = true;
             go.m_iPlaceholderDepth = depth + 1;
@@ -638,7 +647,7 @@ namespace UnityEngine
             GameObject clone = new GameObject(source.name);
             clone.m_bActiveSelf = source.m_bActiveSelf;
             clone.m_bPlaceholder = source.m_bPlaceholder;
-            clone.m_iPlaceholderDepth = MaxPlaceholderDepth;
+            clone.m_iPlaceholderDepth = source.m_iPlaceholderDepth;
             clone.layer = source.layer;
             clone.tag = source.tag;
             clone.transform.localPosition = source.transform.localPosition;

@@ -48,6 +48,11 @@ public class LobbyController : MonoBehaviour {
         lobbyController = this;
         PromptPanel.Initialise();
         CMsgBox.sharedInst().ImpMsgBox(PromptPanel);
+        CPlatformAPI.sharedInst().ImpPlatformAPI(new PlatformAPIWrapper());
+    }
+
+    void Start() {
+        Initialization();
     }
 
     /// <summary>

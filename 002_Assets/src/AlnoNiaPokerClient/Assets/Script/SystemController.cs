@@ -26,7 +26,7 @@ public class SystemController : MonoBehaviour {
     /// </summary>
     void OnApplicationQuit() {
 
-        if (isOnApplicationQuit)
+        if (isOnApplicationQuit || LRGameLogic.sharedInst() == null)
         {
             return;
         }
