@@ -114,13 +114,6 @@ public class HttpClientTests
         }
     }
 
-    static byte[] Concat(params object[] parts)
-    {
-        List<byte> all = new List<byte>();
-        foreach (object p in parts) all.AddRange(p is byte[] ? (byte[])p : XConvert.ToByte(p));
-        return all.ToArray();
-    }
-
     [Fact]
     public void RoomInfoReplyFillsTheThreeListsAndAnErrorReplyReportsItsText()
     {
@@ -135,7 +128,7 @@ public class HttpClientTests
         room.iRoomTypeID = 2;
         room.iServerID = 11;
         CHttpRequest ok = new CHttpRequest();
-        ok.SetResult(Concat(new RoomInfoResDef(), BitConverter.GetBytes(1), server, BitConverter.GetBytes(1), type, BitConverter.GetBytes(1), room), null);
+        ok.SetResult(XConvertTests.Concat(new RoomInfoResDef(), BitConverter.GetBytes(1), server, BitConverter.GetBytes(1), type, BitConverter.GetBytes(1), room), null);
 
         Lobby lobby = new Lobby();
         lobby.HandleHttpRoomInfo(ok);
@@ -154,7 +147,7 @@ public class HttpClientTests
         Assert.Equal("RIEC_RETURN_ERROR 房间维护中", lobby.done[1]);
 
         CHttpRequest broken = new CHttpRequest();
-        broken.SetResult(Concat(new RoomInfoResDef(), BitConverter.GetBytes(3), server), null);
+        broken.SetResult(XConvertTests.Concat(new RoomInfoResDef(), BitConverter.GetBytes(3), server), null);
         lobby.HandleHttpRoomInfo(broken);
         Assert.Equal("RIEC_EXCEPTION_THROWED ", lobby.done[2]);
 

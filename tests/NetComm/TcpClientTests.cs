@@ -18,6 +18,15 @@ public class TcpClientTests
         return client;
     }
 
+    /// <summary>A client connected to the peer, its connect status already pumped.</summary>
+    static CTcpClient Connected(TcpPeer peer, RecordingListener listener)
+    {
+        CTcpClient client = NewClient(listener);
+        client.Connect("127.0.0.1", peer.Port);
+        listener.PumpUntil(client, 1);
+        return client;
+    }
+
     [Fact]
     public void ConnectOkAndRefusedArriveAsStatusMessages()
     {
@@ -46,9 +55,7 @@ public class TcpClientTests
         using (TcpPeer peer = new TcpPeer())
         {
             RecordingListener got = new RecordingListener();
-            CTcpClient client = NewClient(got);
-            client.Connect("127.0.0.1", peer.Port);
-            got.PumpUntil(client, 1);
+            CTcpClient client = Connected(peer, got);
 
             SitDownReqDef req = new SitDownReqDef();
             req.iSitType = 7;
@@ -80,9 +87,7 @@ public class TcpClientTests
         using (TcpPeer peer = new TcpPeer())
         {
             RecordingListener got = new RecordingListener();
-            CTcpClient client = NewClient(got);
-            client.Connect("127.0.0.1", peer.Port);
-            got.PumpUntil(client, 1);
+            CTcpClient client = Connected(peer, got);
             client.LockMsg(true);
             client.AddNoLockMsgType(224);
             Assert.Equal(1, client.GetLockStatus());
@@ -106,9 +111,7 @@ public class TcpClientTests
         using (TcpPeer peer = new TcpPeer())
         {
             RecordingListener got = new RecordingListener();
-            CTcpClient client = NewClient(got);
-            client.Connect("127.0.0.1", peer.Port);
-            got.PumpUntil(client, 1);
+            CTcpClient client = Connected(peer, got);
             Assert.NotNull(peer.Stream);
             peer.CloseClient();
             got.PumpUntil(client, 2);
@@ -119,9 +122,7 @@ public class TcpClientTests
         using (TcpPeer peer = new TcpPeer())
         {
             RecordingListener got = new RecordingListener();
-            CTcpClient client = NewClient(got);
-            client.Connect("127.0.0.1", peer.Port);
-            got.PumpUntil(client, 1);
+            CTcpClient client = Connected(peer, got);
             client.DisConnect();
             client.DisConnect();
             client.PumpMsg();

@@ -58,9 +58,7 @@ class TcpPeer : IDisposable
 
     public void Send(int type, params object[] parts)
     {
-        List<byte> all = new List<byte>();
-        foreach (object p in parts) all.AddRange(Utilities.XConvert.ToByte(p));
-        byte[] msg = all.ToArray();
+        byte[] msg = XConvertTests.Concat(parts);
         CTcpUpperPacker.WriteHead(msg, type);
         byte[] frame = (byte[])m_cryptor.EnCrypt(msg);
         Stream.Write(frame, 0, frame.Length);

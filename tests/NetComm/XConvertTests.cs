@@ -64,7 +64,7 @@ public class XConvertTests
         a.iPropNum = 3;
         PropInfoMDef b = new PropInfoMDef();
         b.iPropID = 9;
-        byte[] bytes = Concat(XConvert.ToByte(head), XConvert.ToByte(a), XConvert.ToByte(b));
+        byte[] bytes = Concat(head, a, b);
 
         int offset = 0;
         Assert.Equal(2, XConvert.ToObject<UserPropInfoResRadiusDef>(bytes, ref offset).iNum);
@@ -81,10 +81,11 @@ public class XConvertTests
         return part;
     }
 
-    internal static byte[] Concat(params byte[][] parts)
+    /// <summary>Messages and raw bytes one after another, as a reply carries them.</summary>
+    internal static byte[] Concat(params object[] parts)
     {
         System.Collections.Generic.List<byte> all = new System.Collections.Generic.List<byte>();
-        foreach (byte[] p in parts) all.AddRange(p);
+        foreach (object p in parts) all.AddRange(p is byte[] ? (byte[])p : XConvert.ToByte(p));
         return all.ToArray();
     }
 }
