@@ -7,8 +7,6 @@ public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
     public int width = 100;
-    public int height = 100;
-    public int depth;
 
     public float alpha
     {
@@ -53,10 +51,6 @@ public class UIImageButton : MonoBehaviour
 {
     public UISprite target;
     public string normalSprite = "";
-    public string hoverSprite = "";
-    public string pressedSprite = "";
-    public string disabledSprite = "";
-    public bool isEnabled = true;
 }
 
 /// <summary>Receives the press, click and hover messages sent to its object and calls the delegates.</summary>
@@ -124,6 +118,5 @@ public class UIGrid : MonoBehaviour
 
 public static class RealTime
 {
-    public static float time { get { return Time.realtimeSinceStartup; } }
     public static float deltaTime { get { return Time.deltaTime; } }
 }

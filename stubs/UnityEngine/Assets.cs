@@ -12,10 +12,10 @@ using System.Threading;
 
 namespace UnityEngine
 {
+
+
     public class Texture : Object
     {
-        public int width;
-        public int height;
     }
 
     public class Texture2D : Texture
@@ -24,12 +24,6 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        public static Shader Find(string name)
-        {
-            Shader s = new Shader();
-            s.name = name;
-            return s;
-        }
     }
 
     public class Material : Object
@@ -43,11 +37,6 @@ namespace UnityEngine
 
         public Material()
         {
-        }
-
-        public Material(Shader shader)
-        {
-            this.shader = shader;
         }
 
         public Material(Material source)
@@ -88,14 +77,6 @@ namespace UnityEngine
             uv = new Vector2[0];
             triangles = new int[0];
         }
-
-        public void RecalculateNormals()
-        {
-        }
-
-        public void RecalculateBounds()
-        {
-        }
     }
 
     public class Renderer : Component
@@ -103,9 +84,6 @@ namespace UnityEngine
         Material m_sShared = new Material();
         Material m_sInstance;
 
-        public bool enabled = true;
-        public bool castShadows = true;
-        public bool receiveShadows = true;
 
         /// <summary>Reading material gives this renderer its own copy, as in Unity.</summary>
         public Material material
@@ -135,7 +113,7 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh;
+        public bool castShadows = true;
     }
 
     public class MeshFilter : Component
@@ -151,22 +129,14 @@ namespace UnityEngine
             }
             set { m_sMesh = value; }
         }
-
-        public Mesh sharedMesh
-        {
-            get { return mesh; }
-            set { m_sMesh = value; }
-        }
     }
 
     public class Collider : Component
     {
-        public bool enabled = true;
     }
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -178,16 +148,15 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 1f;
-        public bool orthographic = true;
 
-        /// <summary>The first enabled camera whose object is tagged MainCamera or named "Main Camera".</summary>
+        /// <summary>The first enabled camera whose object is named "Main Camera".</summary>
         public static Camera main
         {
             get
             {
                 foreach (GameObject go in EngineHost.AllObjects())
                 {
-                    if (!go.activeInHierarchy || (go.tag != "MainCamera" && go.name != "Main Camera")) continue;
+                    if (!go.activeInHierarchy || go.name != "Main Camera") continue;
                     Camera c = go.GetComponent<Camera>();
                     if (c != null && c.enabled) return c;
                 }
@@ -214,35 +183,22 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
-        Loop = 2,
-        PingPong = 4,
-        ClampForever = 8
-    }
-
-    public class AnimationClip : Object
-    {
-        public float length = 1f;
+        Once = 1
     }
 
     public class AnimationState
     {
         public string name;
         public float speed = 1f;
-        public float length = 1f;
         public WrapMode wrapMode;
-        public float time;
         public bool enabled;
     }
 
-    /// <summary>Holds named states; Play runs one on the engine's clock.</summary>
+    /// <summary>Holds named states; Play marks one as playing.</summary>
     public class Animation : Behaviour, IEnumerable
     {
         List<AnimationState> m_listStates = new List<AnimationState>();
         AnimationState m_sPlaying;
-        float m_fStart;
-
-        public WrapMode wrapMode;
 
         public AnimationState this[string name]
         {
@@ -259,11 +215,6 @@ namespace UnityEngine
             }
         }
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            this[newName].length = clip.length;
-        }
-
         public bool Play()
         {
             return m_listStates.Count > 0 && Play(m_listStates[0].name);
@@ -271,9 +222,9 @@ namespace UnityEngine
 
         public bool Play(string animation)
         {
+            Stop();
             m_sPlaying = this[animation];
             m_sPlaying.enabled = true;
-            m_fStart = Time.time;
             return true;
         }
 
@@ -281,21 +232,6 @@ namespace UnityEngine
         {
             if (m_sPlaying != null) m_sPlaying.enabled = false;
             m_sPlaying = null;
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                if (m_sPlaying == null) return false;
-                if (m_sPlaying.wrapMode == WrapMode.Loop || m_sPlaying.wrapMode == WrapMode.PingPong) return true;
-                return Time.time - m_fStart < m_sPlaying.length / Math.Max(m_sPlaying.speed, 0.0001f);
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return isPlaying && m_sPlaying.name == name;
         }
 
         public IEnumerator GetEnumerator()
@@ -323,26 +259,15 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
 
         public void Play()
         {
             m_fStart = Time.time;
         }
 
-        public void Play(ulong delay)
-        {
-            Play();
-        }
-
         public void Stop()
         {
             m_fStart = -1f;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
         }
 
         public bool isPlaying
@@ -352,11 +277,6 @@ namespace UnityEngine
                 if (m_fStart < 0f || clip == null || AudioListener.pause) return false;
                 return loop || Time.time - m_fStart < clip.length;
             }
-        }
-
-        public float time
-        {
-            get { return m_fStart < 0f ? 0f : Time.time - m_fStart; }
         }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
@@ -460,12 +380,6 @@ namespace UnityEngine
             return Make(name);
         }
 
-        public Object Load(string name, Type type)
-        {
-            Object o = Load(name);
-            return type.IsInstanceOfType(o) ? o : null;
-        }
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects && m_sMain != null) m_sMain.m_bDestroyed = true;
@@ -539,7 +453,6 @@ namespace UnityEngine
             m_bDone = true;
         }
 
-        public string url { get { return m_strUrl; } }
         public override bool isDone { get { return m_bDone; } }
         public override float progress { get { return m_fProgress; } }
         public string error { get { return m_bDone ? m_strError : null; } }

@@ -412,11 +412,6 @@ namespace UnityEngine
             m_listInvokes.RemoveAll(delegate(InvokeItem i) { return i.target == mb && (method == null || i.method == method); });
         }
 
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return m_listInvokes.Exists(delegate(InvokeItem i) { return i.target == mb && i.method == method; });
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeItem item in m_listInvokes.ToArray())
@@ -648,8 +643,6 @@ namespace UnityEngine
             clone.m_bActiveSelf = source.m_bActiveSelf;
             clone.m_bPlaceholder = source.m_bPlaceholder;
             clone.m_iPlaceholderDepth = source.m_iPlaceholderDepth;
-            clone.layer = source.layer;
-            clone.tag = source.tag;
             clone.transform.localPosition = source.transform.localPosition;
             clone.transform.localRotation = source.transform.localRotation;
             clone.transform.localScale = source.transform.localScale;

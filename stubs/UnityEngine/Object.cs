@@ -75,11 +75,6 @@ namespace UnityEngine
             Destroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsNull(obj)) EngineHost.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;
@@ -129,15 +124,8 @@ namespace UnityEngine
             EngineHost.m_listRoots.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return m_sTransform; } }
         public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
-        public string tag { get; set; }
 
         public bool activeSelf { get { return m_bActiveSelf; } }
 
@@ -149,12 +137,6 @@ namespace UnityEngine
                 Transform p = m_sTransform.parent;
                 return p == null || p.gameObject.activeInHierarchy;
             }
-        }
-
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
         }
 
         public void SetActive(bool value)
@@ -194,31 +176,12 @@ namespace UnityEngine
             return GetComponent(typeof(T)) as T;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_listComponents)
-            {
-                if (!c.m_bDestroyed && c.GetType().Name == type) return c;
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>() where T : Component
         {
             List<T> list = new List<T>();
             foreach (Component c in m_listComponents)
             {
                 if (!c.m_bDestroyed && c is T) list.Add((T)c);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_listComponents)
-            {
-                if (!c.m_bDestroyed && type.IsInstanceOfType(c)) list.Add(c);
             }
             return list.ToArray();
         }
@@ -297,29 +260,15 @@ namespace UnityEngine
             set { m_sGameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_sGameObject.tag; }
-            set { m_sGameObject.tag = value; }
-        }
-
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
 
         public Component GetComponent(Type type) { return m_sGameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return m_sGameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_sGameObject.GetComponent(type); }
         public T[] GetComponents<T>() where T : Component { return m_sGameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return m_sGameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() where T : Component { return m_sGameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return m_sGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_sGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { m_sGameObject.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { m_sGameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_sGameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -363,11 +312,6 @@ namespace UnityEngine
             EngineHost.CancelInvoke(this, methodName);
         }
 
-        public bool IsInvoking(string methodName)
-        {
-            return EngineHost.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineHost.StartCoroutine(this, routine, null);
@@ -398,11 +342,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             EngineHost.StopCoroutines(this, null);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 
@@ -457,11 +396,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string path)
-        {
-            return Find(path);
-        }
-
         public IEnumerator GetEnumerator()
         {
             return m_listChildren.ToArray().GetEnumerator();
@@ -499,11 +433,6 @@ namespace UnityEngine
             set { localRotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
-        {
-            get { return m_sParent == null ? localScale : Vector3.Scale(m_sParent.lossyScale, localScale); }
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = localRotation * Vector3.Scale(localScale, p) + localPosition;
@@ -522,6 +451,12 @@ namespace UnityEngine
             return b == 0f ? 0f : a / b;
         }
 
+
+        public void LookAt(Transform target)
+        {
+            rotation = Quaternion.LookRotation(target.position - position);
+        }
+
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
@@ -531,46 +466,10 @@ namespace UnityEngine
         {
             Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z);
         }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            rotation = Quaternion.LookRotation(worldPosition - position);
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type type)
-        {
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName)
-        {
-        }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get { return EngineHost.DeltaTime; } }
         public static float realtimeSinceStartup { get { return EngineHost.Time; } }
         public static int frameCount { get { return EngineHost.FrameCount; } }
-        public static float timeScale = 1f;
     }
 
     public enum RuntimePlatform
@@ -70,8 +69,6 @@ namespace UnityEngine
             set { s_strPersistentDataPath = value; }
         }
 
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-
         public static void LoadLevel(string name)
         {
             EngineHost.RequestLevel(name);
@@ -91,11 +88,6 @@ namespace UnityEngine
         {
             Debug.Log("CaptureScreenshot: " + filename + " (no renderer)");
         }
-
-        public static void OpenURL(string url)
-        {
-            Debug.Log("OpenURL: " + url);
-        }
     }
 
     public static class Debug
@@ -105,29 +97,14 @@ namespace UnityEngine
             Console.WriteLine(message);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Console.WriteLine("Warning: " + message);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("Error: " + message);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         public static void LogException(Exception e)
@@ -160,12 +137,6 @@ namespace UnityEngine
                 return asset;
             }
             return null;
-        }
-
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            Object o = Load(path);
-            return systemTypeInstance.IsInstanceOfType(o) ? o : null;
         }
 
         public static AsyncOperation UnloadUnusedAssets()
@@ -242,16 +213,6 @@ namespace UnityEngine
             string v = Get(key, "s");
             return v == null ? defaultValue : v;
         }
-
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            if (File.Exists(FilePath)) File.Delete(FilePath);
-        }
-
-        public static void Save()
-        {
-        }
     }
 
     public static class Screen
@@ -262,8 +223,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Escape = 27,
         F10 = 291
     }
 
@@ -274,11 +233,6 @@ namespace UnityEngine
         public static List<KeyCode> keysDown = new List<KeyCode>();
 
         public static bool GetKey(KeyCode key)
-        {
-            return keysDown.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
         {
             return keysDown.Contains(key);
         }
@@ -297,21 +251,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_iLevel = 3;
+        public static int level = 3;
 
         public static void SetQualityLevel(int index)
         {
-            s_iLevel = index;
-        }
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
-        {
-            s_iLevel = index;
-        }
-
-        public static int GetQualityLevel()
-        {
-            return s_iLevel;
+            level = index;
         }
     }
 }
