@@ -1,7 +1,7 @@
 // The host's part of the Unity player: it registers the game's scenes, loads Loading with the lobby's command
 // line handed to the platform plug-in, runs frames in real time and reads typed lines:
 //   click NAME   press and release the named object (its UIEventListener and OnClick scripts)
-//   show         print every active widget: path, label text, sprite name
+//   show         print every active object the game made, widget (path, label text, sprite name) and button
 //   quit         quit the application
 using System;
 using System.Collections.Generic;
@@ -15,8 +15,29 @@ public static class PlayerHost
     {
         EngineHost.RegisterScene("Loading", typeof(Loading));
         EngineHost.RegisterScene("Game", typeof(LobbyController), typeof(GameController), typeof(SystemController));
+        EngineHost.RegisterSceneObject("Game", "Main Camera", typeof(Camera));
         EngineHost.SetArrayLength("BagPanel.props", PropProperty.BAG_SHOW_PROPS.Length);
         EngineHost.SetArrayLength("BagTips.propTips", 2);
+        EngineHost.SetArrayLength("SelectChips.buttons", 4);
+        EngineHost.SetArrayLength("SelectChips.moneyLabels", 4);
+        EngineHost.SetArrayLength("SelectChips.moneyTexture", 4);
+        EngineHost.SetArrayLength("SelectChips.texture", 8);
+        EngineHost.SetArrayLength("Chip.materials", 5);
+        EngineHost.SetArrayLength("Card.skinnedMeshRenderers", 1);
+        EngineHost.SetArrayLength("CardType.wenzi", 3);
+        EngineHost.SetArrayLength("CardType.texture", 11);
+        EngineHost.SetArrayLength("SmallCardType.wenzi", 4);
+        EngineHost.SetArrayLength("SmallCardType.effType", 4);
+        EngineHost.SetArrayLength("BetChip.objStyles", 2);
+        EngineHost.SetArrayLength("BetChip.moneyLabels", 2);
+        EngineHost.SetArrayLength("BetChip.tempSprites", 1);
+        EngineHost.SetArrayLength("DealerCountdown.go", 6);
+        EngineHost.SetArrayLength("DealerCountdown.countdownLabel", 6);
+        EngineHost.SetArrayLength("Chat.chatBtns", 8);
+        EngineHost.SetFieldPrefab("FunctionPanel.objPrefabCountdown", typeof(Countdown));
+        EngineHost.SetFieldPrefab("FunctionPanel.objPrefabBetCountdown", typeof(BetCountdown));
+        EngineHost.SetFieldComponents("HurryPanel.objHurry", typeof(Hurry));
+        EngineHost.SetFieldComponents("HurryPanel.objChat", typeof(Chat));
     }
 
     public static void Main(string[] args)
@@ -86,11 +107,16 @@ public static class PlayerHost
         foreach (GameObject go in EngineHost.AllObjects())
         {
             if (!go.activeInHierarchy) continue;
+            if (go.name.EndsWith("(Clone)")) Console.WriteLine("[show] " + PathOf(go.transform));
             foreach (UIWidget w in go.GetComponents<UIWidget>())
             {
                 string text = w is UILabel ? " text=\"" + ((UILabel)w).text + "\"" : "";
                 string sprite = w is UISprite ? " sprite=" + ((UISprite)w).spriteName : "";
                 Console.WriteLine("[show] " + PathOf(go.transform) + " " + w.GetType().Name + text + sprite);
+            }
+            foreach (UIButton b in go.GetComponents<UIButton>())
+            {
+                Console.WriteLine("[show] " + PathOf(go.transform) + " UIButton" + (b.isEnabled ? "" : " disabled"));
             }
         }
         Console.WriteLine("[show] end");

@@ -2,6 +2,7 @@
 // No renderer and no sound device: these hold their state (a clip plays for its length on the engine's clock).
 // An asset bundle file is a placeholder: one line naming its main asset's kind
 // ("GameObject", "AudioClip <seconds>", "Texture", or "TextAsset" followed by the text).
+// A GameObject's further lines name the project components its prefab carries ("Type" or "child/Type").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -328,6 +329,7 @@ namespace UnityEngine
                     go.m_bAsset = true;
                     go.m_bPlaceholder = true;
                     go.m_iPlaceholderDepth = 1;
+                    EngineHost.AddPrefabComponents(go, m_strText);
                     o = go;
                     break;
                 case "AudioClip":

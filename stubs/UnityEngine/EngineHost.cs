@@ -31,8 +31,10 @@ namespace UnityEngine
         static List<Coroutine> m_listCoroutines = new List<Coroutine>();
         static List<PendingDestroy> m_listDestroy = new List<PendingDestroy>();
         static List<Component> m_listLoading;
-        static Dictionary<string, Type[]> m_dictScenes = new Dictionary<string, Type[]>();
+        static Dictionary<string, List<KeyValuePair<string, Type[]>>> m_dictScenes = new Dictionary<string, List<KeyValuePair<string, Type[]>>>();
+        static Dictionary<string, Type> m_dictTypes = new Dictionary<string, Type>();
         static Dictionary<string, int> m_dictArrayLengths = new Dictionary<string, int>();
+        static Dictionary<string, KeyValuePair<bool, Type[]>> m_dictFieldComponents = new Dictionary<string, KeyValuePair<bool, Type[]>>();
         static Queue<Action> m_queueActions = new Queue<Action>();
         static Dictionary<string, MethodInfo> m_dictMethods = new Dictionary<string, MethodInfo>();
         static string m_strPendingLevel;
@@ -51,13 +53,32 @@ namespace UnityEngine
         /// <summary>Registers a scene: one root object per component type, named after the type.</summary>
         public static void RegisterScene(string sceneName, params Type[] rootComponents)
         {
-            m_dictScenes[sceneName] = rootComponents;
+            m_dictScenes[sceneName] = new List<KeyValuePair<string, Type[]>>();
+            foreach (Type t in rootComponents) RegisterSceneObject(sceneName, t.Name, t);
+        }
+
+        /// <summary>Adds a named root object with its components to a registered scene (e.g. "Main Camera").</summary>
+        public static void RegisterSceneObject(string sceneName, string objectName, params Type[] components)
+        {
+            m_dictScenes[sceneName].Add(new KeyValuePair<string, Type[]>(objectName, components));
         }
 
         /// <summary>The scene table: how many placeholders an array field "Type.field" gets.</summary>
         public static void SetArrayLength(string typeDotField, int length)
         {
             m_dictArrayLengths[typeDotField] = length;
+        }
+
+        /// <summary>The scene table: the scripts a field's scene object carries ("Type.field").</summary>
+        public static void SetFieldComponents(string typeDotField, params Type[] components)
+        {
+            m_dictFieldComponents[typeDotField] = new KeyValuePair<bool, Type[]>(false, components);
+        }
+
+        /// <summary>The scene table: a field that holds a prefab with these scripts; only its clones run.</summary>
+        public static void SetFieldPrefab(string typeDotField, params Type[] components)
+        {
+            m_dictFieldComponents[typeDotField] = new KeyValuePair<bool, Type[]>(true, components);
         }
 
         /// <summary>Runs an action on the engine's thread at the start of the next frame.</summary>
@@ -76,6 +97,7 @@ namespace UnityEngine
             m_listDestroy.Clear();
             m_dictScenes.Clear();
             m_dictArrayLengths.Clear();
+            m_dictFieldComponents.Clear();
             lock (m_queueActions) m_queueActions.Clear();
             m_strPendingLevel = null;
             m_bQuitRequested = false;
@@ -89,7 +111,7 @@ namespace UnityEngine
         /// <summary>Loads a registered scene at once (the first scene a player opens).</summary>
         public static void LoadScene(string sceneName)
         {
-            Type[] roots;
+            List<KeyValuePair<string, Type[]>> roots;
             if (!m_dictScenes.TryGetValue(sceneName, out roots))
             {
                 Debug.LogError("Level '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
@@ -102,7 +124,11 @@ namespace UnityEngine
             LoadedLevel = sceneName;
             m_listLoading = new List<Component>();
             List<Component> rootComps = new List<Component>();
-            foreach (Type t in roots) rootComps.Add(new GameObject(t.Name).AddComponent(t));
+            foreach (KeyValuePair<string, Type[]> root in roots)
+            {
+                GameObject go = new GameObject(root.Key);
+                foreach (Type t in root.Value) rootComps.Add(go.AddComponent(t));
+            }
             foreach (Component c in rootComps) FillPlaceholders(c, 0, rootComps);
             List<Component> loaded = m_listLoading;
             m_listLoading = null;
@@ -369,7 +395,17 @@ namespace UnityEngine
                 {
                     Component root = sceneRoots == null ? null : sceneRoots.Find(delegate(Component r) { return r.GetType() == ft; });
                     if (root != null) f.SetValue(c, root);
-                    else if (depth < MaxPlaceholderDepth) f.SetValue(c, MakePlaceholder(c, f.Name, ft, depth));
+                    else if (depth < MaxPlaceholderDepth)
+                    {
+                        object placeholder = MakePlaceholder(c, f.Name, ft, depth);
+                        KeyValuePair<bool, Type[]> scripts;
+                        if (placeholder is GameObject && m_dictFieldComponents.TryGetValue(c.GetType().Name + "." + f.Name, out scripts))
+                        {
+                            ((GameObject)placeholder).m_bAsset = scripts.Key;
+                            foreach (Type t in scripts.Value) ((GameObject)placeholder).AddComponent(t);
+                        }
+                        f.SetValue(c, placeholder);
+                    }
                 }
             }
             FillDefaults(c);
@@ -393,6 +429,57 @@ namespace UnityEngine
             if (type == typeof(GameObject)) return go;
             if (type == typeof(Transform)) return go.transform;
             return go.AddComponent(type);
+        }
+
+        /// <summary>A prefab placeholder carries exactly the project components its file names, one a line:
+        /// "Type" on the prefab itself, "child/Type" on a child of that name.</summary>
+        internal static void AddPrefabComponents(GameObject go, string lines)
+        {
+            List<GameObject> prefabObjects = new List<GameObject>();
+            prefabObjects.Add(go);
+            foreach (string raw in lines.Split('\n'))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0) continue;
+                GameObject target = go;
+                int slash = line.LastIndexOf('/');
+                if (slash > 0)
+                {
+                    Transform child = go.transform.Find(line.Substring(0, slash));
+                    if (child == null)
+                    {
+                        target = new GameObject(line.Substring(0, slash));
+                        target.m_bPlaceholder = true;
+                        target.m_iPlaceholderDepth = 1;
+                        target.transform.parent = go.transform;
+                        prefabObjects.Add(target);
+                    }
+                    else target = child.gameObject;
+                }
+                Type type = FindType(line.Substring(slash + 1));
+                if (type == null) Debug.LogError("The prefab's script " + line + " is missing");
+                else target.AddComponent(type);
+            }
+            foreach (GameObject o in prefabObjects) o.m_bPlaceholder = false;
+        }
+
+        static Type FindType(string name)
+        {
+            Type found;
+            if (m_dictTypes.TryGetValue(name, out found)) return found;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
+                foreach (Type t in types)
+                {
+                    if (t == null) continue;
+                    if ((t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t)) found = t;
+                }
+            }
+            m_dictTypes[name] = found;
+            return found;
         }
 
         // ---------- invoke ----------

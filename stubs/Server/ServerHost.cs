@@ -1,0 +1,194 @@
+// Stand-in for the game's servers (not in the project): the centre server and the game server, bound to 127.0.0.1.
+// The centre answers an auth with the server list naming the game server; the game server authenticates, sends props,
+// server and room info, takes chips, seats the player at a table with computer players and keeps the table going.
+// It reads and writes the project's own message classes (NetComm.CTcpBaseMsg, Union.cs) through XConvert, so no byte
+// layout is written twice. One line is printed for each message taken and sent.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using NetComm.CTcpBaseMsg;
+
+public partial class ServerHost
+{
+    class Timed
+    {
+        public DateTime time;
+        public Action action;
+    }
+
+    readonly object m_lock = new object();
+    readonly List<Timed> m_listTimed = new List<Timed>();
+    readonly List<TcpListener> m_listListeners = new List<TcpListener>();
+    volatile bool m_bStopped;
+
+    public int m_iCentrePort;
+    public int m_iGamePort;
+    public int m_iRoomType;
+    public TextWriter m_sLog = Console.Out;
+
+    public ServerHost(int iCentrePort, int iGamePort, int iRoomType)
+    {
+        m_iCentrePort = iCentrePort;
+        m_iGamePort = iGamePort;
+        m_iRoomType = iRoomType;
+    }
+
+    /// <summary>Listens on the centre port, the game port and the game port + 1 (port 0: free ports).</summary>
+    public void Start()
+    {
+        m_iCentrePort = Listen(m_iCentrePort, "centre");
+        while (true)
+        {
+            int iGame = Listen(m_iGamePort, "game");
+            try
+            {
+                Listen(iGame + 1, "stack");
+                m_iGamePort = iGame;
+                break;
+            }
+            catch (SocketException)
+            {
+                if (m_iGamePort != 0) throw;
+                m_listListeners[m_listListeners.Count - 1].Stop();
+                m_listListeners.RemoveAt(m_listListeners.Count - 1);
+            }
+        }
+        Thread timer = new Thread(TimerLoop);
+        timer.IsBackground = true;
+        timer.Start();
+        Print("[server] centre 127.0.0.1:" + m_iCentrePort + ", game 127.0.0.1:" + m_iGamePort + " (+1), room type " + m_iRoomType);
+    }
+
+    public void Stop()
+    {
+        m_bStopped = true;
+        foreach (TcpListener l in m_listListeners) l.Stop();
+        lock (m_lock)
+        {
+            foreach (ServerPlayer p in m_dictUsers.Values)
+            {
+                if (p.m_sSession != null) p.m_sSession.Close();
+            }
+        }
+    }
+
+    int Listen(int iPort, string kind)
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, iPort);
+        listener.Start();
+        m_listListeners.Add(listener);
+        Thread t = new Thread(delegate()
+        {
+            try
+            {
+                while (!m_bStopped) new Session(this, kind, listener.AcceptTcpClient());
+            }
+            catch (Exception)
+            {
+            }
+        });
+        t.IsBackground = true;
+        t.Start();
+        return ((IPEndPoint)listener.LocalEndpoint).Port;
+    }
+
+    public void Print(string line)
+    {
+        lock (m_sLog) m_sLog.WriteLine(line);
+    }
+
+    /// <summary>Runs an action on the server's lock after the given seconds.</summary>
+    public void After(float seconds, Action action)
+    {
+        Timed t = new Timed();
+        t.time = DateTime.Now.AddSeconds(seconds);
+        t.action = action;
+        lock (m_lock) m_listTimed.Add(t);
+    }
+
+    void TimerLoop()
+    {
+        while (!m_bStopped)
+        {
+            Thread.Sleep(20);
+            lock (m_lock)
+            {
+                foreach (Timed t in m_listTimed.ToArray())
+                {
+                    if (t.time > DateTime.Now) continue;
+                    m_listTimed.Remove(t);
+                    Run(t.action);
+                }
+            }
+        }
+    }
+
+    void Run(Action action)
+    {
+        try
+        {
+            action();
+        }
+        catch (Exception e)
+        {
+            Print("[server] " + e);
+        }
+    }
+
+    public void Receive(Session s, int iType, byte[] msg)
+    {
+        lock (m_lock)
+        {
+            if (iType != 224 || s.m_strKind != "stack") Print("[" + s.Name + "] <- " + iType + " (" + msg.Length + " bytes)");
+            Run(delegate
+            {
+                if (s.m_strKind == "centre") HandleCentre(s, iType, msg);
+                else if (s.m_strKind == "game") HandleGame(s, iType, msg);
+            });
+        }
+    }
+
+    public void Closed(Session s)
+    {
+        lock (m_lock)
+        {
+            Print("[" + s.Name + "] closed");
+            if (s.m_strKind == "game" && s.m_sPlayer != null && s.m_sPlayer.m_sSession == s) Run(delegate { PlayerGone(s.m_sPlayer); });
+        }
+    }
+
+    void HandleCentre(Session s, int iType, byte[] msg)
+    {
+        if (iType != 225) return;
+        AuthenReqDef req = Utilities.XConvert.ToObject<AuthenReqDef>(msg);
+        Print("[" + s.Name + "] auth user " + IPAddress.NetworkToHostOrder(req.iUserID) + " server " + req.iServerID);
+        CenterServerResDef res = new CenterServerResDef();
+        res.iNum = 1;
+        ServerInfoDef server = new ServerInfoDef();
+        server.iIP = BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0);
+        server.sPort = (ushort)m_iGamePort;
+        s.Send(240, res, server);
+    }
+
+    public static void Main(string[] args)
+    {
+        if (args.Length < 3)
+        {
+            Console.WriteLine("usage: Server CENTREPORT GAMEPORT ROOMTYPE");
+            return;
+        }
+        ServerHost host = new ServerHost(int.Parse(args[0]), int.Parse(args[1]), int.Parse(args[2]));
+        host.Start();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            if (line.Trim() == "quit") break;
+        }
+        //没有控制台输入时一直运行
+        if (line == null) Thread.Sleep(Timeout.Infinite);
+        host.Stop();
+    }
+}

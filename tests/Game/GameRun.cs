@@ -1,0 +1,64 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>The Player's scenes in the stepped engine against the servers stand-in, started here on free ports.</summary>
+class GameRun : IDisposable
+{
+    public readonly ServerHost server;
+    readonly StringWriter m_sLog = new StringWriter();
+
+    public GameRun(int iRoomType, Action<ServerHost> setup = null)
+    {
+        EngineHost.Reset();
+        //GameInfo is the game's own singleton: a new player process starts with a new one
+        typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        server = new ServerHost(0, 0, iRoomType);
+        server.m_sLog = m_sLog;
+        if (setup != null) setup(server);
+        server.Start();
+        Utilities.BootInfoUtils.SetPCBootInfo(new Utilities.PCCmdline());
+        PlatformAPIWrapper.CommandLine = "1 127.0.0.1 " + server.m_iCentrePort + " 0 0 0 37522268 2222 0";
+        PlayerHost.RegisterScenes();
+        EngineHost.LoadScene("Loading");
+    }
+
+    /// <summary>What the server printed: one line a message taken or sent.</summary>
+    public string Log
+    {
+        get { lock (m_sLog) return m_sLog.ToString(); }
+    }
+
+    /// <summary>Steps frames of 0.1 s until the condition holds; fails after ten seconds of real time.</summary>
+    public void RunUntil(Func<bool> done)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > 10) throw new TimeoutException("server log:\n" + Log);
+            EngineHost.Step(0.1f);
+            Thread.Sleep(5);
+        }
+    }
+
+    /// <summary>Runs to the chip panel the room info opens.</summary>
+    public SelectChips RunToChipPanel()
+    {
+        RunUntil(delegate { return GameObject.Find("selectChip(Clone)") != null; });
+        return GameObject.Find("selectChip(Clone)").GetComponent<SelectChips>();
+    }
+
+    public static void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        EngineHost.Reset();
+    }
+}
