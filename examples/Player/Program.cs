@@ -104,20 +104,29 @@ public static class PlayerHost
     static void Show()
     {
         Console.WriteLine("[show] scene " + Application.loadedLevelName);
+        List<string> lines = new List<string>();
         foreach (GameObject go in EngineHost.AllObjects())
         {
             if (!go.activeInHierarchy) continue;
-            if (go.name.EndsWith("(Clone)")) Console.WriteLine("[show] " + PathOf(go.transform));
+            if (go.name.EndsWith("(Clone)")) lines.Add(PathOf(go.transform));
             foreach (UIWidget w in go.GetComponents<UIWidget>())
             {
                 string text = w is UILabel ? " text=\"" + ((UILabel)w).text + "\"" : "";
                 string sprite = w is UISprite ? " sprite=" + ((UISprite)w).spriteName : "";
-                Console.WriteLine("[show] " + PathOf(go.transform) + " " + w.GetType().Name + text + sprite);
+                lines.Add(PathOf(go.transform) + " " + w.GetType().Name + text + sprite);
             }
             foreach (UIButton b in go.GetComponents<UIButton>())
             {
-                Console.WriteLine("[show] " + PathOf(go.transform) + " UIButton" + (b.isEnabled ? "" : " disabled"));
+                lines.Add(PathOf(go.transform) + " UIButton" + (b.isEnabled ? "" : " disabled"));
             }
+        }
+        // Repeated lines print once, with their count
+        for (int i = 0; i < lines.Count; )
+        {
+            int n = 1;
+            while (i + n < lines.Count && lines[i + n] == lines[i]) n++;
+            Console.WriteLine("[show] " + lines[i] + (n > 1 ? " x" + n : ""));
+            i += n;
         }
         Console.WriteLine("[show] end");
     }

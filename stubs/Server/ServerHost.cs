@@ -187,7 +187,7 @@ public partial class ServerHost
         {
             if (line.Trim() == "quit") break;
         }
-        //没有控制台输入时一直运行
+        //with no console input, run until killed
         if (line == null) Thread.Sleep(Timeout.Infinite);
         host.Stop();
     }

@@ -10,7 +10,7 @@ public class ServerPlayer
 {
     public int m_iUserID;
     public string m_strNickName;
-    public int m_iMoney;                 //金币, the chips at the table included
+    public int m_iMoney;                 //the player's money, the chips at the table included
     public int m_iChips;                 //chips at the table (iBuffB1)
     public int m_iKeptChips;             //chips the server kept when the client left (iBuffA2)
     public int m_iIntegral;
@@ -20,6 +20,7 @@ public class ServerPlayer
     public bool m_bBot;
     public bool m_bReady;
     public bool m_bOffline;
+    public bool m_bNeedReadySync;        //the client cleared every ready mark at the result
     public sbyte m_cSeat = -1;
     public ServerTable m_sTable;
     public ServerTable m_sLastTable;
@@ -56,6 +57,9 @@ public class ServerTable
     public int m_iID;
     public ServerPlayer[] m_pSeats = new ServerPlayer[5];
     public bool m_bPlaying;
+    public ServerRound m_sRound;
+    public int m_iStartToken;
+    public string m_strGameNum = "";
 
     public List<ServerPlayer> Players()
     {
@@ -71,8 +75,9 @@ public class ServerTable
 public partial class ServerHost
 {
     public const int BasePoint = 100;
-    public static readonly int[] TakePoint = { 2000, 5000, 10000, 20000 };
-    public static readonly int[] HoldMoney = { 1000, 2000, 5000, 10000 };
+    //the room's chip buttons: chips to take, and the money a player keeps at least
+    public int[] m_iTakePoint = { 2000, 5000, 10000, 20000 };
+    public int[] m_iHoldMoney = { 1000, 2000, 5000, 10000 };
     public const int StartMoney = 20000;
     public const int RoomLimit = 1000;
     public const int TableMoney = 10;
@@ -111,6 +116,21 @@ public partial class ServerHost
             case 228:
                 Escape(p, XConvert.ToObject<EscapeReqDef>(msg).cType);
                 break;
+            case 22:
+                PointDemand(p, XConvert.ToObject<PointDemandReqDef>(msg));
+                break;
+            case 23:
+                ClientDone(p);
+                break;
+            case 39:
+                BaseCardOK(p, XConvert.ToObject<BaseCardOKReqDef>(msg).iBaseCards);
+                break;
+            case 24:
+                BankerMultiple(p, XConvert.ToObject<PillageBankerReqDef>(msg).iPillageBankerMultiple);
+                break;
+            case 25:
+                MiPaiReq(p);
+                break;
             default:
                 Print("[" + s.Name + "] not handled: " + iType);
                 break;
@@ -141,7 +161,7 @@ public partial class ServerHost
         s.m_sPlayer = p;
         AuthenResDef res = new AuthenResDef();
         res.iMinPoint = IPAddress.HostToNetworkOrder(BasePoint);
-        res.iMaxPoint = IPAddress.HostToNetworkOrder(TakePoint[3]);
+        res.iMaxPoint = IPAddress.HostToNetworkOrder(m_iTakePoint[3]);
         res.iBasePoint = IPAddress.HostToNetworkOrder(BasePoint);
         res.iServerTime = IPAddress.HostToNetworkOrder((int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
         res.iCompeteInfo = IPAddress.HostToNetworkOrder(TableMoney);
@@ -168,8 +188,8 @@ public partial class ServerHost
         s.Send(127, info);
 
         SendRoomInfoDef room = new SendRoomInfoDef();
-        room.iTakePoint = TakePoint;
-        room.iHoldMoney = HoldMoney;
+        room.iTakePoint = m_iTakePoint;
+        room.iHoldMoney = m_iHoldMoney;
         room.iRoomType = m_iRoomType == 0 ? 5 : 15;
         room.iRoomLimit = RoomLimit;
         room.iTableMoney = TableMoney;
@@ -204,8 +224,7 @@ public partial class ServerHost
         p.m_sSession.Send(233, res);
         if (bNew)
         {
-            AddBot(table);
-            AddBot(table);
+            while (table.Players().Count < MinPlayers()) AddBot(table);
             ScheduleBotEvents(table);
         }
         SendPlayerInfo(table);
@@ -229,7 +248,7 @@ public partial class ServerHost
         bot.m_bBot = true;
         bot.m_cIcon = (sbyte)m_sRandom.Next(1, 6);
         bot.m_iMoney = StartMoney;
-        bot.m_iChips = TakePoint[m_sRandom.Next(0, 3)];
+        bot.m_iChips = m_iTakePoint[m_sRandom.Next(0, 3)];
         Seat(table, bot);
         After(m_fBotReady, delegate { if (bot.m_sTable == table) Ready(bot); });
         return bot;
@@ -257,10 +276,14 @@ public partial class ServerHost
                 Broadcast(table, 212, again);
             });
         });
-        After(m_fBotLeave, delegate
+        Action leave = null;
+        leave = delegate
         {
-            if (leaving.m_sTable == table && !table.m_bPlaying) Leave(leaving, 0);
-        });
+            if (leaving.m_sTable != table) return;
+            if (table.m_bPlaying) After(m_fBotAct, leave);
+            else Leave(leaving, 0);
+        };
+        After(m_fBotLeave, leave);
     }
 
     void SendPlayerInfo(ServerTable table)
@@ -275,16 +298,29 @@ public partial class ServerHost
 
     void Ready(ServerPlayer p)
     {
-        if (p.m_sTable == null || p.m_bReady) return;
+        if (p.m_sTable == null || p.m_bReady || p.m_sTable.m_bPlaying) return;
         p.m_bReady = true;
         ReadyNoticeDef notice = new ReadyNoticeDef();
         notice.cTableNumExtra = p.m_cSeat;
         Broadcast(p.m_sTable, 209, notice);
+        if (p.m_bNeedReadySync)
+        {
+            //the client cleared every ready mark at the result
+            p.m_bNeedReadySync = false;
+            foreach (ServerPlayer o in p.m_sTable.Players())
+            {
+                if (o == p || !o.m_bReady) continue;
+                ReadyNoticeDef other = new ReadyNoticeDef();
+                other.cTableNumExtra = o.m_cSeat;
+                p.m_sSession.Send(209, other);
+            }
+        }
+        CheckStart(p.m_sTable);
     }
 
     void Escape(ServerPlayer p, sbyte cType)
     {
-        if (p.m_sTable == null) return;
+        if (p.m_sTable == null || InRound(p)) return;
         if (cType == 10) p.m_iKeptChips = p.m_iChips;
         if (cType == 2 || cType == 10) p.m_iChips = 0;
         Leave(p, cType);
@@ -297,7 +333,7 @@ public partial class ServerHost
         EscapeNoticeLiteDef notice = new EscapeNoticeLiteDef();
         notice.iUserID = IPAddress.HostToNetworkOrder(p.m_iUserID);
         notice.cType = cType;
-        //关闭客户端时后跟经验 float
+        //closing the client: the experience follows as a float
         if (cType == 10) Broadcast(table, 210, notice, BitConverter.GetBytes(0f));
         else Broadcast(table, 210, notice);
         table.m_pSeats[p.m_cSeat] = null;
@@ -306,6 +342,12 @@ public partial class ServerHost
         p.m_cSeat = -1;
         p.m_bReady = false;
         if (!table.Players().Exists(delegate(ServerPlayer o) { return !o.m_bBot; })) m_listTables.Remove(table);
+        else
+        {
+            table.m_iStartToken++;
+            CheckStart(table);
+            After(m_fBotJoin, delegate { FillTable(table); });
+        }
     }
 
     /// <summary>The client's game socket closed.</summary>
@@ -313,9 +355,24 @@ public partial class ServerHost
     {
         p.m_sSession = null;
         if (p.m_sTable == null) return;
+        if (InRound(p))
+        {
+            //dropped mid-round: the seat is kept for the player's return
+            p.m_bOffline = true;
+            WaitLoginAgianNoticeDef wait = new WaitLoginAgianNoticeDef();
+            wait.cTableNumExtra = p.m_cSeat;
+            Broadcast(p.m_sTable, 211, wait);
+            ClientDone(p);
+            return;
+        }
         p.m_iKeptChips = p.m_iChips;
         p.m_iChips = 0;
         Leave(p, 0);
+    }
+
+    static bool InRound(ServerPlayer p)
+    {
+        return p.m_sTable != null && p.m_sTable.m_sRound != null && p.m_sTable.m_sRound.m_listSeats.Contains(p.m_cSeat);
     }
 
     void Broadcast(ServerTable table, int iType, params object[] parts)

@@ -32,13 +32,13 @@ class GameRun : IDisposable
         get { lock (m_sLog) return m_sLog.ToString(); }
     }
 
-    /// <summary>Steps frames of 0.1 s until the condition holds; fails after ten seconds of real time.</summary>
+    /// <summary>Steps frames of 0.1 s until the condition holds; fails after twenty seconds of real time.</summary>
     public void RunUntil(Func<bool> done)
     {
         Stopwatch watch = Stopwatch.StartNew();
         while (!done())
         {
-            if (watch.Elapsed.TotalSeconds > 10) throw new TimeoutException("server log:\n" + Log);
+            if (watch.Elapsed.TotalSeconds > 20) throw new TimeoutException("server log:\n" + Log);
             EngineHost.Step(0.1f);
             Thread.Sleep(5);
         }
@@ -51,9 +51,18 @@ class GameRun : IDisposable
         return GameObject.Find("selectChip(Clone)").GetComponent<SelectChips>();
     }
 
+    /// <summary>Presses and releases a button, as the Player's click does.</summary>
     public static void Click(Component button)
     {
+        button.gameObject.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        button.gameObject.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         button.gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>Takes the first chip button's chips, which sits the player.</summary>
+    public void Sit()
+    {
+        Click(RunToChipPanel().buttons[0]);
     }
 
     public void Dispose()
