@@ -1,6 +1,6 @@
 // The host's part of the Unity player: it registers the game's scenes, loads Loading with the lobby's command
 // line handed to the platform plug-in, runs frames in real time and reads typed lines:
-//   click NAME   press and release the named object (its UIEventListener and OnClick scripts)
+//   click NAME [N] press and release the named object, or the Nth of that name (its UIEventListener and OnClick scripts)
 //   show         print every active object the game made, widget (path, label text, sprite name) and button
 //   quit         quit the application
 using System;
@@ -78,13 +78,21 @@ public static class PlayerHost
         }
         else if (cmd.Length > 0)
         {
-            Console.WriteLine("[player] commands: click NAME | show | quit");
+            Console.WriteLine("[player] commands: click NAME [N] | show | quit");
         }
     }
 
     static void Click(string name)
     {
         GameObject go = GameObject.Find(name);
+        int n;
+        string[] parts = name.Split(' ');
+        if (parts.Length == 2 && int.TryParse(parts[1], out n))
+        {
+            // "click NAME N": the Nth active object of that name (the game gives its button clones one name)
+            List<GameObject> same = EngineHost.AllObjects().FindAll(delegate(GameObject o) { return o.activeInHierarchy && o.name == parts[0]; });
+            go = n < same.Count ? same[n] : null;
+        }
         if (go == null)
         {
             Console.WriteLine("[player] no active object named " + name);

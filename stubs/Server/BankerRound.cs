@@ -21,7 +21,7 @@ public partial class ServerHost
         });
     }
 
-    /// <summary>Computer players choose after m_fBotAct; a client that does not choose in m_fTimeout gets the lowest choice.</summary>
+    /// <summary>Computer players choose after m_fBotAct; a client (or a dropped one) that does not choose in m_fTimeout gets the lowest choice.</summary>
     void WaitForChoices(ServerTable table, Predicate<int> open, Action<int> botChoice, Action<int> timeoutChoice)
     {
         ServerRound r = table.m_sRound;
@@ -30,7 +30,7 @@ public partial class ServerHost
         {
             int s = seat;
             ServerPlayer p = table.m_pSeats[s];
-            bool bot = p.m_bBot || p.m_sSession == null;
+            bool bot = p.m_bBot;
             After(bot ? m_fBotAct : m_fTimeout, delegate
             {
                 if (token != r.m_iToken || table.m_sRound != r || !open(s)) return;
@@ -133,21 +133,31 @@ public partial class ServerHost
     }
 
     /// <summary>Each player against the banker: base × banker multiple × player multiple × the winner's type multiple,
-    /// no more than the loser has.</summary>
+    /// no more than the loser has; the banker pays the winners out of its chips and what the losers paid.</summary>
     int[] BankerResults(ServerTable table)
     {
         ServerRound r = table.m_sRound;
         int[] amount = new int[5];
         sbyte[] bankerHand = r.Hand(r.m_iBanker);
         sbyte[] max;
+        int won = 0;
+        int paid = 0;
         foreach (int s in r.m_listSeats)
         {
             if (s == r.m_iBanker) continue;
             bool win = CompareHands(r.Hand(s), bankerHand) > 0;
             int type = NiuType(win ? r.Hand(s) : bankerHand, out max);
             int x = BasePoint * r.m_iGrab[r.m_iBanker] * Math.Max(1, r.m_iMultiple[s]) * TypeMultiple(type);
-            x = Math.Min(x, Math.Min(table.m_pSeats[s].m_iChips, table.m_pSeats[r.m_iBanker].m_iChips));
+            x = Math.Min(x, win ? table.m_pSeats[r.m_iBanker].m_iChips : table.m_pSeats[s].m_iChips);
             amount[s] = win ? x : -x;
+            if (win) won += x;
+            else paid += x;
+        }
+        int available = table.m_pSeats[r.m_iBanker].m_iChips + paid;
+        foreach (int s in r.m_listSeats)
+        {
+            if (s == r.m_iBanker) continue;
+            if (amount[s] > 0 && won > available) amount[s] = (int)((long)amount[s] * available / won);
             amount[r.m_iBanker] -= amount[s];
         }
         return amount;

@@ -278,7 +278,7 @@ public partial class ServerHost
         Broadcast(table, 72, demand);
         int token = ++r.m_iToken;
         if (p.m_bBot) After(m_fBotAct, delegate { if (token == r.m_iToken) BotBet(table, seat); });
-        else After(p.m_sSession == null ? m_fBotAct : m_fTimeout, delegate { if (token == r.m_iToken) Act(table, seat, POKER_ROOM_OPT_TYPE.POKER_ROOM_OPT_FOLD, 0); });
+        else After(m_fTimeout, delegate { if (token == r.m_iToken) Act(table, seat, POKER_ROOM_OPT_TYPE.POKER_ROOM_OPT_FOLD, 0); });
     }
 
     /// <summary>The client's action (22) as ROUNDS.md reads it: the amount, raise flag and all-in flag.</summary>

@@ -142,13 +142,28 @@ public partial class ServerHost
     {
         lock (m_lock)
         {
-            if (iType != 224 || s.m_strKind != "stack") Print("[" + s.Name + "] <- " + iType + " (" + msg.Length + " bytes)");
+            if (iType != 224 || s.m_strKind != "stack") Print("[" + s.Name + "] <- " + iType + " " + DescribeRequest(iType, msg));
             Run(delegate
             {
                 if (s.m_strKind == "centre") HandleCentre(s, iType, msg);
                 else if (s.m_strKind == "game") HandleGame(s, iType, msg);
             });
         }
+    }
+
+    /// <summary>The client's messages the servers read, by type.</summary>
+    static readonly Dictionary<int, Type> m_dictRequests = new Dictionary<int, Type>
+    {
+        { 225, typeof(AuthenReqDef) }, { 40, typeof(GetPointReqDef) }, { 226, typeof(SitDownReqDef) }, { 228, typeof(EscapeReqDef) },
+        { 22, typeof(PointDemandReqDef) }, { 39, typeof(BaseCardOKReqDef) }, { 24, typeof(PillageBankerReqDef) }, { 248, typeof(UrgeCardDef) }
+    };
+
+    static string DescribeRequest(int iType, byte[] msg)
+    {
+        Type t;
+        if (!m_dictRequests.TryGetValue(iType, out t)) return "(" + msg.Length + " bytes)";
+        object req = typeof(Utilities.XConvert).GetMethod("ToObject", new Type[] { typeof(byte[]) }).MakeGenericMethod(t).Invoke(null, new object[] { msg });
+        return Session.Describe(new object[] { req });
     }
 
     public void Closed(Session s)

@@ -188,12 +188,14 @@ public partial class ServerHost
         s.Send(127, info);
 
         SendRoomInfoDef room = new SendRoomInfoDef();
+        room.bIsAgainLogin = (sbyte)(InRound(p) ? 1 : 0);
         room.iTakePoint = m_iTakePoint;
         room.iHoldMoney = m_iHoldMoney;
         room.iRoomType = m_iRoomType == 0 ? 5 : 15;
         room.iRoomLimit = RoomLimit;
         room.iTableMoney = TableMoney;
         s.Send(64, room);
+        if (InRound(p)) AgainLogin(p);
     }
 
     void GetPoint(ServerPlayer p, GetPointReqDef req)

@@ -20,10 +20,25 @@ class GameRun : IDisposable
         server.m_sLog = m_sLog;
         if (setup != null) setup(server);
         server.Start();
+        StartPlayer();
+    }
+
+    void StartPlayer()
+    {
         Utilities.BootInfoUtils.SetPCBootInfo(new Utilities.PCCmdline());
         PlatformAPIWrapper.CommandLine = "1 127.0.0.1 " + server.m_iCentrePort + " 0 0 0 37522268 2222 0";
         PlayerHost.RegisterScenes();
         EngineHost.LoadScene("Loading");
+    }
+
+    /// <summary>The client drops its game socket mid-round; the Player starts again with the same command line.</summary>
+    public void Restart()
+    {
+        Game.LRGameLogic.sharedInst().CloseServer();
+        RunUntil(delegate { return Log.Contains("[game:37522268] closed"); });
+        EngineHost.Reset();
+        typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        StartPlayer();
     }
 
     /// <summary>What the server printed: one line a message taken or sent.</summary>

@@ -25,7 +25,7 @@ public class SeatingTests
             Assert.False(chips.buttons[3].isEnabled);
             GameRun.Click(chips.buttons[3]);
             EngineHost.Run(1f, 0.1f);
-            Assert.DoesNotContain("<- 40", run.Log);
+            Assert.DoesNotContain("<- 40 ", run.Log);
 
             GameRun.Click(chips.buttons[1]);
             run.RunUntil(delegate { return run.Log.Contains("-> 209 ReadyNoticeDef cTableNumExtra=0"); });
