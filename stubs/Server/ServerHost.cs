@@ -2,7 +2,7 @@
 // The centre answers an auth with the server list naming the game server; the game server authenticates, sends props,
 // server and room info, takes chips, seats the player at a table with computer players and keeps the table going.
 // It reads and writes the project's own message classes (NetComm.CTcpBaseMsg, Union.cs) through XConvert, so no byte
-// layout is written twice. One line is printed for each message taken and sent.
+// layout is written twice. One line is printed for each message taken and sent; typed commands send notices (help).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -201,6 +201,7 @@ public partial class ServerHost
         while ((line = Console.ReadLine()) != null)
         {
             if (line.Trim() == "quit") break;
+            if (!host.Command(line)) Console.WriteLine(CommandHelp);
         }
         //with no console input, run until killed
         if (line == null) Thread.Sleep(Timeout.Infinite);

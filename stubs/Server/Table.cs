@@ -131,6 +131,9 @@ public partial class ServerHost
             case 25:
                 MiPaiReq(p);
                 break;
+            case 248:
+                UrgeCard(p, XConvert.ToObject<UrgeCardDef>(msg));
+                break;
             default:
                 Print("[" + s.Name + "] not handled: " + iType);
                 break;
@@ -160,6 +163,7 @@ public partial class ServerHost
         p.m_sSession = s;
         s.m_sPlayer = p;
         AuthenResDef res = new AuthenResDef();
+        res.cResult = (byte)m_iNextAuthResult;
         res.iMinPoint = IPAddress.HostToNetworkOrder(BasePoint);
         res.iMaxPoint = IPAddress.HostToNetworkOrder(m_iTakePoint[3]);
         res.iBasePoint = IPAddress.HostToNetworkOrder(BasePoint);
@@ -169,6 +173,11 @@ public partial class ServerHost
         res.iServerID = IPAddress.HostToNetworkOrder(1);
         res.PlayerInfo = p.Info(BasePoint);
         s.Send(232, res);
+        if (m_iNextAuthResult != 0)
+        {
+            m_iNextAuthResult = 0;
+            return;
+        }
 
         UserPropInfoResRadiusDef props = new UserPropInfoResRadiusDef();
         props.iNum = p.m_dictProps.Count;
@@ -228,6 +237,7 @@ public partial class ServerHost
         {
             while (table.Players().Count < MinPlayers()) AddBot(table);
             ScheduleBotEvents(table);
+            ScheduleBotChat(table);
         }
         SendPlayerInfo(table);
     }

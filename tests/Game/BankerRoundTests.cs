@@ -42,7 +42,7 @@ public class GrabBankerRoundTests
             int banker = ServerValue(run.Log, "-> 65 ", "cTableNumExtra");
             if (banker != 0) Assert.Contains("-> 54 PointDemandNoticeDef cTableNumExtra=0 cDemandType=0 iDemandMultiple=8", run.Log);
             Assert.Equal(4, Regex.Matches(run.Log, "-> 53 MiPaiNoticeDef").Count);
-            Assert.Equal(TableItemBase.Server2ClientSeat(0, 5, (sbyte)banker), GameInfo.GetInstance().m_TableItem.iBanker);
+            run.RunUntil(delegate { return GameInfo.GetInstance().m_TableItem.iBanker == TableItemBase.Server2ClientSeat(0, 5, (sbyte)banker); });
 
             int amount = ServerValue(run.Log, "-> 237 ", "iAmountResult");
             run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.iMoney == 20000 + amount; });
@@ -79,7 +79,9 @@ public class GrabBankerRoundTests
                 int banker = ServerValue(run.Log, "-> 65 ", "cTableNumExtra");
                 Assert.Equal(TableItemBase.Server2ClientSeat(0, 5, (sbyte)banker), GameInfo.GetInstance().m_TableItem.iBanker);
             }
-            run.RunUntil(delegate { return Regex.Matches(run.Log, "-> 237 ").Count == 1 && GameController.GetInstance().ResultPanel.countdownLabel.text != ""; });
+            run.RunUntil(delegate { return run.Log.Contains("-> 237 "); });
+            int net = ServerValue(run.Log, "-> 237 ", "iMoneyResult");
+            run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.iMoney == 20000 + net; });
         }
     }
 }

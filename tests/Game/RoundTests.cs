@@ -57,8 +57,12 @@ public class CrazyRaiseRoundTests
         using (GameRun run = new GameRun(0, Fast))
         {
             run.Sit();
-            run.RunUntil(delegate { return Regex.IsMatch(run.Log, @"<- 22 (.*\n)*.*-> 54 PointDemandNoticeDef cTableNumExtra=0 cDemandType=5"); });
-            Assert.Equal(1, GameInfo.GetInstance().m_SelfPlayerNode.ifAbandon);
+            //the bet clock folds: the client marks itself and the server broadcasts the fold
+            run.RunUntil(delegate
+            {
+                return GameInfo.GetInstance().m_SelfPlayerNode.ifAbandon == 1
+                    && Regex.IsMatch(run.Log, @"<- 22 PointDemandReqDef iDemandMultiple=0 iDemandPoint=-1 (.*\n)*.*-> 54 PointDemandNoticeDef cTableNumExtra=0 cDemandType=5");
+            });
         }
     }
 
@@ -79,8 +83,7 @@ public class CrazyRaiseRoundTests
             Assert.Equal("您已破产,请重新带入筹码。", prompt.msgLabel.text);
 
             GameRun.Click(prompt.determineBtn);
-            run.RunUntil(delegate { return GameObject.Find("selectChip(Clone)") != null; });
-            Assert.Contains("-> 210 EscapeNoticeLiteDef iUserID=1552628738 cType=2", run.Log);
+            run.RunUntil(delegate { return GameObject.Find("selectChip(Clone)") != null && run.Log.Contains("-> 210 EscapeNoticeLiteDef iUserID=1552628738 cType=2"); });
         }
     }
 }

@@ -28,7 +28,7 @@ public class SeatingTests
             Assert.DoesNotContain("<- 40 ", run.Log);
 
             GameRun.Click(chips.buttons[1]);
-            run.RunUntil(delegate { return run.Log.Contains("-> 209 ReadyNoticeDef cTableNumExtra=0"); });
+            run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.cIfReady == 1; });
             Assert.Matches(new Regex(@"<- 40 (.*\n)*.*-> 69(.*\n)*.*<- 226 (.*\n)*.*-> 233 SitDownResDef cResult=1 cTableNumExtra=0(.*\n)*.*<- 227 "), run.Log);
             Assert.Equal(5000, GameInfo.GetInstance().m_SelfPlayerNode.iBuffB1);
             Assert.False(chips.gameObject.activeSelf);

@@ -189,6 +189,11 @@ namespace Game
 			}
 			LobbyController.GetInstance().AddProp();
 		}
+		public override void CallPropInfoChanged(int iPropID)
+		{
+			CTcpBaseMsg.PropInfoMDef itemInfo = GetPropInfo(iPropID);
+			LobbyController.GetInstance().UpdateBagNum(iPropID, null == itemInfo ? 0 : itemInfo.iPropNum);
+		}
         public override void CallPlayerChanged(int iClientIndex, bool bEnter)
         {
             base.CallPlayerChanged(iClientIndex, bEnter);
