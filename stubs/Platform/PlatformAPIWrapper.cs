@@ -14,6 +14,9 @@ public class PlatformAPIWrapper : IPlatformAPI
     /// <summary>Billing answers unpaid unless a test's own call sets this.</summary>
     public static bool AnswerPaid;
 
+    /// <summary>SMS answers "cannot" unless a test's own call sets this.</summary>
+    public static bool AllowSMS;
+
     string m_strCallBackGO;
     string m_strCallBackFunc;
 
@@ -49,13 +52,14 @@ public class PlatformAPIWrapper : IPlatformAPI
 
     public bool CanSendSMS()
     {
-        return false;
+        return AllowSMS;
     }
 
     public bool OpenSendSMSView(string szContent, string szTarget)
     {
-        CallBack("1");
-        return false;
+        Console.WriteLine("[platform] SMS to " + szTarget + ": " + szContent + (AllowSMS ? "" : " (cannot)"));
+        CallBack(AllowSMS ? "0" : "1");
+        return AllowSMS;
     }
 
     public void UniPay(string strXml, int iForTest)

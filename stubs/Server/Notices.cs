@@ -16,6 +16,7 @@ public partial class ServerHost
         "names A B C D E    nicknames 58 for the seats 0 to 4\n" +
         "info VER           server info 127\n" +
         "auth CODE          the result code the next auth gets (17 account locked, 38 bad password, ...)\n" +
+        "notice [TEXT]      the notice the version check shows (none: the version decides)\n" +
         "quit               stop the servers";
 
     //computer players say a phrase now and then
@@ -117,6 +118,9 @@ public partial class ServerHost
                 return true;
             case "auth":
                 m_iNextAuthResult = int.Parse(args[1]);
+                return true;
+            case "notice":
+                m_strNotice = string.Join(" ", args, 1, n - 1);
                 return true;
             case "help":
                 Print(CommandHelp);

@@ -1,4 +1,5 @@
-// Stand-in for the game's servers (not in the project): the centre server and the game server, bound to 127.0.0.1.
+// Stand-in for the game's servers (not in the project): the centre server, the game server and the web interface
+// (WebInterface.cs), bound to 127.0.0.1.
 // The centre answers an auth with the server list naming the game server; the game server authenticates, sends props,
 // server and room info, takes chips, seats the player at a table with computer players and keeps the table going.
 // It reads and writes the project's own message classes (NetComm.CTcpBaseMsg, Union.cs) through XConvert, so no byte
@@ -56,10 +57,12 @@ public partial class ServerHost
                 m_listListeners.RemoveAt(m_listListeners.Count - 1);
             }
         }
+        if (m_iHttpPort >= 0) m_iHttpPort = Listen(m_iHttpPort, "web");
         Thread timer = new Thread(TimerLoop);
         timer.IsBackground = true;
         timer.Start();
-        Print("[server] centre 127.0.0.1:" + m_iCentrePort + ", game 127.0.0.1:" + m_iGamePort + " (+1), room type " + m_iRoomType);
+        Print("[server] centre 127.0.0.1:" + m_iCentrePort + ", game 127.0.0.1:" + m_iGamePort + " (+1), room type " + m_iRoomType
+            + (m_iHttpPort >= 0 ? ", web interface " + InterfaceUrl : ""));
     }
 
     public void Stop()
@@ -84,7 +87,12 @@ public partial class ServerHost
         {
             try
             {
-                while (!m_bStopped) new Session(this, kind, listener.AcceptTcpClient());
+                while (!m_bStopped)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    if (kind == "web") ThreadPool.QueueUserWorkItem(delegate { ServeHttp(client); });
+                    else new Session(this, kind, client);
+                }
             }
             catch (Exception)
             {
@@ -192,10 +200,11 @@ public partial class ServerHost
     {
         if (args.Length < 3)
         {
-            Console.WriteLine("usage: Server CENTREPORT GAMEPORT ROOMTYPE");
+            Console.WriteLine("usage: Server CENTREPORT GAMEPORT ROOMTYPE [HTTPPORT]");
             return;
         }
         ServerHost host = new ServerHost(int.Parse(args[0]), int.Parse(args[1]), int.Parse(args[2]));
+        if (args.Length > 3) host.m_iHttpPort = int.Parse(args[3]);
         host.Start();
         string line;
         while ((line = Console.ReadLine()) != null)
