@@ -151,17 +151,17 @@ public class AssetBundleAsyncLoader : AssetBundleBaseLoader, IAssetAsyncLoader {
                     }
                     else {
                         m_sBundleLoading.Add(m_sBundlePending[i], item);
-                        item.StartLoading();
+                        StartCoroutine(item.StartLoading());
                     }
                 }
                 else {
                     m_sBundleLoading.Add(m_sBundlePending[i], item);
-                    item.StartLoading();
+                    StartCoroutine(item.StartLoading());
                 }
             }
             else {
                 m_sBundleLoading.Add(m_sBundlePending[i], item);
-                item.StartLoading();
+                StartCoroutine(item.StartLoading());
             }
 
             m_sBundlePending.RemoveAt(i);

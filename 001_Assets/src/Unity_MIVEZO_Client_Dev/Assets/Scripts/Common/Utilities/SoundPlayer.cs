@@ -324,7 +324,7 @@ namespace Utilities
 					}
 				}
 
-				idx = (idx + 1) % m_pBackClips.Count;
+				idx = idx < m_pBackClips.Count ? (idx + 1) % m_pBackClips.Count : 0;
 			}
 			else
 			{
