@@ -10,9 +10,12 @@ class GameRun : IDisposable
 {
     public readonly ServerHost server;
     readonly StringWriter m_sLog = new StringWriter();
+    readonly bool m_bLobbyPar;
 
-    public GameRun(int iRoomType, Action<ServerHost> setup = null)
+    /// <summary>bLobbyPar: the lobby hands its command line over in the coded LobbyPar.dat instead.</summary>
+    public GameRun(int iRoomType, Action<ServerHost> setup = null, bool bLobbyPar = false)
     {
+        m_bLobbyPar = bLobbyPar;
         EngineHost.Reset();
         //GameInfo is the game's own singleton: a new player process starts with a new one
         typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -27,6 +30,11 @@ class GameRun : IDisposable
     {
         Utilities.BootInfoUtils.SetPCBootInfo(new Utilities.PCCmdline());
         PlatformAPIWrapper.CommandLine = "1 127.0.0.1 " + server.m_iCentrePort + " 0 0 0 37522268 2222 0";
+        if (m_bLobbyPar)
+        {
+            LobbyPar.WriteLobbyPar(LobbyParPath, PlatformAPIWrapper.CommandLine);
+            PlatformAPIWrapper.CommandLine = null;
+        }
         PlayerHost.RegisterScenes();
         EngineHost.LoadScene("Loading");
     }
@@ -39,6 +47,11 @@ class GameRun : IDisposable
         EngineHost.Reset();
         typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         StartPlayer();
+    }
+
+    public static string LobbyParPath
+    {
+        get { return Application.dataPath + "/../LobbyPar.dat"; }
     }
 
     /// <summary>What the server printed: one line a message taken or sent.</summary>

@@ -110,6 +110,7 @@ public class SpriteAnim : MonoBehaviour
         }
 
         mActive = true;
+        mLoop = bLoop;
         // Start from the beginning.
         mIndex = 0;
 
