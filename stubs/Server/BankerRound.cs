@@ -17,7 +17,7 @@ public partial class ServerHost
             PillageBankerServerDef grab = new PillageBankerServerDef();
             grab.iPillageBankerMultiple = MaxBankerMultiple;
             Broadcast(table, 66, grab);
-            WaitForChoices(table, delegate(int s) { return r.m_iGrab[s] < 0; }, delegate(int s) { GrabBanker(table, s, BotStrength(r, s) >= 7 ? 2 : 0); }, delegate(int s) { GrabBanker(table, s, 0); });
+            WaitForChoices(table, delegate(int s) { return r.m_iGrab[s] < 0; }, delegate(int s) { GrabBanker(table, s, Strength(r, s) >= 7 ? 2 : 0); }, delegate(int s) { GrabBanker(table, s, 0); });
         });
     }
 
@@ -38,11 +38,6 @@ public partial class ServerHost
                 else timeoutChoice(s);
             });
         }
-    }
-
-    static int BotStrength(ServerRound r, int seat)
-    {
-        return Strength(r, seat);
     }
 
     void BankerMultiple(ServerPlayer p, int iMultiple)
@@ -77,7 +72,7 @@ public partial class ServerHost
         Broadcast(table, 65, res);
         r.m_iGrab[r.m_iBanker] = Math.Max(1, best);
         WaitForChoices(table, delegate(int s) { return s != r.m_iBanker && r.m_iMultiple[s] == 0; },
-            delegate(int s) { SetMultiple(table, s, PlayerMultiples[Math.Min(3, BotStrength(r, s) / 3)]); },
+            delegate(int s) { SetMultiple(table, s, PlayerMultiples[Math.Min(3, Strength(r, s) / 3)]); },
             delegate(int s) { SetMultiple(table, s, PlayerMultiples[0]); });
     }
 

@@ -6,14 +6,6 @@ using Xunit;
 
 public class GrabBankerRoundTests
 {
-    static void Fast(ServerHost s)
-    {
-        s.m_fRoundStart = 0.3f;
-        s.m_fBotAct = 0.1f;
-        s.m_fBotLeave = 600f;
-        s.m_fBotOffline = 600f;
-    }
-
     static int ServerValue(string log, string message, string field)
     {
         return int.Parse(Regex.Match(log, message + @"[^\n]* " + field + @"=\[?(-?\d+)").Groups[1].Value);
@@ -22,7 +14,7 @@ public class GrabBankerRoundTests
     [Fact]
     public void ARoundFromTheBankerChoiceToTheResultSettlesAgainstTheBanker()
     {
-        using (GameRun run = new GameRun(1, Fast))
+        using (GameRun run = new GameRun(1, GameRun.Fast))
         {
             run.Sit();
             FunctionPanel panel = GameController.GetInstance().FunctionPanel;
@@ -54,7 +46,7 @@ public class GrabBankerRoundTests
     [InlineData(1)]
     public void APlayerBackMidRoundFindsTheCardsAndBetsAndTheRoundGoesOn(int iRoomType)
     {
-        using (GameRun run = new GameRun(iRoomType, delegate(ServerHost s) { Fast(s); s.m_fTimeout = 3f; }))
+        using (GameRun run = new GameRun(iRoomType, delegate(ServerHost s) { GameRun.Fast(s); s.m_fTimeout = 3f; }))
         {
             run.Sit();
             //room 0: the 4th card is dealt after the player passed; room 1: the players' multiples are out

@@ -54,6 +54,23 @@ class GameRun : IDisposable
         get { return Application.dataPath + "/../LobbyPar.dat"; }
     }
 
+    /// <summary>A round starts soon after everyone is ready and computer players act at once and stay.</summary>
+    public static void Fast(ServerHost s)
+    {
+        s.m_fRoundStart = 0.3f;
+        s.m_fBotAct = 0.1f;
+        s.m_fBotLeave = 600f;
+        s.m_fBotOffline = 600f;
+    }
+
+    /// <summary>The table stays as it is: no round starts and computer players stay.</summary>
+    public static void Quiet(ServerHost s)
+    {
+        s.m_fRoundStart = 600f;
+        s.m_fBotLeave = 600f;
+        s.m_fBotOffline = 600f;
+    }
+
     /// <summary>What the server printed: one line a message taken or sent.</summary>
     public string Log
     {

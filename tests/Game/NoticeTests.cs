@@ -6,17 +6,10 @@ using Xunit;
 
 public class NoticeTests
 {
-    static void Quiet(ServerHost s)
-    {
-        s.m_fRoundStart = 600f;
-        s.m_fBotLeave = 600f;
-        s.m_fBotOffline = 600f;
-    }
-
     [Fact]
     public void APhraseSentComesBackAsTheBubbleAndAnothersIsShownWithItsVoice()
     {
-        using (GameRun run = new GameRun(0, delegate(ServerHost s) { Quiet(s); s.m_fBotChat = 0.3f; }))
+        using (GameRun run = new GameRun(0, delegate(ServerHost s) { GameRun.Quiet(s); s.m_fBotChat = 0.3f; }))
         {
             run.Sit();
             GameObject item = null;
@@ -40,7 +33,7 @@ public class NoticeTests
     public void TheQualityIsKeptAcrossStartsAndAPropUpdateReachesTheBag()
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "NiuNiuTests" + System.Guid.NewGuid().ToString("N"));
-        using (GameRun run = new GameRun(0, Quiet))
+        using (GameRun run = new GameRun(0, GameRun.Quiet))
         {
             run.RunToChipPanel();
             LobbyController.GetInstance().Setting();
@@ -64,7 +57,7 @@ public class NoticeTests
     [InlineData(77, "帐号异常:77")]
     public void AKickShowsItsReasonAndItsClockQuitsAfterAJackpotNotice(int iCode, string strText)
     {
-        using (GameRun run = new GameRun(0, Quiet))
+        using (GameRun run = new GameRun(0, GameRun.Quiet))
         {
             run.Sit();
             run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.cTableNumExtra == 0; });
@@ -82,7 +75,7 @@ public class NoticeTests
     [Fact]
     public void QuittingSendsTheEscapeTellsTheLobbyTheMoneyAndQuits()
     {
-        using (GameRun run = new GameRun(0, Quiet))
+        using (GameRun run = new GameRun(0, GameRun.Quiet))
         {
             run.Sit();
             run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.cTableNumExtra == 0; });

@@ -4,14 +4,6 @@ using Xunit;
 
 public class CrazyRaiseRoundTests
 {
-    static void Fast(ServerHost s)
-    {
-        s.m_fRoundStart = 0.3f;
-        s.m_fBotAct = 0.1f;
-        s.m_fBotLeave = 600f;
-        s.m_fBotOffline = 600f;
-    }
-
     static bool ResultShown()
     {
         ResultPanel result = GameController.GetInstance().ResultPanel;
@@ -21,7 +13,7 @@ public class CrazyRaiseRoundTests
     [Fact]
     public void ARoundPlayedByClicksEndsWithTheMoneyChangeAndContinueStartsTheNext()
     {
-        using (GameRun run = new GameRun(0, Fast))
+        using (GameRun run = new GameRun(0, GameRun.Fast))
         {
             run.Sit();
             FunctionPanel panel = GameController.GetInstance().FunctionPanel;
@@ -54,7 +46,7 @@ public class CrazyRaiseRoundTests
     [Fact]
     public void ThePlayerWhoWaitsIsFoldedByTheBetClock()
     {
-        using (GameRun run = new GameRun(0, Fast))
+        using (GameRun run = new GameRun(0, GameRun.Fast))
         {
             run.Sit();
             //the bet clock folds: the client marks itself and the server broadcasts the fold
@@ -69,7 +61,7 @@ public class CrazyRaiseRoundTests
     [Fact]
     public void APlayerLeftWithTooFewChipsIsToldOfTheBankruptcyAndChoosesChipsAgain()
     {
-        using (GameRun run = new GameRun(0, delegate(ServerHost s) { Fast(s); s.m_iTakePoint = new int[] { 150, 5000, 10000, 20000 }; }))
+        using (GameRun run = new GameRun(0, delegate(ServerHost s) { GameRun.Fast(s); s.m_iTakePoint = new int[] { 150, 5000, 10000, 20000 }; }))
         {
             run.Sit();
             FunctionPanel panel = GameController.GetInstance().FunctionPanel;

@@ -50,6 +50,16 @@ public class WebInterfaceTests
         s.m_fRoundStart = 600f;
     }
 
+    /// <summary>The lobby's account helper in the Game scene, talking to the stand-in's web interface.</summary>
+    static IosAppHelper NewHelper(GameRun run, Calls calls)
+    {
+        run.RunToChipPanel();
+        IosAppHelper helper = new GameObject("IosAppHelper").AddComponent<IosAppHelper>();
+        helper.HttpClient.SetMainHost(run.server.InterfaceUrl);
+        helper.Listener = calls;
+        return helper;
+    }
+
     [Theory]
     [InlineData(true, "")]
     [InlineData(false, "该游戏暂未开放房间")]
@@ -82,11 +92,8 @@ public class WebInterfaceTests
     {
         using (GameRun run = new GameRun(0, Web))
         {
-            run.RunToChipPanel();
             Calls calls = new Calls();
-            IosAppHelper helper = new GameObject("IosAppHelper").AddComponent<IosAppHelper>();
-            helper.HttpClient.SetMainHost(run.server.InterfaceUrl);
-            helper.Listener = calls;
+            IosAppHelper helper = NewHelper(run, calls);
             helper.GameId = 0;
             helper.ClientVersion = 1401;
 
@@ -119,11 +126,8 @@ public class WebInterfaceTests
     {
         using (GameRun run = new GameRun(0, Web))
         {
-            run.RunToChipPanel();
             Calls calls = new Calls();
-            IosAppHelper helper = new GameObject("IosAppHelper").AddComponent<IosAppHelper>();
-            helper.HttpClient.SetMainHost(run.server.InterfaceUrl);
-            helper.Listener = calls;
+            IosAppHelper helper = NewHelper(run, calls);
             helper.RegistAccount("payer", "secret", "");
             run.RunUntil(delegate { return calls.Has("RegOk"); });
 
