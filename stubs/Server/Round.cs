@@ -46,6 +46,7 @@ public partial class ServerHost
 {
     public const int FirstPointLimit = 500;
     public const int MaxWinChips = 50000;
+    public const int JiShuAward = 20;
 
     //seconds: a round starts this long after the table is all ready; computer players act after m_fBotAct;
     //a client that does not answer is taken as folding (or as done) after m_fTimeout
@@ -494,8 +495,16 @@ public partial class ServerHost
         foreach (ServerPlayer p in table.Players())
         {
             if (p.m_bBot || p.m_sSession == null) continue;
-            //too few chips for the next hand: bankrupt
-            res.cKickType = (sbyte)(p.m_iChips < Math.Max(BasePoint, MinChips()) ? NetComm.GameLogic.KickPlayerType.KPT_LACK_MONEY : 0);
+            //too few chips for the next hand: bankrupt; in 疯狂加注 chips that reach the 技术奖 target win the award
+            res.cKickType = 0;
+            res.iCentNum = 0;
+            if (p.m_iChips < MinChips()) res.cKickType = (sbyte)NetComm.GameLogic.KickPlayerType.KPT_LACK_MONEY;
+            else if (m_iRoomType == 0 && p.m_iChips >= MaxWinChips)
+            {
+                res.cKickType = (sbyte)NetComm.GameLogic.KickPlayerType.KPT_NEW_GUEST;
+                res.iCentNum = JiShuAward;
+                p.m_iIntegral += JiShuAward;
+            }
             p.m_bNeedReadySync = true;
             p.m_sSession.Send(237, res);
         }
