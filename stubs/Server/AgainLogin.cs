@@ -20,7 +20,7 @@ public partial class ServerHost
         res.cTableNumExtra = p.m_cSeat;
         res.cPlayerNum = (sbyte)players.Count;
         res.cGameNum = table.m_strGameNum;
-        res.iServerTime = IPAddress.HostToNetworkOrder((int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
+        res.iServerTime = IPAddress.HostToNetworkOrder((int)TimeUtil.GetTimeStamp());
         res.iBasePoint = BasePoint;
         res.iMinPoint = BasePoint;
         res.iMaxPoint = m_iTakePoint[3];
@@ -78,11 +78,7 @@ public partial class ServerHost
         //the round goes on where it waits for this player
         if (m_iRoomType == 0 && r.m_iTurn == p.m_cSeat)
         {
-            PointDemandServerDef demand = new PointDemandServerDef();
-            demand.cTableNumExtra = p.m_cSeat;
-            demand.iMainPoint = r.m_iMainPoint;
-            demand.cIfGameMoney = (sbyte)(p.m_iChips <= r.m_iMainPoint - r.m_iRoundBet[p.m_cSeat] ? 1 : 0);
-            p.m_sSession.Send(72, demand);
+            p.m_sSession.Send(72, Demand(r, p));
         }
         else if (m_iRoomType == 1 && r.m_iBanker < 0 && r.m_iGrab[p.m_cSeat] < 0 && r.m_iBout == 4)
         {

@@ -272,14 +272,20 @@ public partial class ServerHost
         r.m_listToAct.RemoveAt(0);
         r.m_iTurn = seat;
         ServerPlayer p = table.m_pSeats[seat];
-        PointDemandServerDef demand = new PointDemandServerDef();
-        demand.cTableNumExtra = (sbyte)seat;
-        demand.iMainPoint = r.m_iMainPoint;
-        demand.cIfGameMoney = (sbyte)(p.m_iChips <= r.m_iMainPoint - r.m_iRoundBet[seat] ? 1 : 0);
-        Broadcast(table, 72, demand);
+        Broadcast(table, 72, Demand(r, p));
         int token = ++r.m_iToken;
         if (p.m_bBot) After(m_fBotAct, delegate { if (token == r.m_iToken) BotBet(table, seat); });
         else After(m_fTimeout, delegate { if (token == r.m_iToken) Act(table, seat, POKER_ROOM_OPT_TYPE.POKER_ROOM_OPT_FOLD, 0); });
+    }
+
+    /// <summary>It is this player's turn: the round's highest bet, and whether only fold or all-in is left.</summary>
+    static PointDemandServerDef Demand(ServerRound r, ServerPlayer p)
+    {
+        PointDemandServerDef demand = new PointDemandServerDef();
+        demand.cTableNumExtra = p.m_cSeat;
+        demand.iMainPoint = r.m_iMainPoint;
+        demand.cIfGameMoney = (sbyte)(p.m_iChips <= r.m_iMainPoint - r.m_iRoundBet[p.m_cSeat] ? 1 : 0);
+        return demand;
     }
 
     /// <summary>The client's action (22) as ROUNDS.md reads it: the amount, raise flag and all-in flag.</summary>

@@ -103,6 +103,17 @@ public partial class ServerHost
         return ((IPEndPoint)listener.LocalEndpoint).Port;
     }
 
+    /// <summary>127.0.0.1 as the messages carry an address: its bytes in memory order.</summary>
+    static readonly uint LoopbackIP = BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0);
+
+    /// <summary>A message's parts laid out one after the other: message classes through XConvert, bytes as they are.</summary>
+    public static byte[] Join(params object[] parts)
+    {
+        List<byte> bytes = new List<byte>();
+        foreach (object part in parts) bytes.AddRange(part is byte[] ? (byte[])part : Utilities.XConvert.ToByte(part));
+        return bytes.ToArray();
+    }
+
     public void Print(string line)
     {
         lock (m_sLog) m_sLog.WriteLine(line);
@@ -191,7 +202,7 @@ public partial class ServerHost
         CenterServerResDef res = new CenterServerResDef();
         res.iNum = 1;
         ServerInfoDef server = new ServerInfoDef();
-        server.iIP = BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0);
+        server.iIP = LoopbackIP;
         server.sPort = (ushort)m_iGamePort;
         s.Send(240, res, server);
     }

@@ -1,13 +1,11 @@
 // Stand-in for the game's servers: one client socket. It reads framed, crypted messages with the project's own
 // lower packer and cryptor and writes the project's message classes through XConvert and the upper packer.
 using System;
-using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
 using NetComm;
-using Utilities;
 
 public class Session
 {
@@ -70,9 +68,7 @@ public class Session
     /// <summary>Sends a message made of the given parts, laid out one after the other.</summary>
     public void Send(int iType, params object[] parts)
     {
-        List<byte> bytes = new List<byte>();
-        foreach (object part in parts) bytes.AddRange(part is byte[] ? (byte[])part : XConvert.ToByte(part));
-        byte[] msg = bytes.ToArray();
+        byte[] msg = ServerHost.Join(parts);
         CTcpUpperPacker.WriteHead(msg, iType);
         byte[] frame = (byte[])m_sCryptor.EnCrypt(msg);
         m_sHost.Print("[" + Name + "] -> " + iType + " " + Describe(parts));

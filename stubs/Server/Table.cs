@@ -167,7 +167,7 @@ public partial class ServerHost
         res.iMinPoint = IPAddress.HostToNetworkOrder(BasePoint);
         res.iMaxPoint = IPAddress.HostToNetworkOrder(m_iTakePoint[3]);
         res.iBasePoint = IPAddress.HostToNetworkOrder(BasePoint);
-        res.iServerTime = IPAddress.HostToNetworkOrder((int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds);
+        res.iServerTime = IPAddress.HostToNetworkOrder((int)TimeUtil.GetTimeStamp());
         res.iCompeteInfo = IPAddress.HostToNetworkOrder(TableMoney);
         res.iCenterServerID = IPAddress.HostToNetworkOrder(1);
         res.iServerID = IPAddress.HostToNetworkOrder(1);

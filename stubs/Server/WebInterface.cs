@@ -17,7 +17,6 @@ public partial class ServerHost
 {
     class WebAccount
     {
-        public string m_strName;
         public string m_strPasswordMD5;
         public int m_iUserID;
     }
@@ -93,13 +92,6 @@ public partial class ServerHost
         res.iResult = iResult;
         res.szMsgText = strText;
         return XConvert.ToByte(res);
-    }
-
-    static byte[] Join(params object[] parts)
-    {
-        List<byte> bytes = new List<byte>();
-        foreach (object part in parts) bytes.AddRange(part is byte[] ? (byte[])part : XConvert.ToByte(part));
-        return bytes.ToArray();
     }
 
     static byte[] Ok()
@@ -194,7 +186,6 @@ public partial class ServerHost
     void AddAccount(string name, string password)
     {
         WebAccount account = new WebAccount();
-        account.m_strName = name;
         account.m_strPasswordMD5 = StringUtils.StrToMD5(password);
         account.m_iUserID = m_iNextAccountID++;
         m_dictAccounts[name] = account;
@@ -206,7 +197,7 @@ public partial class ServerHost
         if (msg.iReqGameID != m_iGameID) return Error(1, "该游戏暂未开放房间");
         HttpServerInfoDef server = new HttpServerInfoDef();
         server.iGameServerID = 1;
-        server.iGameServerIP = BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0);
+        server.iGameServerIP = LoopbackIP;
         server.iGameServerPort = m_iCentrePort;
         HttpRoomTypeInfoDef roomType = new HttpRoomTypeInfoDef();
         roomType.iRoomTypeID = m_iRoomType == 0 ? 5 : 15;

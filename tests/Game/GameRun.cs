@@ -16,9 +16,6 @@ class GameRun : IDisposable
     public GameRun(int iRoomType, Action<ServerHost> setup = null, bool bLobbyPar = false)
     {
         m_bLobbyPar = bLobbyPar;
-        EngineHost.Reset();
-        //GameInfo is the game's own singleton: a new player process starts with a new one
-        typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         server = new ServerHost(0, 0, iRoomType);
         server.m_sLog = m_sLog;
         if (setup != null) setup(server);
@@ -26,8 +23,11 @@ class GameRun : IDisposable
         StartPlayer();
     }
 
+    /// <summary>A new player process: a fresh engine and a new GameInfo (the game's own singleton).</summary>
     void StartPlayer()
     {
+        EngineHost.Reset();
+        typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Utilities.BootInfoUtils.SetPCBootInfo(new Utilities.PCCmdline());
         PlatformAPIWrapper.CommandLine = "1 127.0.0.1 " + server.m_iCentrePort + " 0 0 0 37522268 2222 0";
         if (m_bLobbyPar)
@@ -44,8 +44,6 @@ class GameRun : IDisposable
     {
         Game.LRGameLogic.sharedInst().CloseServer();
         RunUntil(delegate { return Log.Contains("[game:37522268] closed"); });
-        EngineHost.Reset();
-        typeof(GameInfo).GetField("gameInfo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         StartPlayer();
     }
 
