@@ -152,12 +152,8 @@ public partial class ServerHost
                     return XConvert.ToByte(res);
                 }
             case 40977:
-                {
-                    //no SMS reaches the stand-in: the registration SMS is never received
-                    PhoneRegRes res = new PhoneRegRes();
-                    res.iResult = (int)CKeyWordsConstant.ePhoneRegCode.ePR_SMSSendResDelay;
-                    return XConvert.ToByte(res);
-                }
+                //no SMS reaches the stand-in: the registration SMS is never received (the error form the client reads first)
+                return Error((int)CKeyWordsConstant.ePhoneRegCode.ePR_SMSSendResDelay, "尚未收到注册短信");
             case 40981:
                 {
                     ChargeCheckMsgDef msg = XConvert.ToObject<ChargeCheckMsgDef>(data);

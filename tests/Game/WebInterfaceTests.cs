@@ -38,7 +38,7 @@ public class WebInterfaceTests
         public void OnPhoneRegSmsSendOk() { Add("PhoneRegSmsSendOk"); }
         public void OnPhoneRegSmsSendFailed(int iFailed) { Add("PhoneRegSmsSendFailed " + iFailed); }
         public void OnPhoneRegOk(string strUserName, string strPasswd) { Add("PhoneRegOk"); }
-        public void OnPhoneRegFailed(int iFailed, string strFailed) { Add("PhoneRegFailed " + iFailed); }
+        public void OnPhoneRegFailed(int iFailed, string strFailed) { Add("PhoneRegFailed " + iFailed + " " + strFailed); }
         public void notifyChargeFailed(ChinaUnicomChargeError errorInfo, string errorString) { Add("ChargeFailed " + errorInfo); }
         public bool notifyOrderStepSucceed(string phoneNum, string phoneContent) { Add("Order " + phoneNum); return true; }
         public void notifyChargeSucceed(GameRefreshUserDataRes msg) { Add("ChargeSucceed " + msg.iMoney); }
@@ -118,6 +118,32 @@ public class WebInterfaceTests
             run.server.Command("notice 维护中");
             helper.CheckUpdate();
             run.RunUntil(delegate { return calls.Has("VersionDisabled 维护中"); });
+        }
+    }
+
+    [Fact]
+    public void PhoneRegistrationStopsWithoutSmsAndWithSmsPollsUntilItFails()
+    {
+        using (GameRun run = new GameRun(0, Web))
+        {
+            Calls calls = new Calls();
+            IosAppHelper helper = NewHelper(run, calls);
+            helper.PhoneRegistAccount("13800000000");
+            run.RunUntil(delegate { return calls.Has("PhoneRegSmsSendFailed 3"); });
+            Assert.DoesNotContain("[web] <- 40977", run.Log);
+
+            PlatformAPIWrapper.AllowSMS = true;
+            try
+            {
+                helper.PhoneRegistAccount("13800000000");
+                run.RunUntil(delegate { return calls.Has("PhoneRegFailed 2 抱歉, 注册失败!"); });
+                Assert.True(calls.Has("PhoneRegSmsSendOk"));
+                Assert.Equal(8, run.Log.Split(new string[] { "[web] <- 40977 " }, StringSplitOptions.None).Length - 1);
+            }
+            finally
+            {
+                PlatformAPIWrapper.AllowSMS = false;
+            }
         }
     }
 
