@@ -65,4 +65,20 @@ public class AssetLoadingTests
             Assert.StartsWith("GET /remote/tex.asset?weirdVersion=", peer.requestLines[0]);
         }
     }
+
+    [Fact]
+    public void LoadAllLoadsEveryBundleUnderStreamingAssetsAndALaterLoadGivesTheSameObject()
+    {
+        EngineHost.Reset();
+        PlatformAPIWrapper.CommandLine = null;
+        PlayerHost.RegisterScenes();
+        EngineHost.LoadScene("Game");
+        StreamingAssets.GetInstance().LoadAll();
+        foreach (string file in Directory.GetFiles(Streaming, "*.asset", SearchOption.AllDirectories))
+        {
+            Assert.True(AssetsManage.ContainsKey(file.Substring(Streaming.Length + 1).Replace('\\', '/')), file);
+        }
+        Object clip = AssetsManage.GetAssets("Sounds/Effect/women_Cardtype_-1.asset");
+        Assert.Same(clip, StreamingAssets.GetInstance().Load("Sounds/Effect/women_Cardtype_-1.asset"));
+    }
 }
