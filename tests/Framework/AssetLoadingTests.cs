@@ -16,15 +16,30 @@ public class AssetLoadingTests
         TextAsset config = (TextAsset)resources.LoadAssetSync("Configs/chip_pos.txt");
         Assert.Contains("chip_value_1=100", config.text);
         Assert.Same(config, resources.LoadAssetSync("Configs/chip_pos"));
+        resources.UnloadAsset("Configs/chip_pos.txt");
+        Assert.NotSame(config, resources.LoadAssetSync("Configs/chip_pos"));
 
         AssetBundleSyncLoader bundles = new GameObject("bundles").AddComponent<AssetBundleSyncLoader>();
         bundles.SetBasePath(Streaming);
         GameObject chip = (GameObject)bundles.LoadAssetSync("Models/Game/chip");
         Assert.Equal("chip", chip.name);
         Assert.NotNull(chip.GetComponent<Chip>());
+        Assert.Same(chip, bundles.LoadAssetSync("Models/Game/chip"));
+        bundles.UnloadAsset("Models/Game/chip");
+        Assert.NotSame(chip, bundles.LoadAssetSync("Models/Game/chip"));
         Assert.Equal(2f, ((AudioClip)bundles.LoadAssetSync("Sounds/Effect/pochan.asset")).length);
         Assert.Null(bundles.LoadAssetSync("Models/Game/none"));
         Assert.Equal(File.ReadAllBytes(Streaming + "/../Resources/Configs/url.txt"), bundles.LoadByteSync("../Resources/Configs/url.txt"));
+
+        //a text bundle's bytes under the base path, kept for the next call
+        string dir = Path.Combine(Path.GetTempPath(), "NiuNiuBundles" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "notes.asset"), "TextAsset\nhello");
+        AssetBundleSyncLoader texts = new GameObject("texts").AddComponent<AssetBundleSyncLoader>();
+        texts.SetBasePath(dir);
+        byte[] notes = texts.LoadByteSync("notes");
+        Assert.Equal("hello", System.Text.Encoding.UTF8.GetString(notes));
+        Assert.Same(notes, texts.LoadByteSync("notes"));
     }
 
     [Fact]
@@ -39,6 +54,8 @@ public class AssetLoadingTests
         loader.LoadAsync("Sounds/Effect/chips", keep);
         loader.LoadAsync("Models/UI/selectChip", keep);
         loader.LoadAsync("Models/UI/none", keep);
+        for (int i = 0; i < 50 && got.Count == 0; i++) EngineHost.Step(0.1f);
+        Assert.Single(got);
         EngineHost.Run(1f, 0.1f);
         Assert.Equal(0.4f, ((AudioClip)got["Sounds/Effect/chips"]).length);
         Assert.NotNull(((GameObject)got["Models/UI/selectChip"]).GetComponent<SelectChips>());
@@ -63,6 +80,18 @@ public class AssetLoadingTests
             }
             Assert.IsAssignableFrom<Texture>(got[peer.Url + "/remote/tex.asset"]);
             Assert.StartsWith("GET /remote/tex.asset?weirdVersion=", peer.requestLines[0]);
+
+            //a failed download comes back with no data
+            bool back = false;
+            byte[] data = null;
+            loader.LoadAsync("http://127.0.0.1:" + TcpPeer.ClosedPort() + "/remote/none.asset", delegate(string path, AssetContent content) { back = true; data = content.GetBytes(); return true; });
+            for (int i = 0; i < 200 && !back; i++)
+            {
+                EngineHost.Step(0.1f);
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.True(back);
+            Assert.Null(data);
         }
     }
 

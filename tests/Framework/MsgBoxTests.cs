@@ -29,5 +29,11 @@ public class MsgBoxTests
         Assert.Equal(new[] { "ok1", "cancel2" }, clicked.ToArray());
         Assert.False(box.IsVisible());
         Assert.False(box.gameObject.activeSelf);
+
+        //a box whose clock ran out with nothing queued is not clicked again
+        MsgBox plain = new GameObject("MsgBox").AddComponent<MsgBox>();
+        plain.Show("third", delegate { clicked.Add("ok3"); }, null, false, 1);
+        EngineHost.Run(3f, 0.1f);
+        Assert.Equal(new[] { "ok1", "cancel2", "ok3" }, clicked.ToArray());
     }
 }

@@ -40,6 +40,18 @@ public class SoundTests
         Assert.Equal(1f, music.volume);
         Assert.True(music.loop);
 
+        //below full volume a fade ends at the monitor's volume, and a play in mid-fade is heard at it
+        SoundPlayer.sharedInst().GetBackground().SetVolume(0.5f);
+        SoundPlayer.FadeBackground(a, true, 1f);
+        EngineHost.Run(1.3f, 0.1f);
+        Assert.Same(a, music.clip);
+        Assert.Equal(0.5f, music.volume);
+        SoundPlayer.FadeBackground(b, true, 1f);
+        EngineHost.Step(0.1f);
+        EngineHost.Step(0.1f);
+        SoundPlayer.PlayBackground(c, true);
+        Assert.Equal(0.5f, music.volume);
+
         SoundPlayer.PlayEffect(b);
         Assert.NotNull(GameObject.Find("One shot audio"));
         EngineHost.Run(1.1f, 0.1f);

@@ -161,13 +161,13 @@ public class HttpClientTests
     public void SimpleHttpReadsChunkedRepliesAndFollowsRedirects()
     {
         using (HttpPeer target = new HttpPeer((line, body) =>
-            "HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n5\r\nhello\r\n6\r\n world\r\n0\r\n\r\n"))
+            "HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n7\r\nhello\r\n\r\n6\r\n world\r\n0\r\n\r\n"))
         using (HttpPeer moved = new HttpPeer((line, body) => "HTTP/1.1 302 Found\r\nLocation: " + target.Url + "/new\r\n\r\n"))
         {
             CSimpleHttp http = new CSimpleHttp();
             byte[] bytes = http.SyncVisit(moved.Url + "/old");
             Assert.Null(http.error);
-            Assert.Equal("hello world", Encoding.UTF8.GetString(bytes));
+            Assert.Equal("hello\r\n world", Encoding.UTF8.GetString(bytes));
             Assert.Equal("GET /new HTTP/1.1", target.requestLines[0]);
 
             CSimpleHttp post = new CSimpleHttp();
@@ -176,8 +176,19 @@ public class HttpClientTests
             post.AsyncVisit(target.Url + "/form");
             DateTime end = DateTime.Now.AddSeconds(10);
             while (!post.isDone && DateTime.Now < end) Thread.Sleep(10);
-            Assert.Equal("hello world", post.text);
+            Assert.Equal("hello\r\n world", post.text);
             Assert.Equal("a=1", target.bodies[1]);
+        }
+
+        //a server that closes without a byte ends the request too
+        using (HttpPeer silent = new HttpPeer((line, body) => ""))
+        {
+            CSimpleHttp http = new CSimpleHttp();
+            http.AsyncVisit(silent.Url + "/none");
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!http.isDone && DateTime.Now < end) Thread.Sleep(10);
+            Assert.True(http.isDone);
+            Assert.Null(http.bytes);
         }
     }
 }

@@ -103,6 +103,7 @@ namespace UIComm
         private void _fetchNewRequest()
         {
             if (m_listAllRequest.Count == 0) {
+                m_sConfig = null;
                 CallVisible(false);
                 return;
             }

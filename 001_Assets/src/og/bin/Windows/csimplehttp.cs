@@ -144,6 +144,7 @@ namespace NetComm
                 {
                     stream.Close();
                     m_sTcpClient.Close();
+                    m_bIsDone = true;
                     return null;
                 }
 
@@ -248,7 +249,9 @@ namespace NetComm
                     int iChunkSize = int.Parse(match.Value, NumberStyles.AllowHexSpecifier);
                     if (iChunkSize > 0)
                     {
-                        szData += reader.ReadLine();
+                        char[] chunk = new char[iChunkSize];
+                        szData += new string(chunk, 0, reader.ReadBlock(chunk, 0, iChunkSize));
+                        reader.ReadLine();
                     }
                 }
                 catch (Exception ex)

@@ -60,6 +60,7 @@ namespace NetComm
 
             m_sExceptCatched = null;
             var client = new TcpClient();
+            m_sConnecting = client;
             client.BeginConnect(getHostIp(ip), port, ConnectCallback, client);
 
             Thread.Sleep(50);
@@ -84,6 +85,9 @@ namespace NetComm
         /// <param name="asyncresult"></param>
         private static void ConnectCallback(IAsyncResult asyncresult)
         {
+            // 超时后才到的旧回调不影响当前的连接
+            if (asyncresult.AsyncState != m_sConnecting)
+                return;
             try
             {
                 // mark as not succeed
@@ -109,6 +113,7 @@ namespace NetComm
         }
 
         private static bool m_bConnectOk = false;
+        private static TcpClient m_sConnecting;
         private static readonly ManualResetEvent m_sTimeEvent = new ManualResetEvent(false);
 
         #endregion

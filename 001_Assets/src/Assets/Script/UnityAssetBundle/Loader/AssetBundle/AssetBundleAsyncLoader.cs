@@ -137,7 +137,7 @@ public class AssetBundleAsyncLoader : AssetBundleBaseLoader, IAssetAsyncLoader {
             return;
         }
 
-        for( int i = m_sBundlePending.Count-1; i >= 0; --i ) {
+        for( int i = m_sBundlePending.Count-1; i >= 0 && m_sBundleLoading.Count < m_iConcurrentCount; --i ) {
             AssetContent item = GenAssetContent();
             item.SetReqPath(m_sBundlePending[i]);
             item.SetModifiedPath(PathTool.ConcatDir(m_strBasePath, AddExtName(m_sBundlePending[i])));

@@ -33,13 +33,14 @@ public class AssetBundleSyncLoader : AssetBundleBaseLoader, IAssetSyncLoader {
 
     public byte[] LoadByteSync(string strPath)
     {
+        string strAsset = strPath;
         strPath = PathTool.ConcatDir(m_strBasePath, AddExtName(strPath));
         if( IsAssetBundle(strPath) ) {
             if( m_sBundleLoaded.ContainsKey(strPath) ) {
                 return m_sBundleLoaded[strPath].bytes;
             }
 
-            TextAsset asset = LoadAssetSync(strPath) as TextAsset;
+            TextAsset asset = LoadAssetSync(strAsset) as TextAsset;
             if( asset == null ) {
                 return null;
             }
@@ -127,6 +128,7 @@ public class AssetBundleSyncLoader : AssetBundleBaseLoader, IAssetSyncLoader {
 
     public void UnloadAsset(string strPath)
     {
+        strPath = PathTool.ConcatDir(m_strBasePath, AddExtName(strPath));
         if( !m_sBundleLoaded.ContainsKey(strPath) ) {
             return;
         }

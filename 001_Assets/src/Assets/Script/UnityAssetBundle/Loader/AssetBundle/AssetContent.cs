@@ -171,6 +171,12 @@ public class AssetContent {
         while( !m_sRemoteData.isDone ) {
             yield return m_sRemoteData.progress;
         }
+        if( m_sRemoteData.error != null ) {
+            m_sRemoteData.Dispose();
+            m_sRemoteData = null;
+            m_eLoadStatus = LoadStatus.LOADED;
+            yield break;
+        }
 
         byte[] decrypt = Decryt(m_sRemoteData.bytes);
         if ( decrypt != m_sRemoteData.bytes ) {

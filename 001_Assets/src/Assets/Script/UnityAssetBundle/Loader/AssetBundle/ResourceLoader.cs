@@ -53,6 +53,9 @@ public class ResourceLoader : MonoBehaviour, IAssetSyncLoader {
     public void UnloadAsset(string strPath)
     {
         strPath = PathTool.ConcatDir(m_strBasePath, strPath);
+        if( Path.HasExtension(strPath) ) {
+            strPath = PathTool.ConcatDir(Path.GetDirectoryName(strPath), Path.GetFileNameWithoutExtension(strPath));
+        }
         if( m_sResources.ContainsKey(strPath) ) {
             m_sResources.Remove(strPath);
         }

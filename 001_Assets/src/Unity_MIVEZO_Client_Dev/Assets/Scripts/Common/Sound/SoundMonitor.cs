@@ -97,6 +97,7 @@ namespace SoundComm
 			if( m_ePlayStatus != PlayStatus.STOP )
 			{
 				StopAllCoroutines();
+				m_pSource.volume = m_fVolume;
 				_setStatus(PlayStatus.STOP);
 				_notifyPlayStop(true);
 			}
@@ -121,6 +122,7 @@ namespace SoundComm
 			}
 
 			StopAllCoroutines();
+			m_pSource.volume = m_fVolume;
 			_playIgnoreStatus(clip, bLoop);
 			_setStatus(PlayStatus.PLAY);
 		}
@@ -147,7 +149,7 @@ namespace SoundComm
                             while (i >= end - start)
                             {
                                 i += step * Time.deltaTime;
-                                m_pSource.volume = Mathf.Lerp(start, end, -i);
+                                m_pSource.volume = Mathf.Lerp(start, end, i / (end - start));
                                 Debug.Log("volume down: " + m_pSource.volume);
                                 yield return i;
                             }
@@ -169,7 +171,7 @@ namespace SoundComm
 						while( i <= end - start )
 						{
 							i += step * Time.deltaTime;
-							m_pSource.volume = Mathf.Lerp(start, end, i);
+							m_pSource.volume = Mathf.Lerp(start, end, i / (end - start));
 							Debug.Log("volume up: " + m_pSource.volume);
 							
 							yield return i;
