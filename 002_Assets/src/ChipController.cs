@@ -351,7 +351,7 @@ public class ChipController : MonoBehaviour
 	private float PassHandler(string mKey)
 	{
 		float passTime = 0f;
-		foreach (string key in objChipList.Keys)
+		foreach (string key in new List<string>(objChipList.Keys))
 		{
 			if (key.IndexOf(mKey) == -1)
 			{
@@ -810,6 +810,8 @@ public class ChipController : MonoBehaviour
 			GameObject.DestroyObject(going);
 			going = null;
 		}
+		allChipsList.Clear();
+		InitAllBetChips();
 	}
 	#region 自己输的筹码结束动画
 	/// <summary>
@@ -1650,6 +1652,7 @@ public class ChipController : MonoBehaviour
 						return;
 					}
 					moneyList[i - 1] += moneyList[i] * 10;
+					moneyList[i] = 0;
 				}
 			}
 		}

@@ -65,6 +65,11 @@ namespace UnityEngine
             if (!IsNull(obj)) EngineHost.DestroyLater(obj, t);
         }
 
+        public static void DestroyImmediate(Object obj)
+        {
+            if (!IsNull(obj)) EngineHost.DestroyNow(obj);
+        }
+
         public static void DestroyObject(Object obj)
         {
             Destroy(obj, 0f);

@@ -36,7 +36,7 @@ public class AssetUpdateTests
     }
 
     [Fact]
-    public void ChangedFilesAreDownloadedTheListenerToldAndFilesDatReplacedAndAMissingOneFails()
+    public void ChangedFilesAreDownloadedTheListenerToldAndFilesDatReplacedOnceNoneFails()
     {
         EngineHost.Reset();
         string local = Path.Combine(Path.GetTempPath(), "NiuNiuUpdate" + System.Guid.NewGuid().ToString("N"));
@@ -53,6 +53,7 @@ public class AssetUpdateTests
         }))
         {
             AssetUpdater updater = new GameObject("updater").AddComponent<AssetUpdater>();
+            updater.MaxDownload = 2;
             Listener listener = new Listener();
             updater.AddListener(listener);
             updater.RemoteRoot = peer.Url;
@@ -69,8 +70,20 @@ public class AssetUpdateTests
             Assert.Equal("new a", File.ReadAllText(Path.Combine(local, "a.txt")));
             Assert.Equal("c", File.ReadAllText(Path.Combine(local, "c.txt")));
             Assert.False(File.Exists(Path.Combine(local, "d.txt")));
-            Assert.Equal(remoteList, File.ReadAllText(Path.Combine(local, "files.dat")));
             Assert.DoesNotContain("/b.txt", string.Join("\n", peer.requestLines));
+
+            //d failed: files.dat stays as it was, so the next update fetches it again
+            Assert.Equal("a.txt " + Md5("old a") + "\r\nb.txt " + Md5("b"), File.ReadAllText(Path.Combine(local, "files.dat")));
+            remote["/d.txt"] = "d";
+            listener.calls.Clear();
+            updater.StartDiffer();
+            for (int i = 0; i < 300 && !listener.calls.Contains("all"); i++)
+            {
+                EngineHost.Step(0.1f);
+                System.Threading.Thread.Sleep(10);
+            }
+            Assert.Equal("d", File.ReadAllText(Path.Combine(local, "d.txt")));
+            Assert.Equal(remoteList, File.ReadAllText(Path.Combine(local, "files.dat")));
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Utilities;
 using Xunit;
@@ -23,6 +25,29 @@ public class EffectTests
         anim.Play((int)PlayerAnimType.PAT_IDLE, true);
         EngineHost.Run(0.5f, 0.05f);
         Assert.False(ended);
+
+        //a head with no frames for the action ends it at once and goes on quietly
+        GameObject stranger = new GameObject("stranger");
+        stranger.SetActive(false);
+        stranger.AddComponent<UISprite>();
+        SpriteAnim none = stranger.AddComponent<SpriteAnim>();
+        none.mPlayerHead = 9;
+        stranger.SetActive(true);
+        none.RegesitActionEnd(delegate { ended = true; });
+        none.Play((int)PlayerAnimType.PAT_WIN, false);
+        Assert.True(ended);
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            EngineHost.Run(0.2f, 0.05f);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", output.ToString());
 
         GameObject water = new GameObject("water");
         MeshRenderer mesh = water.AddComponent<MeshRenderer>();
@@ -68,5 +93,13 @@ public class EffectTests
         Assert.True(effect.anim["shine"].enabled);
         effect.objTarget.SendMessage("OnHover", false);
         Assert.False(effect.objEffect.activeSelf);
+
+        //a countdown set again after it started ticks once a second
+        Countdown countdown = new GameObject("countdown").AddComponent<Countdown>();
+        countdown.countdownLabel = countdown.gameObject.AddComponent<UILabel>();
+        EngineHost.Step(0.1f);
+        countdown.Init(0, 10);
+        EngineHost.Run(3.05f, 0.1f);
+        Assert.Equal("7", countdown.countdownLabel.text);
     }
 }

@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Utilities;
 using Xunit;
@@ -22,9 +24,25 @@ public class PrefsTests
         FilePrefs.SetVector3(file, "pos", new Vector3(1, 2.5f, 3));
         FilePrefs.SetInt(file, "count", 7);
         FilePrefs.SetString(file, "url", "http://a/b?v=1");
+        FilePrefs.SetString(file, "name", "Li Lei");
         Assert.Equal(new Vector3(1, 2.5f, 3), FilePrefs.GetVector3(file, "pos"));
         Assert.Equal("http://a/b?v=1", FilePrefs.GetString(file, "url"));
-        Assert.Equal(new[] { "pos = 1,2.5,3", "count = 7", "url = http://a/b?v=1" }, File.ReadAllLines(file));
+        Assert.Equal(new[] { "pos = 1,2.5,3", "count = 7", "url = http://a/b?v=1", "name = Li Lei" }, File.ReadAllLines(file));
+        //the file read back as a new start reads it
+        File.Copy(file, file + ".copy");
+        Assert.Equal("Li Lei", FilePrefs.GetString(file + ".copy", "name"));
+        Assert.Equal(7, FilePrefs.GetInt(file + ".copy", "count"));
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            FilePrefs.SetVector3(file, "pos", new Vector3(1, 2.5f, 3));
+            Assert.Equal(new Vector3(1, 2.5f, 3), FilePrefs.GetVector3(file, "pos"));
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
         FilePrefs.DeleteKey(file, "count");
         Assert.Equal(0, FilePrefs.GetInt(file, "count"));
 

@@ -73,6 +73,26 @@ public class NoticeTests
     }
 
     [Fact]
+    public void BullNoticesShowOneAfterTheOther()
+    {
+        using (GameRun run = new GameRun(0, GameRun.Quiet))
+        {
+            run.Sit();
+            run.RunUntil(delegate { return GameInfo.GetInstance().m_SelfPlayerNode.cTableNumExtra == 0; });
+            run.server.Command("bull 第一条");
+            run.server.Command("bull 第二条");
+            foreach (string text in new[] { "第一条", "第二条" })
+            {
+                run.RunUntil(delegate
+                {
+                    GameObject bull = GameObject.Find("objPrefabBull(Clone)");
+                    return bull != null && bull.GetComponent<Bull>().bullContentLabel.text == text;
+                });
+            }
+        }
+    }
+
+    [Fact]
     public void QuittingSendsTheEscapeTellsTheLobbyTheMoneyAndQuits()
     {
         using (GameRun run = new GameRun(0, GameRun.Quiet))

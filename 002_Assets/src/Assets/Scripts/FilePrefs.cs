@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 public class FilePrefs {
 
@@ -46,7 +47,7 @@ public class FilePrefs {
 		{	
 			string[] vector3 = list[path][key].Split(',');
 			if(vector3.Length == 3)
-				return new Vector3(float.Parse(vector3[0]),float.Parse(vector3[1]),float.Parse(vector3[2]));
+				return new Vector3(float.Parse(vector3[0],CultureInfo.InvariantCulture),float.Parse(vector3[1],CultureInfo.InvariantCulture),float.Parse(vector3[2],CultureInfo.InvariantCulture));
 			else
 				return Vector3.zero;
 		}
@@ -60,7 +61,7 @@ public class FilePrefs {
 		{
 			string[] vector2 = list[path][key].Split(',');
 			if(vector2.Length == 2)
-				return new Vector2(float.Parse(vector2[0]),float.Parse(vector2[1]));
+				return new Vector2(float.Parse(vector2[0],CultureInfo.InvariantCulture),float.Parse(vector2[1],CultureInfo.InvariantCulture));
 			else
 				return Vector2.zero;
 		}
@@ -108,9 +109,9 @@ public class FilePrefs {
 	public static void SetVector3(string path,string key,Vector3 value)
 	{
 		if(HasKey(path,key))
-			list[path][key] = value.x + "," + value.y + "," + value.z;
+			list[path][key] = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", value.x, value.y, value.z);
 		else
-			list[path].Add(key,value.x + "," + value.y + "," + value.z);
+			list[path].Add(key,string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", value.x, value.y, value.z));
 		
 		Write (path);
 	}
@@ -118,9 +119,9 @@ public class FilePrefs {
 	public static void SetVector2(string path,string key,Vector2 value)
 	{
 		if(HasKey(path,key))
-			list[path][key] = value.x + "," + value.y;
+			list[path][key] = string.Format(CultureInfo.InvariantCulture, "{0},{1}", value.x, value.y);
 		else
-			list[path].Add(key,value.x + "," + value.y);
+			list[path].Add(key,string.Format(CultureInfo.InvariantCulture, "{0},{1}", value.x, value.y));
 		
 		Write (path);
 	}
@@ -139,14 +140,14 @@ public class FilePrefs {
 		string line = string.Empty;
 		while ((line = lines.ReadLine()) != null)
 		{
-			line = line.Replace ('\n',' ').Replace ('\r',' ').Replace (" ",string.Empty);
+			line = line.Replace ('\n',' ').Replace ('\r',' ');
 			string[] value = line.Split('=');
 			if(value.Length == 1)
-				list[path].Add(value[0],string.Empty);
+				list[path][value[0].Trim()] = string.Empty;
 			else if(value.Length == 2)
-				list[path].Add(value[0],value[1]);
+				list[path][value[0].Trim()] = value[1].Trim();
 			else
-				list[path].Add(value[0],line.Substring(line.IndexOf('=')+1));
+				list[path][value[0].Trim()] = line.Substring(line.IndexOf('=')+1).Trim();
 		}
 		lines.Close ();
 		lines.Dispose ();

@@ -26,6 +26,7 @@ public class Prop : MonoBehaviour
 
 	public void UpdateNum(int iNum)
 	{
+		this.iNum = iNum;
 		numLabel.text = iNum.ToString();
 	}
 

@@ -97,7 +97,7 @@ public class SpriteAnim : MonoBehaviour
 
     public void Play(int iActionID, bool bLoop = false)
     {
-        mSpriteNames = mActions[iActionID];
+        mSpriteNames = mActions[iActionID] ?? new List<string>();
 
         if (mSpriteNames == null 
             || mSpriteNames.Count <= 0)
@@ -125,7 +125,7 @@ public class SpriteAnim : MonoBehaviour
 
     void Update()
     {
-        if (mActive && mSpriteNames.Count > 1 && Application.isPlaying && mFPS > 0f)
+        if (mActive && mSpriteNames.Count > 0 && Application.isPlaying && mFPS > 0f)
         {
             mDelta += RealTime.deltaTime;
             float rate = 1f / mFPS;

@@ -5,10 +5,10 @@ public class AutoDestroy : MonoBehaviour
     public float destroyTime = 5.0f;
     void Start()
     {
-        Invoke("OnDestroy", destroyTime);
+        Invoke("DestroySelf", destroyTime);
     }
 
-    void OnDestroy()
+    void DestroySelf()
     {
         CancelInvoke();
         gameObject.transform.parent = null;

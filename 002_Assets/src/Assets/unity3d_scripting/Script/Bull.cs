@@ -9,7 +9,7 @@ public class Bull : MonoBehaviour
 	{
 		bullContentLabel.text = bullContent;
 		MoveTo(331);
-		Invoke("OnDestroy", 8.0f);
+		Invoke("RemoveBull", 8.0f);
 	}
 
     public IEnumerator roll()
@@ -27,10 +27,10 @@ public class Bull : MonoBehaviour
 		iTween.MoveTo(gameObject, iTween.Hash("y", y,"islocal",true,"time",0.2f,"easetype",iTween.EaseType.linear));
 	}
 	
-	public void OnDestroy() 
+	public void RemoveBull() 
 	{
 		gameObject.transform.parent = null;
-		GameObject.DestroyObject(gameObject);
+		GameObject.DestroyImmediate(gameObject);
 		GameController.GetInstance().AddGameBull();
 	}
 }

@@ -41,6 +41,7 @@ public class ButtonSprite : MonoBehaviour
 		else
 		{
 			numLabel.text = temp.ToString();
+			numLabel.gameObject.SetActive(true);
 		}
 		sprite.MakePixelPerfect();
 	}

@@ -19,6 +19,7 @@ public class Countdown : MonoBehaviour
 
         if(iType == 0)
         {
+            CancelInvoke("HandleCountdown");
             InvokeRepeating("HandleCountdown", 1, 1);
         }
 		

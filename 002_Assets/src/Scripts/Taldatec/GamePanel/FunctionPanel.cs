@@ -331,7 +331,7 @@ public class FunctionPanel : MonoBehaviour
 		handCards += GameInfo.GetInstance().m_SelfPlayerNode.iWinNum;
 		handCards += GameInfo.GetInstance().m_SelfPlayerNode.iLostNum;
     	int guidNum = ResourcesPrefs.GetInt("Configs/function","guid_num");
-    	if(handCards > guidNum)
+    	if(handCards >= guidNum)
     	{
     		RemoveGuid();
     		return;
@@ -1105,7 +1105,7 @@ public class FunctionPanel : MonoBehaviour
 		ClickJiheHandler(objJihe.gameObject,true);
 		SoundFactory.GetInstance().Play(SoundFactory.ITEMCAMERA);
 		
-		Application.CaptureScreenshot(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory)+"//斗牛_v1.1.0 _"+GameInfo.GetInstance().m_SelfPlayerNode.szNickName+"_"+GameInfo.GetInstance().m_TableItem.szGameNum.TrimEnd('\0')+".jpg");
+		Application.CaptureScreenshot(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory)+"//斗牛_v1.1.0 _"+string.Join("_", (GameInfo.GetInstance().m_SelfPlayerNode.szNickName+"_"+GameInfo.GetInstance().m_TableItem.szGameNum.TrimEnd('\0')).Split(System.IO.Path.GetInvalidFileNameChars()))+".jpg");
 	}
 	
 	private void HoverCameraHandler(GameObject go,bool state)

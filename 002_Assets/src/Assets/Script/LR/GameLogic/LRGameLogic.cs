@@ -457,9 +457,9 @@ namespace Game
             LockMsg(false);
 			if (roomInfoDef.bIsAgainLogin == 1)
 				return;
-			NGUILogger.Log("m_SelfPlayerNode.iBuffA1 == AppInfo.m_iMinPoint",m_SelfPlayerNode.iBuffA1,AppInfo.m_iBasePoint);
 			if (null != m_SelfPlayerNode)
 			{
+				NGUILogger.Log("m_SelfPlayerNode.iBuffA1 == AppInfo.m_iMinPoint",m_SelfPlayerNode.iBuffA1,AppInfo.m_iBasePoint);
 				NGUILogger.Log("m_SelfPlayerNode.iBuffA2",m_SelfPlayerNode.iBuffA2);
 				if (m_SelfPlayerNode.iBuffA2 < m_SelfPlayerNode.iMoney
                 && m_SelfPlayerNode.iBuffA2 != 0

@@ -94,10 +94,10 @@ namespace AssetUpdate
 
         protected bool readNewMD5File( bool bNew )
         {
+            FileStream fs = null;
             try
             {
                 Dictionary<string, UpdateMD5Info> dict = null; 
-                FileStream fs = null;
                 if( bNew )
                 {
                     m_mapNewMD5Content = new Dictionary<string, UpdateMD5Info>();
@@ -116,7 +116,7 @@ namespace AssetUpdate
                     {
                         byte[] data = new byte[fs.Length];
                         fs.Read(data, 0, data.Length);
-                        string content = Encoding.Default.GetString(data);
+                        string content = Encoding.UTF8.GetString(data);
                         string[] lines = content.Split(new string[] { "\r\n" }, StringSplitOptions.None);
                         foreach (string line in lines)
                         {
@@ -152,6 +152,10 @@ namespace AssetUpdate
             catch (Exception ex)
             {
                 Debug.LogError("readMD5File: " + ex.Message + " " + ex.GetType());
+                if (fs != null)
+                {
+                    fs.Close();
+                }
                 // for patch, old md5 file may not be exist.
                 if (!bNew)
                 {

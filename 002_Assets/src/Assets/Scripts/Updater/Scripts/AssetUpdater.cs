@@ -45,6 +45,8 @@ namespace AssetUpdate
 
         protected int m_iMaxDownload = 1;
 
+        protected bool m_bDownloadFailed = false;
+
         protected List<DownloadInfo> m_pFileDownloading = new List<DownloadInfo>();
         
         protected List<ToDownloadInfo> m_pFileToDownload = new List<ToDownloadInfo>();
@@ -59,6 +61,7 @@ namespace AssetUpdate
         //main process below
         public void StartDiffer()
         {
+            m_bDownloadFailed = false;
             string remoteMD5Path = PathTool.CorrectSeparator(PathTool.ConcatDir(m_strRemoteRoot, m_strMD5Name));
             string localMD5Path = PathTool.CorrectSeparator(PathTool.ConcatDir(m_strLocalRoot, m_strMD5Name + ".new"));
             DownloadFile(remoteMD5Path, localMD5Path, DownloadFileType.MD5_FILE);
@@ -86,6 +89,7 @@ namespace AssetUpdate
                 Logger.Log("DownloadFile1:" + e.Message);
                 downloadItem.errorType = DownloadErrorType.SOCKET_ERROR;
                 downloadItem.downloadOver = true;
+                m_pFileDownloading.Add(downloadItem);
             }
         }
 
@@ -167,6 +171,11 @@ namespace AssetUpdate
             if (download.fileType == DownloadFileType.MD5_FILE)
             {
                 onMD5Downloaded(download);
+            }
+
+            if (download.errorType != DownloadErrorType.OK)
+            {
+                m_bDownloadFailed = true;
             }
         }
 
@@ -254,11 +263,15 @@ namespace AssetUpdate
                     DownloadFile(m_pFileToDownload[0].remotePath, m_pFileToDownload[0].localPath, DownloadFileType.COMMON_FILE);
                     m_pFileToDownload.RemoveAt(0);
                 }
-                else if (m_pFileToDownload.Count == 0)
+                else if (m_pFileToDownload.Count == 0 && m_pFileDownloading.Count == 0)
                 {
                     string orgMD5File = PathTool.CorrectSeparator(PathTool.ConcatDir(m_strLocalRoot, m_strMD5Name));
                     string newMD5File = orgMD5File + ".new";
-                    FileMove(newMD5File, orgMD5File);
+                    //有文件下载失败时保留旧的列表, 下次更新再取
+                    if (!m_bDownloadFailed)
+                    {
+                        FileMove(newMD5File, orgMD5File);
+                    }
 
                     fireAllFinished();
 

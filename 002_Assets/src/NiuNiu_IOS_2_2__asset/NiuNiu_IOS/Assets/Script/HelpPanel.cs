@@ -36,7 +36,10 @@ public class HelpPanel : MonoBehaviour {
 			
         rule3.SetActive(false);
         rule4.SetActive(false);
+        helpBtn1.normalSprite = "nn_bznr_b01";
         helpBtn2.normalSprite = "nn_bznr_b02";
+        helpBtn3.normalSprite = "nn_bznr_b01";
+        helpBtn4.normalSprite = "nn_bznr_b01";
         helpBtn2.gameObject.SetActive(false);
         helpBtn2.gameObject.SetActive(true);
         gameObject.SetActive(true);
