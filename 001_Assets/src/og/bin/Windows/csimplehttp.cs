@@ -98,6 +98,7 @@ namespace NetComm
 
                 m_bIsDone = false;
                 m_strError = null;
+                m_sBytes = null;
                 m_sTcpClient = new TcpClient();
 
                 string szHost;
@@ -169,6 +170,11 @@ namespace NetComm
             catch (Exception ex)
             {
                 m_strError = "Exception: " + ex.Message;
+                TcpClient client = m_sTcpClient;
+                if (client != null)
+                {
+                    client.Close();
+                }
             }
 
             m_bIsDone = true;
@@ -179,8 +185,8 @@ namespace NetComm
         {
             AsyncLogic logic = new AsyncLogic(asyncSendHttp);
             AsyncCallback callback = new AsyncCallback(asyncCallbackMethod);
-            logic.BeginInvoke(url, callback, logic);
             m_bCancelAsync = false;
+            logic.BeginInvoke(url, callback, logic);
         }
 
         public void CancelRequest()

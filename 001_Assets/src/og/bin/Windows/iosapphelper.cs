@@ -72,7 +72,7 @@ namespace Utilities
             {
                 if (Listener != null)
                 {
-                    Listener.OnRegFailed(-1, null);
+                    Listener.OnRandRegFailed(-1, null);
                 }
                 return;
             }
@@ -406,7 +406,7 @@ namespace Utilities
             {
             "0","1","2","3","4","5","6","7","8","9",
             "A","B","C","D","E","F","G","H","I","J","K",
-            "L","M","N","0","P","Q","R","S","T","U","V",
+            "L","M","N","O","P","Q","R","S","T","U","V",
             "W","X","Y","Z"
             };
             if (msg.szValue.Length < 16)

@@ -63,6 +63,7 @@ public class AssetBundleSyncLoader : AssetBundleBaseLoader, IAssetSyncLoader {
             }
             catch( Exception e ) {
                 Debug.Log("LoadByteSync: " + e.Message);
+                item.bytes = null;
             }
 
             if( item.bytes != null ) {

@@ -126,7 +126,7 @@ namespace NetComm.GameLogic
             m_sCentServerSocket.DisConnect();
             System.Threading.Thread.Sleep(50);
             m_sServerSocket.ClearMsg();
-            ConnectServer( UnityEngine.Random.Range(0, pValue.iNum - 1));
+            ConnectServer( UnityEngine.Random.Range(0, pValue.iNum));
         }
 
         //连接结果

@@ -31,7 +31,7 @@ namespace AssetComm{
 
 		public virtual bool IsRemoteAsset(string strPath)
 		{
-			if(strPath.StartsWith("http://"))
+			if(strPath.StartsWith("http://") || strPath.StartsWith("https://"))
 				return true;
 			return false;
 		}

@@ -13,8 +13,8 @@ namespace Utilities
         // 取得修改后的路径名 如: c:/a.txt , -128 -> c:/a-128.txt
         public static string GetModifiedPath(string path, string modifier)
         {
-            return Path.GetDirectoryName(path) + GetSeparaor() +
-                Path.GetFileNameWithoutExtension(path) + modifier + Path.GetExtension(path);  
+            return ConcatDir(Path.GetDirectoryName(path),
+                Path.GetFileNameWithoutExtension(path) + modifier + Path.GetExtension(path));  
         }
 
         //////////////////////////////////////////////////////////////////////////
