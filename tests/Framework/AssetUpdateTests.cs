@@ -28,6 +28,16 @@ public class AssetUpdateTests
         {
             calls.Add("all");
         }
+
+        /// <summary>Steps frames while the downloads run, until the updater says all is finished.</summary>
+        public void StepUntilAll()
+        {
+            for (int i = 0; i < 300 && !calls.Contains("all"); i++)
+            {
+                EngineHost.Step(0.1f);
+                System.Threading.Thread.Sleep(10);
+            }
+        }
     }
 
     static string Md5(string text)
@@ -59,11 +69,7 @@ public class AssetUpdateTests
             updater.RemoteRoot = peer.Url;
             updater.LocalRoot = local;
             updater.StartDiffer();
-            for (int i = 0; i < 300 && !listener.calls.Contains("all"); i++)
-            {
-                EngineHost.Step(0.1f);
-                System.Threading.Thread.Sleep(10);
-            }
+            listener.StepUntilAll();
             Assert.Equal("differ OK", listener.calls[0]);
             Assert.Equal("all", listener.calls[4]);
             Assert.Equal(new[] { "a.txt OK", "c.txt OK", "d.txt SOCKET_ERROR" }, listener.calls.GetRange(1, 3).ToArray().OrderBy(c => c));
@@ -77,11 +83,7 @@ public class AssetUpdateTests
             remote["/d.txt"] = "d";
             listener.calls.Clear();
             updater.StartDiffer();
-            for (int i = 0; i < 300 && !listener.calls.Contains("all"); i++)
-            {
-                EngineHost.Step(0.1f);
-                System.Threading.Thread.Sleep(10);
-            }
+            listener.StepUntilAll();
             Assert.Equal("d", File.ReadAllText(Path.Combine(local, "d.txt")));
             Assert.Equal(remoteList, File.ReadAllText(Path.Combine(local, "files.dat")));
         }

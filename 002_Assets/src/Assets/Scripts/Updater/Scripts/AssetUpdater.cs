@@ -267,7 +267,7 @@ namespace AssetUpdate
                 {
                     string orgMD5File = PathTool.CorrectSeparator(PathTool.ConcatDir(m_strLocalRoot, m_strMD5Name));
                     string newMD5File = orgMD5File + ".new";
-                    //有文件下载失败时保留旧的列表, 下次更新再取
+                    //keep the old list while a download failed, so the next update fetches it again
                     if (!m_bDownloadFailed)
                     {
                         FileMove(newMD5File, orgMD5File);
