@@ -48,7 +48,7 @@ namespace NetComm
     public class CHttpClient
     {
         protected IMsgListener m_sListener;
-        protected ICryptor m_sCryptor = new CHttpDefCryptor();
+        protected CHttpDefCryptor m_sCryptor = new CHttpDefCryptor();
         protected string m_strMainHost;
         protected string m_strSlaveHost;
         protected List<CHttpRequest> m_listRequest = new List<CHttpRequest>();
@@ -77,7 +77,7 @@ namespace NetComm
             request.m_sHttp = new CSimpleHttp();
             request.m_sHttp.Connection = ConnectionType.POST;
             request.m_sHttp.PostData = request.m_strPostData;
-            request.m_sHttp.AsyncVisit(strHost + request.m_iType + "&g=" + ((CHttpDefCryptor)m_sCryptor).GetGameID()
+            request.m_sHttp.AsyncVisit(strHost + request.m_iType + "&g=" + m_sCryptor.GetGameID()
                 + "&c=" + (m_sCryptor.IsCryptEnable() ? 1 : 0));
         }
 

@@ -24,7 +24,7 @@ namespace NetComm
                 byte[] pKey = BitConverter.GetBytes(m_iGameID * 2654435761u + 0x5A5A5A5Au);
                 for (int i = 0; i < iDataLen; i++)
                 {
-                    pOut[i] = (byte)(pOut[i] ^ pKey[i % 4] ^ (byte)(i * 7));
+                    pOut[i] = (byte)(pOut[i] ^ pKey[i % 4] ^ (i * 7));
                 }
             }
             return pOut;

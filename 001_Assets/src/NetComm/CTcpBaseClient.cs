@@ -76,18 +76,18 @@ namespace NetComm
             packager.SetNetClient(this);
         }
 
-        public void Connect(string strHost, ushort uIP)
+        public void Connect(string strHost, ushort uPort)
         {
             int iSession;
             lock (m_sLock)
             {
                 CloseSocket();
                 m_strHost = strHost;
-                m_uPort = uIP;
+                m_uPort = uPort;
                 iSession = ++m_iSession;
             }
             ProxyInfo proxy = m_sProxyInfo;
-            Thread thread = new Thread(delegate() { Run(iSession, strHost, uIP, proxy); });
+            Thread thread = new Thread(delegate() { Run(iSession, strHost, uPort, proxy); });
             thread.IsBackground = true;
             thread.Start();
         }

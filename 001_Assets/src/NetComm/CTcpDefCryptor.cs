@@ -5,7 +5,7 @@ namespace NetComm
     //TCP 默认加密: 消息头之后的字节与密钥流异或, 加解密相同
     public class CTcpDefCryptor : ICryptor
     {
-        protected static readonly byte[] m_szKey = System.Text.Encoding.ASCII.GetBytes("NiuNiuTcpKey");
+        protected static readonly byte[] g_pKey = System.Text.Encoding.ASCII.GetBytes("NiuNiuTcpKey");
         protected bool m_bEnable;
         protected INetClient m_sClient;
 
@@ -26,7 +26,7 @@ namespace NetComm
             Array.Copy(pData, pOut, iDataLen);
             for (int i = 4; i < iDataLen; i++)
             {
-                pOut[i] = (byte)(pOut[i] ^ m_szKey[i % m_szKey.Length] ^ (byte)i);
+                pOut[i] = (byte)(pOut[i] ^ g_pKey[i % g_pKey.Length] ^ i);
             }
             return pOut;
         }

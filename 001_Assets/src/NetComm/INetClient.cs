@@ -4,8 +4,8 @@ namespace NetComm
     {
         void SetClientID(int iID);
         int  GetClientID();
-        //Connect to Server of strHost, uIP
-        void Connect(string strHost, ushort uIP);
+        //Connect to Server of strHost, uPort
+        void Connect(string strHost, ushort uPort);
         string GetHost();
         ushort GetPort();
 

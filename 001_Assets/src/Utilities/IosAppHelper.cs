@@ -245,18 +245,18 @@ namespace Utilities
         #region Charge
         public void AppStoreCharge(int iRMB, int iGamePoint, int iMoneyType, string strIdentifier)
         {
-            CHttpBaseMsg.ChargeCheckMsgDef msg1 = new CHttpBaseMsg.ChargeCheckMsgDef();
-            msg1.szUserName = UserName;
-            msg1.iUserID = UserId;
-            msg1.iAppendAmount = iRMB;
+            CHttpBaseMsg.ChargeCheckMsgDef msg = new CHttpBaseMsg.ChargeCheckMsgDef();
+            msg.szUserName = UserName;
+            msg.iUserID = UserId;
+            msg.iAppendAmount = iRMB;
 
             m_iTmpRMB = iRMB;
             m_iTmpGamePoint = iGamePoint;
             m_iTmpMoneyType = iMoneyType;
             m_strIdentifier = strIdentifier;
 
-            msg1.iClientVerNum = 1401;
-            HttpClient.Send(40981, msg1);
+            msg.iClientVerNum = 1401;
+            HttpClient.Send(40981, msg);
         }
 
         void HttpHandleCheckChargeMoneyMsg(CHttpRequest request)
@@ -292,9 +292,8 @@ namespace Utilities
 
         void OnAppStorePayResult(string strResult)
         {
-            string szRes = strResult;
             int iResult;
-            string[] parts = szRes.Split('|');
+            string[] parts = strResult.Split('|');
             int.TryParse(parts[0], out iResult);
             if (iResult == 0)
             {
@@ -314,24 +313,24 @@ namespace Utilities
 
         void HttpSendChargeMoneyMsg(int iRMB, int iMoneyType, string strReceiptData)
         {
-            CHttpBaseMsg.ChargeCommonMsgDef msg2 = new CHttpBaseMsg.ChargeCommonMsgDef();
-            msg2.iMsgType = 40979;
-            msg2.iAppendAmount = iRMB;
+            CHttpBaseMsg.ChargeCommonMsgDef msg = new CHttpBaseMsg.ChargeCommonMsgDef();
+            msg.iMsgType = 40979;
+            msg.iAppendAmount = iRMB;
 
             Logger.Log("ChargeMoney: " + iRMB);
 
-            msg2.iUserID = UserId;
-            msg2.szUserName = UserName;
-            msg2.iIOSDataLen = strReceiptData.Length;
-            msg2.iMoneyType = iMoneyType;
-            msg2.iAppendType = (int)CHttpBaseMsg.enMoneyChangeReson.E_MCR_IAP;
-            msg2.iPlatformType = (int)CHttpBaseMsg.ePlatform.ePlatform_IOS;
+            msg.iUserID = UserId;
+            msg.szUserName = UserName;
+            msg.iIOSDataLen = strReceiptData.Length;
+            msg.iMoneyType = iMoneyType;
+            msg.iAppendType = (int)CHttpBaseMsg.enMoneyChangeReson.E_MCR_IAP;
+            msg.iPlatformType = (int)CHttpBaseMsg.ePlatform.ePlatform_IOS;
 
-            byte[] bytes1 = XConvert.ToByte(msg2);
-            byte[] bytes2 = Encoding.UTF8.GetBytes(strReceiptData);
-            byte[] data = new byte[bytes1.Length + bytes2.Length];
-            Array.Copy(bytes1, 0, data, 0, bytes1.Length);
-            Array.Copy(bytes2, 0, data, bytes1.Length, bytes2.Length);
+            byte[] msgBytes = XConvert.ToByte(msg);
+            byte[] receiptBytes = Encoding.UTF8.GetBytes(strReceiptData);
+            byte[] data = new byte[msgBytes.Length + receiptBytes.Length];
+            Array.Copy(msgBytes, 0, data, 0, msgBytes.Length);
+            Array.Copy(receiptBytes, 0, data, msgBytes.Length, receiptBytes.Length);
             HttpClient.SendRaw(40979, data);
         }
 
@@ -411,14 +410,13 @@ namespace Utilities
             };
             if (msg.szValue.Length < 16)
             {
-                string strOri = msg.szValue;
                 string strNew = "";
-                strNew += key[UnityEngine.Random.Range(0, 36)];
-                strNew += key[UnityEngine.Random.Range(0, 36)];
-                strNew += strOri;
+                strNew += key[UnityEngine.Random.Range(0, key.Length)];
+                strNew += key[UnityEngine.Random.Range(0, key.Length)];
+                strNew += msg.szValue;
                 for (int i = 0; i < (18 - msg.szValue.Length - 2); ++i)
                 {
-                    strNew += key[UnityEngine.Random.Range(0, 36)];
+                    strNew += key[UnityEngine.Random.Range(0, key.Length)];
                 }
 
                 m_szPhoneRegSeq = strNew;

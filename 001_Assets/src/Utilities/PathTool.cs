@@ -60,9 +60,9 @@ namespace Utilities
         //////////////////////////////////////////////////////////////////////////
 
         // 组合目录
-        public static string ConcatDir(string strPath1, char strPath2)
+        public static string ConcatDir(string strPath1, char cPath2)
         {
-            string strDir2 = string.Concat(strPath2);
+            string strDir2 = string.Concat(cPath2);
             return ConcatDir(strPath1, strDir2);
         }
 

@@ -328,7 +328,7 @@ namespace NetComm.GameLogic
                     m_sConnector.SetPlayServerID(msgRes.iServerID);
 					
                     IPAddress serverIp = new IPAddress(pInfo.iGameServerIP);
-                    m_sConnector.ConnectCentServer(serverIp.ToString(), (ushort)pInfo.iGameServerPort);
+                    m_sConnector.ConnectCentServer(serverIp.ToString(), pInfo.iGameServerPort);
                 }
             }
 		}
@@ -475,7 +475,7 @@ namespace NetComm.GameLogic
 				if(playerInfo.cTableNumExtra == -1)  //玩家没入座
 					continue;
 				
-                m_sPlayerNode[(int)playerInfo.cTableNumExtra].CopyFrom(playerInfo);
+                m_sPlayerNode[playerInfo.cTableNumExtra].CopyFrom(playerInfo);
                 if (playerInfo.cIfReady == 1)
                     m_sTableItem.m_iReadyPlayerNum++;
                 num++;
@@ -597,9 +597,9 @@ namespace NetComm.GameLogic
                     case EscapeType.ET_CLOSE_CLIENT:
                         if (Application.platform == RuntimePlatform.WindowsPlayer)
                         {
-                            float iAddEp = BitConverter.ToSingle(pMsg, iOffset);
-                            Logger.Log("Escape Exp: " + iAddEp);
-                            Win32Msg.RetrieveExpToLobby(iAddEp);
+                            float fAddExp = BitConverter.ToSingle(pMsg, iOffset);
+                            Logger.Log("Escape Exp: " + fAddExp);
+                            Win32Msg.RetrieveExpToLobby(fAddExp);
                         }
                         break;
                 }

@@ -5,11 +5,11 @@ namespace NetComm.GameLogic
         // Check the table status
         public int m_iReadyPlayerNum = 0;                                       // Players number
         public int m_iNowPlayerNum = 0;
-        public bool[] m_bOffLine = new bool[10];                                // List that player is offline right now
-        public sbyte[] m_cOffLineType = new sbyte[10];                          // List that player is offline, with OffLineFlagDec's member, more descriptive
+        public bool[] m_bOffLine = new bool[GameLogicBase.MAX_PLAYERS];         // List that player is offline right now
+        public sbyte[] m_cOffLineType = new sbyte[GameLogicBase.MAX_PLAYERS];   // List that player is offline, with OffLineFlagDec's member, more descriptive
 
         // Player node information
-        public PlayerNodeBase[] m_pTablePlayer = new PlayerNodeBase[10];
+        public PlayerNodeBase[] m_pTablePlayer = new PlayerNodeBase[GameLogicBase.MAX_PLAYERS];
 
         public void SetPlayerNode(int iIndex, PlayerNodeBase playerNode)
         {
@@ -50,7 +50,7 @@ namespace NetComm.GameLogic
         }
         public virtual void ClearPlayers()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < GameLogicBase.MAX_PLAYERS; i++)
             {
                 if (i != 1 && GetPlayerNode(i) != null)
                 {
@@ -62,7 +62,7 @@ namespace NetComm.GameLogic
 
         public void ClearPlayerNetStatus()
         {
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < GameLogicBase.MAX_PLAYERS; i++)
             {
                 m_bOffLine[i] = false;
                 m_cOffLineType[i] = 0;

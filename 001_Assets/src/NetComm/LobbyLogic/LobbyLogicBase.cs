@@ -61,21 +61,21 @@ namespace NetComm.LobbyLogic
 
         public List<T> ReadList<T>(byte[] pMsg, ref int iOffset)
         {
-            List<T> listServers = new List<T>();
+            List<T> listItems = new List<T>();
             if (pMsg.Length - iOffset - 1 < 4)
             {
-                return listServers;
+                return listItems;
             }
                             
             int iNum = BitConverter.ToInt32(pMsg, iOffset);
             iOffset += 4;
             for (int i = 0; i < iNum; i++)
             {
-                T pServer = XConvert.ToObject<T>(pMsg, ref iOffset);
-                listServers.Add(pServer);
+                T pItem = XConvert.ToObject<T>(pMsg, ref iOffset);
+                listItems.Add(pItem);
             }
 
-            return listServers;
+            return listItems;
         }
 
         virtual public void LoopLogic()
