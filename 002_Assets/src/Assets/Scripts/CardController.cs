@@ -48,7 +48,7 @@ public class CardController : MonoBehaviour
 				{
 					RemoveFakeCardShadow(objCard);
 					objCard.GetComponent<Card>().iSeeCard = 1;
-					objCard.GetComponent<CardAnim>().Play("openpai02");
+					objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI02);
 					StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 				}
 			}
@@ -61,7 +61,7 @@ public class CardController : MonoBehaviour
 						objCard.GetComponent<Card>().SetMainTextureOffset(GameInfo.GetInstance().GetPlayerNode(iClientIndex).iSelfCards[objCard.GetComponent<Card>().iCardIndex]);
 						RemoveFakeCardShadow(objCard);
 						objCard.GetComponent<Card>().iSeeCard = 1;
-						objCard.GetComponent<CardAnim>().Play("openpai02");
+						objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI02);
 						StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 					}
 				}
@@ -70,7 +70,7 @@ public class CardController : MonoBehaviour
 					objCard.GetComponent<Card>().SetMainTextureOffset(GameInfo.GetInstance().GetPlayerNode(iClientIndex).iSelfCards[objCard.GetComponent<Card>().iCardIndex]);
 					RemoveFakeCardShadow(objCard);
 					objCard.GetComponent<Card>().iSeeCard = 1;
-					objCard.GetComponent<CardAnim>().Play("openpai02");
+					objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI02);
 					StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 				}
 			}
@@ -111,7 +111,7 @@ public class CardController : MonoBehaviour
 				{
 					RemoveFakeCardShadow(objCard);
 					objCard.GetComponent<Card>().iSeeCard = 1;
-					objCard.GetComponent<CardAnim>().Play("openpai02");
+					objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI02);
 					StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 				}
 			}
@@ -124,7 +124,7 @@ public class CardController : MonoBehaviour
 						objCard.GetComponent<Card>().SetMainTextureOffset(GameInfo.GetInstance().GetPlayerNode(iClientIndex).iSelfCards[objCard.GetComponent<Card>().iCardIndex]);
 						RemoveFakeCardShadow(objCard);
 						objCard.GetComponent<Card>().iSeeCard = 1;
-						objCard.GetComponent<CardAnim>().Play("openpai02");
+						objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI02);
 						StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 					}
 				}
@@ -140,7 +140,7 @@ public class CardController : MonoBehaviour
 					}
 					RemoveFakeCardShadow(objCard);
 					objCard.GetComponent<Card>().iSeeCard = 1;
-					objCard.GetComponent<CardAnim>().Play("openpai03");
+					objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_OPENPAI03);
 					StartCoroutine(ResetCardShadowsDelay(objCard, 0.4f));
 				}
 			}
@@ -258,82 +258,82 @@ public class CardController : MonoBehaviour
 
 	private Vector3 getHighChipPos(Vector3 from, Vector3 to)
 	{
-		float num = 0.7f;
-		float x = (to.x - from.x) * num + from.x;
+		float percent = 0.7f;
+		float x = (to.x - from.x) * percent + from.x;
 		float y = to.y + 2.5f;
-		float z = (to.z - from.z) * num + from.z;
+		float z = (to.z - from.z) * percent + from.z;
 		return new Vector3(x, y, z);
 	}
 
 	public void GrantCard(List<int> iDealCardOrders)
 	{
-		List<GameObject> list = new List<GameObject>();
-		List<List<Vector3>> list2 = new List<List<Vector3>>();
-		List<Vector3> list3 = new List<Vector3>();
-		List<float> list4 = new List<float>();
+		List<GameObject> objCards = new List<GameObject>();
+		List<List<Vector3>> paths = new List<List<Vector3>>();
+		List<Vector3> rotations = new List<Vector3>();
+		List<float> times = new List<float>();
 		for (int i = GameInfo.GetInstance().m_TableItem.iLastBoutNum; i < GameInfo.GetInstance().m_TableItem.iBoutNum; i++)
 		{
 			for (int j = 0; j < iDealCardOrders.Count; j++)
 			{
-				int num = iDealCardOrders[j];
-				int num2 = GameInfo.GetInstance().GetPlayerNode(num).iSelfCards[i];
-				GameObject gameObject = GameObject.Find("Player_" + num + "_Card");
-				if (gameObject == null)
+				int iClientIndex = iDealCardOrders[j];
+				int iCardNum = GameInfo.GetInstance().GetPlayerNode(iClientIndex).iSelfCards[i];
+				GameObject objPlayerCards = GameObject.Find("Player_" + iClientIndex + "_Card");
+				if (objPlayerCards == null)
 				{
-					gameObject = new GameObject("Player_" + num + "_Card");
-					gameObject.transform.parent = base.gameObject.transform;
-					gameObject.transform.position = Vector3.zero;
+					objPlayerCards = new GameObject("Player_" + iClientIndex + "_Card");
+					objPlayerCards.transform.parent = gameObject.transform;
+					objPlayerCards.transform.position = Vector3.zero;
 				}
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
-				gameObject2.transform.parent = gameObject.transform;
-				gameObject2.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-				gameObject2.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
-				gameObject2.AddComponent<CardAnim>();
-				gameObject2.GetComponent<Card>().Init(num, i, i);
-				gameObject2.GetComponent<Card>().SetMainTextureOffset(num2);
-				Debug.Log(num + ",bount:" + i + ",cardnum:" + num2);
-				objCardList.Add(gameObject2);
-				if (!objPlayerCardList.ContainsKey(num))
+				GameObject objCard = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
+				objCard.transform.parent = objPlayerCards.transform;
+				objCard.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+				objCard.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
+				objCard.AddComponent<CardAnim>();
+				objCard.GetComponent<Card>().Init(iClientIndex, i, i);
+				objCard.GetComponent<Card>().SetMainTextureOffset(iCardNum);
+				Debug.Log(iClientIndex + ",bount:" + i + ",cardnum:" + iCardNum);
+				objCardList.Add(objCard);
+				if (!objPlayerCardList.ContainsKey(iClientIndex))
 				{
-					objPlayerCardList[num] = new List<GameObject>();
+					objPlayerCardList[iClientIndex] = new List<GameObject>();
 				}
-				objPlayerCardList[num].Add(gameObject2);
+				objPlayerCardList[iClientIndex].Add(objCard);
 				objTempCardList[objTempCardList.Count - 1].transform.parent = null;
 				UnityEngine.Object.DestroyObject(objTempCardList[objTempCardList.Count - 1]);
 				objTempCardList.Remove(objTempCardList[objTempCardList.Count - 1]);
-				List<Vector3> list5 = new List<Vector3>();
-				list5.Add(gameObject2.transform.position);
-				Vector3 vector = ResourcesPrefs.GetVector3("Configs/card_pos", "card_pos_" + num + "_" + i);
-				list5.Add(ResourcesPrefs.GetVector3("Configs/card_pos", "card_move_hight_pos"));
-				list5.Add(vector);
-				list.Add(gameObject2);
-				list2.Add(list5);
-				Vector3 vector2 = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + num);
-				if ((i != 0 && (num != 1 || i != 4 || GameInfo.GetInstance().m_TableItem.cCallIn != 1)) || (i == 0 && num == 1))
+				List<Vector3> path = new List<Vector3>();
+				path.Add(objCard.transform.position);
+				Vector3 cardPos = ResourcesPrefs.GetVector3("Configs/card_pos", "card_pos_" + iClientIndex + "_" + i);
+				path.Add(ResourcesPrefs.GetVector3("Configs/card_pos", "card_move_hight_pos"));
+				path.Add(cardPos);
+				objCards.Add(objCard);
+				paths.Add(path);
+				Vector3 rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				if ((i != 0 && (iClientIndex != 1 || i != 4 || GameInfo.GetInstance().m_TableItem.cCallIn != 1)) || (i == 0 && iClientIndex == 1))
 				{
-					vector2.x = 360f - vector2.x;
-					vector2.y = 180f + vector2.y;
-					vector2.z = 180f + vector2.z;
-					gameObject2.GetComponent<Card>().iSeeCard = 1;
+					rotation.x = 360f - rotation.x;
+					rotation.y = 180f + rotation.y;
+					rotation.z = 180f + rotation.z;
+					objCard.GetComponent<Card>().iSeeCard = 1;
 				}
-				list3.Add(vector2);
-				float item = 0.5f;
-				if (num == 0)
+				rotations.Add(rotation);
+				float time = 0.5f;
+				if (iClientIndex == 0)
 				{
-					item = 0.65f;
+					time = 0.65f;
 				}
-				else if (num == 4)
+				else if (iClientIndex == 4)
 				{
-					item = 0.6f;
+					time = 0.6f;
 				}
-				else if (num == 3)
+				else if (iClientIndex == 3)
 				{
-					item = 0.55f;
+					time = 0.55f;
 				}
-				list4.Add(item);
+				times.Add(time);
 			}
 		}
-		StartCoroutine(MoveCard(list, list2, list3, list4));
+		StartCoroutine(MoveCard(objCards, paths, rotations, times));
 	}
 
 	public void GiveUpBet()
@@ -371,69 +371,69 @@ public class CardController : MonoBehaviour
 
 	public void AgainLoginBankerCard(int iClientIndex)
 	{
-		LRPlayerNode lRPlayerNode = GameInfo.GetInstance().GetPlayerNode(iClientIndex);
-		string text = "AgainLoginBankerCard " + lRPlayerNode.iCardType + "," + GameInfo.GetInstance().m_TableItem.iMiPaiStatus[iClientIndex] + ",";
+		LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(iClientIndex);
+		string strLog = "AgainLoginBankerCard " + pNode.iCardType + "," + GameInfo.GetInstance().m_TableItem.iMiPaiStatus[iClientIndex] + ",";
 		for (int i = 0; i < GameInfo.GetInstance().m_TableItem.iBoutNum; i++)
 		{
-			GameObject gameObject = GameObject.Find("Player_" + iClientIndex + "_Card");
-			if (gameObject == null)
+			GameObject objPlayerCards = GameObject.Find("Player_" + iClientIndex + "_Card");
+			if (objPlayerCards == null)
 			{
-				gameObject = new GameObject("Player_" + iClientIndex + "_Card");
-				gameObject.transform.parent = base.gameObject.transform;
-				gameObject.transform.position = Vector3.zero;
+				objPlayerCards = new GameObject("Player_" + iClientIndex + "_Card");
+				objPlayerCards.transform.parent = gameObject.transform;
+				objPlayerCards.transform.position = Vector3.zero;
 			}
-			int num = lRPlayerNode.iSelfCards[i];
-			if (lRPlayerNode.iCardType >= 1 && lRPlayerNode.iCardType <= 10 && GameInfo.GetInstance().m_TableItem.iMiPaiStatus[iClientIndex] == 1)
+			int iCardNum = pNode.iSelfCards[i];
+			if (pNode.iCardType >= 1 && pNode.iCardType <= 10 && GameInfo.GetInstance().m_TableItem.iMiPaiStatus[iClientIndex] == 1)
 			{
-				num = lRPlayerNode.iMaxCards[i];
+				iCardNum = pNode.iMaxCards[i];
 			}
-			text = text + lRPlayerNode.iSelfCards[i] + ",";
-			text = text + lRPlayerNode.iMaxCards[i] + ",";
-			text = text + num + ",";
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
-			gameObject2.transform.parent = gameObject.transform;
-			gameObject2.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-			gameObject2.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
-			gameObject2.AddComponent<CardAnim>();
-			gameObject2.GetComponent<Card>().Init(iClientIndex, i, i);
-			gameObject2.GetComponent<Card>().SetMainTextureOffset(num);
-			this.ResetCardShadows(gameObject2);
-			objCardList.Add(gameObject2);
+			strLog = strLog + pNode.iSelfCards[i] + ",";
+			strLog = strLog + pNode.iMaxCards[i] + ",";
+			strLog = strLog + iCardNum + ",";
+			GameObject objCard = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
+			objCard.transform.parent = objPlayerCards.transform;
+			objCard.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+			objCard.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
+			objCard.AddComponent<CardAnim>();
+			objCard.GetComponent<Card>().Init(iClientIndex, i, i);
+			objCard.GetComponent<Card>().SetMainTextureOffset(iCardNum);
+			this.ResetCardShadows(objCard);
+			objCardList.Add(objCard);
 			if (!objPlayerCardList.ContainsKey(iClientIndex))
 			{
 				objPlayerCardList[iClientIndex] = new List<GameObject>();
 			}
-			objPlayerCardList[iClientIndex].Add(gameObject2);
+			objPlayerCardList[iClientIndex].Add(objCard);
 			objTempCardList[objTempCardList.Count - 1].transform.parent = null;
 			UnityEngine.Object.DestroyObject(objTempCardList[objTempCardList.Count - 1]);
 			objTempCardList.Remove(objTempCardList[objTempCardList.Count - 1]);
-			Vector3 vector = Vector3.zero;
-			Vector3 zero = Vector3.zero;
+			Vector3 rotation = Vector3.zero;
+			Vector3 cardPos = Vector3.zero;
 			if (GameInfo.GetInstance().m_TableItem.ifAgainLoginAfterBase && GameInfo.GetInstance().m_TableItem.iMiPaiStatus[iClientIndex] == 1)
 			{
-				vector = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
-				vector.x = 360f - vector.x;
-				vector.y = 180f + vector.y;
-				vector.z = 180f + vector.z;
-				zero = ((lRPlayerNode.iCardType < 1 || lRPlayerNode.iCardType > 10) ? ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_pos_" + iClientIndex + "_" + i) : ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_niu_" + iClientIndex + "_" + i));
-				gameObject2.GetComponent<Card>().iSeeCard = 1;
+				rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				rotation.x = 360f - rotation.x;
+				rotation.y = 180f + rotation.y;
+				rotation.z = 180f + rotation.z;
+				cardPos = ((pNode.iCardType < 1 || pNode.iCardType > 10) ? ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_pos_" + iClientIndex + "_" + i) : ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_niu_" + iClientIndex + "_" + i));
+				objCard.GetComponent<Card>().iSeeCard = 1;
 			}
 			else
 			{
-				zero = ResourcesPrefs.GetVector3("Configs/card_pos", "banker_card_pos_" + iClientIndex + "_" + i);
-				vector = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				cardPos = ResourcesPrefs.GetVector3("Configs/card_pos", "banker_card_pos_" + iClientIndex + "_" + i);
+				rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
 				if (i != 4 && iClientIndex == 1)
 				{
-					vector.x = 360f - vector.x;
-					vector.y = 180f + vector.y;
-					vector.z = 180f + vector.z;
-					gameObject2.GetComponent<Card>().iSeeCard = 1;
+					rotation.x = 360f - rotation.x;
+					rotation.y = 180f + rotation.y;
+					rotation.z = 180f + rotation.z;
+					objCard.GetComponent<Card>().iSeeCard = 1;
 				}
 			}
-			gameObject2.transform.Rotate(vector);
-			gameObject2.transform.position = zero;
+			objCard.transform.Rotate(rotation);
+			objCard.transform.position = cardPos;
 		}
-		NGUILogger.Log(text);
+		NGUILogger.Log(strLog);
 		if (iClientIndex == 1)
 		{
 			StartCoroutine(AddCardCollider(1, 0.1f));
@@ -442,63 +442,63 @@ public class CardController : MonoBehaviour
 
 	public void AgainLoginCard(int iClientIndex)
 	{
-		LRPlayerNode lRPlayerNode = GameInfo.GetInstance().GetPlayerNode(iClientIndex);
+		LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(iClientIndex);
 		for (int i = 0; i < GameInfo.GetInstance().m_TableItem.iBoutNum; i++)
 		{
-			GameObject gameObject = GameObject.Find("Player_" + iClientIndex + "_Card");
-			if (gameObject == null)
+			GameObject objPlayerCards = GameObject.Find("Player_" + iClientIndex + "_Card");
+			if (objPlayerCards == null)
 			{
-				gameObject = new GameObject("Player_" + iClientIndex + "_Card");
-				gameObject.transform.parent = base.gameObject.transform;
-				gameObject.transform.position = Vector3.zero;
+				objPlayerCards = new GameObject("Player_" + iClientIndex + "_Card");
+				objPlayerCards.transform.parent = gameObject.transform;
+				objPlayerCards.transform.position = Vector3.zero;
 			}
-			int num = lRPlayerNode.iSelfCards[i];
-			if (lRPlayerNode.iCardType >= 1 && lRPlayerNode.iCardType <= 10 && GameInfo.GetInstance().m_TableItem.cBaseType == 1)
+			int iCardNum = pNode.iSelfCards[i];
+			if (pNode.iCardType >= 1 && pNode.iCardType <= 10 && GameInfo.GetInstance().m_TableItem.cBaseType == 1)
 			{
-				num = lRPlayerNode.iMaxCards[i];
+				iCardNum = pNode.iMaxCards[i];
 			}
-			GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
-			gameObject2.transform.parent = gameObject.transform;
-			gameObject2.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-			gameObject2.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
-			gameObject2.AddComponent<CardAnim>();
-			gameObject2.GetComponent<Card>().Init(iClientIndex, i, i);
-			gameObject2.GetComponent<Card>().SetMainTextureOffset(num);
-			this.ResetCardShadows(gameObject2);
-			objCardList.Add(gameObject2);
+			GameObject objCard = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
+			objCard.transform.parent = objPlayerCards.transform;
+			objCard.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+			objCard.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
+			objCard.AddComponent<CardAnim>();
+			objCard.GetComponent<Card>().Init(iClientIndex, i, i);
+			objCard.GetComponent<Card>().SetMainTextureOffset(iCardNum);
+			this.ResetCardShadows(objCard);
+			objCardList.Add(objCard);
 			if (!objPlayerCardList.ContainsKey(iClientIndex))
 			{
 				objPlayerCardList[iClientIndex] = new List<GameObject>();
 			}
-			objPlayerCardList[iClientIndex].Add(gameObject2);
+			objPlayerCardList[iClientIndex].Add(objCard);
 			objTempCardList[objTempCardList.Count - 1].transform.parent = null;
 			UnityEngine.Object.DestroyObject(objTempCardList[objTempCardList.Count - 1]);
 			objTempCardList.Remove(objTempCardList[objTempCardList.Count - 1]);
-			Vector3 vector = Vector3.zero;
-			Vector3 zero = Vector3.zero;
+			Vector3 rotation = Vector3.zero;
+			Vector3 cardPos = Vector3.zero;
 			if (GameInfo.GetInstance().m_TableItem.ifAgainLoginAfterBase && GameInfo.GetInstance().m_TableItem.cBaseType == 1)
 			{
-				vector = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
-				vector.x = 360f - vector.x;
-				vector.y = 180f + vector.y;
-				vector.z = 180f + vector.z;
-				zero = ((lRPlayerNode.iCardType < 1 || lRPlayerNode.iCardType > 10) ? ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_pos_" + iClientIndex + "_" + i) : ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_niu_" + iClientIndex + "_" + i));
-				gameObject2.GetComponent<Card>().iSeeCard = 1;
+				rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				rotation.x = 360f - rotation.x;
+				rotation.y = 180f + rotation.y;
+				rotation.z = 180f + rotation.z;
+				cardPos = ((pNode.iCardType < 1 || pNode.iCardType > 10) ? ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_pos_" + iClientIndex + "_" + i) : ResourcesPrefs.GetVector3("Configs/card_pos", "base_card_niu_" + iClientIndex + "_" + i));
+				objCard.GetComponent<Card>().iSeeCard = 1;
 			}
 			else
 			{
-				zero = ResourcesPrefs.GetVector3("Configs/card_pos", "card_pos_" + iClientIndex + "_" + i);
-				vector = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
-				if ((i != 0 && (iClientIndex != 1 || i != 4 || lRPlayerNode.cIfShowHand == 1)) || (i == 0 && iClientIndex == 1))
+				cardPos = ResourcesPrefs.GetVector3("Configs/card_pos", "card_pos_" + iClientIndex + "_" + i);
+				rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				if ((i != 0 && (iClientIndex != 1 || i != 4 || pNode.cIfShowHand == 1)) || (i == 0 && iClientIndex == 1))
 				{
-					vector.x = 360f - vector.x;
-					vector.y = 180f + vector.y;
-					vector.z = 180f + vector.z;
-					gameObject2.GetComponent<Card>().iSeeCard = 1;
+					rotation.x = 360f - rotation.x;
+					rotation.y = 180f + rotation.y;
+					rotation.z = 180f + rotation.z;
+					objCard.GetComponent<Card>().iSeeCard = 1;
 				}
 			}
-			gameObject2.transform.Rotate(vector);
-			gameObject2.transform.position = zero;
+			objCard.transform.Rotate(rotation);
+			objCard.transform.position = cardPos;
 		}
 		StartCoroutine(AddCardCollider(1, 0.1f));
 		if (GameInfo.GetInstance().m_TableItem.iBoutNum != 5 && !GameInfo.GetInstance().m_TableItem.ifAgainLoginAfterBase)
@@ -510,26 +510,26 @@ public class CardController : MonoBehaviour
 	private void ResetCardShadows(GameObject objCard)
 	{
 		objCard.GetComponent<Card>().SetCastShadows(false);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(objPrefabCardShadow);
-		gameObject.transform.parent = objCard.transform;
+		GameObject objCardShadow = (GameObject)UnityEngine.Object.Instantiate(objPrefabCardShadow);
+		objCardShadow.transform.parent = objCard.transform;
 		if (objCard.GetComponent<Card>().iClientIndex == 1)
 		{
-			gameObject.transform.localPosition = new Vector3(0.03f, 0f, 0f);
+			objCardShadow.transform.localPosition = new Vector3(0.03f, 0f, 0f);
 		}
 		else
 		{
-			gameObject.transform.localPosition = new Vector3(0.05f, 0f, 0f);
+			objCardShadow.transform.localPosition = new Vector3(0.05f, 0f, 0f);
 		}
 		if (objCard.GetComponent<Card>().iSeeCard == 1)
 		{
-			gameObject.transform.localRotation = new Quaternion(0f, 0f, 180f, 0f);
+			objCardShadow.transform.localRotation = new Quaternion(0f, 0f, 180f, 0f);
 		}
 		else
 		{
-			gameObject.transform.localRotation = Quaternion.identity;
+			objCardShadow.transform.localRotation = Quaternion.identity;
 		}
-		gameObject.transform.localScale = Vector3.one;
-		objCard.GetComponent<Card>().SetCardShadow(gameObject);
+		objCardShadow.transform.localScale = Vector3.one;
+		objCard.GetComponent<Card>().SetCardShadow(objCardShadow);
 	}
 
 	private IEnumerator ResetCardShadowsDelay(GameObject objCard, float waitTime)
@@ -578,13 +578,13 @@ public class CardController : MonoBehaviour
 		objCard.GetComponent<Card>().SetCastShadows(true);
 	}
 
-	private IEnumerator MoveCard(List<GameObject> objCards, List<List<Vector3>> paths, List<Vector3> roles, List<float> times)
+	private IEnumerator MoveCard(List<GameObject> objCards, List<List<Vector3>> paths, List<Vector3> rotations, List<float> times)
 	{
 		for (int i = 0; i < objCards.Count; i++)
 		{
 			SoundFactory.GetInstance().Play(SoundFactory.FLOP_CARD);
 			MoveChipByPath(objCards[i], paths[i], times[i]);
-			RotateChip(objCards[i], roles[i], times[i] - 0.1f);
+			RotateChip(objCards[i], rotations[i], times[i] - 0.1f);
 			yield return new WaitForSeconds(times[i] - 0.1f);
 			if (objCards[i].GetComponent<Card>().iClientIndex == 1 && objCards[i].GetComponent<Card>().iCardIndex == 4)
 			{
@@ -691,7 +691,7 @@ public class CardController : MonoBehaviour
 		}
 		if (iClientIndex != 1)
 		{
-			objPlayerCardList[iClientIndex][0].GetComponent<CardAnim>().Play("mipai02");
+			objPlayerCardList[iClientIndex][0].GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_MIPAI02);
 		}
 		StartCoroutine(playSeeCardOver(objPlayerCardList[iClientIndex][0]));
 	}
@@ -699,7 +699,7 @@ public class CardController : MonoBehaviour
 	public IEnumerator playSeeCardOver(GameObject obj)
 	{
 		yield return new WaitForSeconds(UnityEngine.Random.Range(1.5f, 2.2f));
-		obj.GetComponent<CardAnim>().Play("closepai");
+		obj.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_CLOSEPAI);
 		yield break;
 	}
 
@@ -722,7 +722,7 @@ public class CardController : MonoBehaviour
 		if (objCard.GetComponent<Card>().iCardIndex == 4 && objCard.GetComponent<Card>().iSeeCard != 1)
 		{
 			RemoveFakeCardShadow(objCard);
-			objCard.GetComponent<CardAnim>().Play("mipai01");
+			objCard.GetComponent<CardAnim>().Play(CardAnim.ANIM_NAME_MIPAI01);
 			SoundFactory.GetInstance().Play(SoundFactory.SEE_CARD);
 			objCard.GetComponent<Card>().iSeeCard = 1;
 			StartCoroutine(ResetCardShadowsDelay(objCard, 2.2f));
@@ -757,21 +757,21 @@ public class CardController : MonoBehaviour
 
 	private void AddTempCards()
 	{
-		GameObject gameObject = new GameObject("Default_Card");
-		gameObject.transform.parent = base.gameObject.transform;
-		gameObject.transform.position = Vector3.zero;
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objPrefabCardShadow);
-		gameObject2.transform.parent = gameObject.transform;
-		gameObject2.transform.position = ResourcesPrefs.GetVector3("Configs/card_pos", "all_card_shadow_pos");
-		objTempCardList.Add(gameObject2);
-		Vector3 vector = ResourcesPrefs.GetVector3("Configs/card_pos", "all_card_pos");
+		GameObject objDefaultCard = new GameObject("Default_Card");
+		objDefaultCard.transform.parent = gameObject.transform;
+		objDefaultCard.transform.position = Vector3.zero;
+		GameObject objCardShadow = (GameObject)UnityEngine.Object.Instantiate(objPrefabCardShadow);
+		objCardShadow.transform.parent = objDefaultCard.transform;
+		objCardShadow.transform.position = ResourcesPrefs.GetVector3("Configs/card_pos", "all_card_shadow_pos");
+		objTempCardList.Add(objCardShadow);
+		Vector3 allCardPos = ResourcesPrefs.GetVector3("Configs/card_pos", "all_card_pos");
 		for (int i = 0; i < 54; i++)
 		{
-			GameObject gameObject3 = (GameObject)UnityEngine.Object.Instantiate(objPrefabTempCard);
-			gameObject3.transform.parent = gameObject.transform;
-			gameObject3.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
-			gameObject3.transform.position = new Vector3(vector.x + UnityEngine.Random.Range(-0.2f, 0.2f), vector.y + (float)i * 0.03f, vector.z + UnityEngine.Random.Range(-0.1f, 0.1f));
-			objTempCardList.Add(gameObject3);
+			GameObject objTempCard = (GameObject)UnityEngine.Object.Instantiate(objPrefabTempCard);
+			objTempCard.transform.parent = objDefaultCard.transform;
+			objTempCard.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+			objTempCard.transform.position = new Vector3(allCardPos.x + UnityEngine.Random.Range(-0.2f, 0.2f), allCardPos.y + i * 0.03f, allCardPos.z + UnityEngine.Random.Range(-0.1f, 0.1f));
+			objTempCardList.Add(objTempCard);
 		}
 	}
 
@@ -806,24 +806,24 @@ public class CardController : MonoBehaviour
 		{
 			return;
 		}
-		int num = -1;
+		int iCardIndex = -1;
 		for (int i = 0; i < objPlayerCardList[1].Count; i++)
 		{
 			if (objPlayerCardList[1][i] != null && objPlayerCardList[1][i].GetComponent<Card>().iSeeCard != 1)
 			{
-				num = i;
+				iCardIndex = i;
 			}
 		}
-		if (num != -1)
+		if (iCardIndex != -1)
 		{
-			GameController.GetInstance().AddGuidSeeCard(num);
+			GameController.GetInstance().AddGuidSeeCard(iCardIndex);
 		}
 	}
 
 	public bool IfNiu()
 	{
 		bool result = false;
-		List<GameObject> list = new List<GameObject>();
+		List<GameObject> objSeeCards = new List<GameObject>();
 		if (objPlayerCardList == null || !objPlayerCardList.ContainsKey(1) || objPlayerCardList[1] == null)
 		{
 			return false;
@@ -832,16 +832,16 @@ public class CardController : MonoBehaviour
 		{
 			if (objPlayerCardList[1][i] != null && objPlayerCardList[1][i].GetComponent<Card>().iSeeCard == 1)
 			{
-				list.Add(objPlayerCardList[1][i]);
+				objSeeCards.Add(objPlayerCardList[1][i]);
 			}
 		}
-		if (list.Count >= 3)
+		if (objSeeCards.Count >= 3)
 		{
-			for (int j = 0; j < list.Count - 2; j++)
+			for (int j = 0; j < objSeeCards.Count - 2; j++)
 			{
-				for (int k = j + 1; k < list.Count - 1; k++)
+				for (int k = j + 1; k < objSeeCards.Count - 1; k++)
 				{
-					for (int l = k + 1; l < list.Count; l++)
+					for (int l = k + 1; l < objSeeCards.Count; l++)
 					{
 						int iCardValue = objPlayerCardList[1][j].GetComponent<Card>().iCardValue;
 						int iCardValue2 = objPlayerCardList[1][k].GetComponent<Card>().iCardValue;
@@ -874,71 +874,71 @@ public class CardController : MonoBehaviour
 
 	public void BankerGrandCard(List<int> iDealCardOrders)
 	{
-		List<GameObject> list = new List<GameObject>();
-		List<List<Vector3>> list2 = new List<List<Vector3>>();
-		List<Vector3> list3 = new List<Vector3>();
-		List<float> list4 = new List<float>();
+		List<GameObject> objCards = new List<GameObject>();
+		List<List<Vector3>> paths = new List<List<Vector3>>();
+		List<Vector3> rotations = new List<Vector3>();
+		List<float> times = new List<float>();
 		for (int i = GameInfo.GetInstance().m_TableItem.iLastBoutNum; i < GameInfo.GetInstance().m_TableItem.iBoutNum; i++)
 		{
 			for (int j = 0; j < iDealCardOrders.Count; j++)
 			{
-				int num = iDealCardOrders[j];
-				int num2 = GameInfo.GetInstance().GetPlayerNode(num).iSelfCards[i];
-				GameObject gameObject = GameObject.Find("Player_" + num + "_Card");
-				if (gameObject == null)
+				int iClientIndex = iDealCardOrders[j];
+				int iCardNum = GameInfo.GetInstance().GetPlayerNode(iClientIndex).iSelfCards[i];
+				GameObject objPlayerCards = GameObject.Find("Player_" + iClientIndex + "_Card");
+				if (objPlayerCards == null)
 				{
-					gameObject = new GameObject("Player_" + num + "_Card");
-					gameObject.transform.parent = base.gameObject.transform;
-					gameObject.transform.position = Vector3.zero;
+					objPlayerCards = new GameObject("Player_" + iClientIndex + "_Card");
+					objPlayerCards.transform.parent = gameObject.transform;
+					objPlayerCards.transform.position = Vector3.zero;
 				}
-				GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
-				gameObject2.transform.parent = gameObject.transform;
-				gameObject2.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-				gameObject2.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
-				gameObject2.AddComponent<CardAnim>();
-				gameObject2.GetComponent<Card>().Init(num, i, i);
-				gameObject2.GetComponent<Card>().SetMainTextureOffset(num2);
-				objCardList.Add(gameObject2);
-				if (!objPlayerCardList.ContainsKey(num))
+				GameObject objCard = (GameObject)UnityEngine.Object.Instantiate(objPrefabCard);
+				objCard.transform.parent = objPlayerCards.transform;
+				objCard.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+				objCard.transform.position = objTempCardList[objTempCardList.Count - 1].transform.position;
+				objCard.AddComponent<CardAnim>();
+				objCard.GetComponent<Card>().Init(iClientIndex, i, i);
+				objCard.GetComponent<Card>().SetMainTextureOffset(iCardNum);
+				objCardList.Add(objCard);
+				if (!objPlayerCardList.ContainsKey(iClientIndex))
 				{
-					objPlayerCardList[num] = new List<GameObject>();
+					objPlayerCardList[iClientIndex] = new List<GameObject>();
 				}
-				objPlayerCardList[num].Add(gameObject2);
+				objPlayerCardList[iClientIndex].Add(objCard);
 				objTempCardList[objTempCardList.Count - 1].transform.parent = null;
 				UnityEngine.Object.DestroyObject(objTempCardList[objTempCardList.Count - 1]);
 				objTempCardList.Remove(objTempCardList[objTempCardList.Count - 1]);
-				List<Vector3> list5 = new List<Vector3>();
-				list5.Add(gameObject2.transform.position);
-				Vector3 vector = ResourcesPrefs.GetVector3("Configs/card_pos", "banker_card_pos_" + num + "_" + i);
-				list5.Add(ResourcesPrefs.GetVector3("Configs/card_pos", "card_move_hight_pos"));
-				list5.Add(vector);
-				list.Add(gameObject2);
-				list2.Add(list5);
-				Vector3 vector2 = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + num);
-				if (num == 1 && i != 4)
+				List<Vector3> path = new List<Vector3>();
+				path.Add(objCard.transform.position);
+				Vector3 cardPos = ResourcesPrefs.GetVector3("Configs/card_pos", "banker_card_pos_" + iClientIndex + "_" + i);
+				path.Add(ResourcesPrefs.GetVector3("Configs/card_pos", "card_move_hight_pos"));
+				path.Add(cardPos);
+				objCards.Add(objCard);
+				paths.Add(path);
+				Vector3 rotation = ResourcesPrefs.GetVector3("Configs/card_pos", "card_rol_" + iClientIndex);
+				if (iClientIndex == 1 && i != 4)
 				{
-					vector2.x = 360f - vector2.x;
-					vector2.y = 180f + vector2.y;
-					vector2.z = 180f + vector2.z;
-					gameObject2.GetComponent<Card>().iSeeCard = 1;
+					rotation.x = 360f - rotation.x;
+					rotation.y = 180f + rotation.y;
+					rotation.z = 180f + rotation.z;
+					objCard.GetComponent<Card>().iSeeCard = 1;
 				}
-				list3.Add(vector2);
-				float item = 0.5f;
-				if (num == 0)
+				rotations.Add(rotation);
+				float time = 0.5f;
+				if (iClientIndex == 0)
 				{
-					item = 0.65f;
+					time = 0.65f;
 				}
-				else if (num == 4)
+				else if (iClientIndex == 4)
 				{
-					item = 0.6f;
+					time = 0.6f;
 				}
-				else if (num == 3)
+				else if (iClientIndex == 3)
 				{
-					item = 0.55f;
+					time = 0.55f;
 				}
-				list4.Add(item);
+				times.Add(time);
 			}
 		}
-		StartCoroutine(MoveCard(list, list2, list3, list4));
+		StartCoroutine(MoveCard(objCards, paths, rotations, times));
 	}
 }
