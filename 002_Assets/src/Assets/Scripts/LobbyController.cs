@@ -102,7 +102,7 @@ public class LobbyController : MonoBehaviour {
     /// </summary>
     public void UseRoomMoney() {
         SoundFactory.GetInstance().PlayBackSound(SoundFactory.BACK_MUSIC);
-        PromptPanel.Show("是否使用房间筹码?", UseRoomChip, SelectChip);
+        PromptPanel.Show(MessageConstant.USE_ROOM_CHIP, UseRoomChip, SelectChip);
     }
 
     /// <summary>
@@ -113,25 +113,25 @@ public class LobbyController : MonoBehaviour {
         LRPlayerNode playerNode = GameInfo.GetInstance().m_SelfPlayerNode;
         if (playerNode.iKickType == (int)NetComm.GameLogic.KickPlayerType.KPT_LACK_MONEY) {
             if (GameInfo.GetInstance().pochanCount >= 2 || GameInfo.GetInstance().m_SelfPlayerNode.iMoney < GameInfo.GetInstance().m_TableItem.iRoomLimit) {
-                PromptPanel.Show("您已破产,请重新带入筹码。");
+                PromptPanel.Show(MessageConstant.ROOM_MONEY_INADEQUATE);
                 return;
             }
             GameInfo.GetInstance().pochanCount++;
-            PromptPanel.Show("您已破产,请重新带入筹码。", GameController.GetInstance().ReturnSelectChip);
+            PromptPanel.Show(MessageConstant.ROOM_MONEY_INADEQUATE, GameController.GetInstance().ReturnSelectChip);
         }
         else if (playerNode.iKickType == (int)NetComm.GameLogic.KickPlayerType.KPT_NEW_GUEST) {
             if (GameInfo.GetInstance().m_TableItem.cGetJiShu == 0) {
-                PromptPanel.Show(MessageConstant.Assignment("恭喜获得技术奖，奖励#元宝，请重新带入筹码。",
+                PromptPanel.Show(MessageConstant.Assignment(MessageConstant.ROOM_MONEY_TOOD,
                     GameInfo.GetInstance().m_TableItem.iCentNum));
             }
             else {
-                PromptPanel.Show(MessageConstant.Assignment("恭喜获得新手礼包#元宝，请重新带入筹码。",
+                PromptPanel.Show(MessageConstant.Assignment(MessageConstant.XINSHOU_TIPS,
                 GameInfo.GetInstance().m_TableItem.iCentNum));
             }
 
         }
         else {
-            PromptPanel.Show("和服务器断开连接");
+            PromptPanel.Show(MessageConstant.NO_CONTINUE_GAME);
         }
     }
 

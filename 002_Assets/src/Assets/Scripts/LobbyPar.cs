@@ -18,12 +18,12 @@ public class LobbyPar
 			file.Dispose();
 		}
 
-		StreamReader file1 = File.OpenText(path);
-		string line = file1.ReadLine();
+		StreamReader reader = File.OpenText(path);
+		string line = reader.ReadLine();
 		line = DECode(line);
 		line = line.Replace('\n',' ').Replace ('\r',' ');
-		file1.Close();
-		file1.Dispose();
+		reader.Close();
+		reader.Dispose();
 		return line;
 	}
 	
@@ -54,7 +54,7 @@ public class LobbyPar
 		byte[] sBytes = utf8.GetBytes(data);
 		for(int i=0; i< sBytes.Length; i++)
 		{
-			int ibyte = (byte)(sBytes[i]);
+			int ibyte = sBytes[i];
 			ibyte = ibyte ^ cKey[(i+1)%cKey.Length];
 			sBytes[i] = System.Convert.ToByte(ibyte);
 		}

@@ -33,7 +33,7 @@ public class Chip : MonoBehaviour
 	{
        if (meshCollider == null) 
 		{
-			meshCollider = gameObject.AddComponent<MeshCollider>() as MeshCollider;
+			meshCollider = gameObject.AddComponent<MeshCollider>();
 		}
 
 		if(isSouces)

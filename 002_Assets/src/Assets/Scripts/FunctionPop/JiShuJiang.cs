@@ -78,7 +78,7 @@ public class JiShuJiang : MonoBehaviour
     /// </summary>
     public void init(int selfMoney, int needMoney)
     {
-		objScore.GetComponent<UISpriteFillAmountNew>().UpdateFillAmount(0, (float)selfMoney / (float)needMoney);
+		objScore.GetComponent<UISpriteFillAmountNew>().UpdateFillAmount(0, (float)selfMoney / needMoney);
 		if (GameInfo.GetInstance().m_SelfPlayerNode.iWinNum + GameInfo.GetInstance().m_SelfPlayerNode.iLostNum < 1) 
 		{
 			HoverHandler (objJiShuJiang, true);
@@ -119,7 +119,7 @@ public class JiShuJiang : MonoBehaviour
 
 
         float from = objScore.GetComponent<UISpriteFillAmountNew>().to;
-        float to = (float)selfMoney / (float)needMoney;
+        float to = (float)selfMoney / needMoney;
         objScore.GetComponent<UISpriteFillAmountNew>().UpdateFillAmount(from, to);
 
 		if (selfMoney >= needMoney)

@@ -26,7 +26,7 @@ public class ResultPanel : MonoBehaviour {
 		setResultBtn();
 		PlatformAPIWrapper.FlashWindow();
 		
-		countdownNum = 8;
+		countdownNum = GameConstant.RESULTTIME;
 		countdownLabel.text = countdownNum.ToString();
 		InvokeRepeating("HandleResultCountdown", 1f, 1f);
 	}

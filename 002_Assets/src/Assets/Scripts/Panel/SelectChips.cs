@@ -25,7 +25,7 @@ public class SelectChips : MonoBehaviour {
 		if(countdownNum == 0)
 		{
 			CancelInvoke();
-			CMsgBox.sharedInst().Show("由于您长时间不操作，系统自动将您退出房间。", Quit);			
+			CMsgBox.sharedInst().Show(MessageConstant.NO_OPERATOR, Quit);			
 		}
 	}
 	

@@ -7,7 +7,7 @@ public class BetCountdown : MonoBehaviour
 
 	void Start()
 	{
-        countdownNum = 15;
+        countdownNum = GameConstant.XIAZHUTIME;
 		if(countdownNum.ToString().Length == 1)
 		{
 			countdownLabel.text = "0" + countdownNum;
@@ -29,7 +29,7 @@ public class BetCountdown : MonoBehaviour
 		{
 			countdownLabel.text = countdownNum.ToString();
 		}
-		if(countdownNum == 5)
+		if(countdownNum == GameConstant.HURRY_TIME)
 		{
 			SoundFactory.GetInstance().Play(SoundFactory.ROUNDOVER);
 		}

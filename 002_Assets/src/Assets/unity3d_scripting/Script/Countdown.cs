@@ -7,7 +7,7 @@ public class Countdown : MonoBehaviour
 
 	void Start()
 	{
-        countdownNum = 5;
+        countdownNum = GameConstant.COUNTDOWN_NUM;
         countdownLabel.text = countdownNum.ToString();
         InvokeRepeating("HandleCountdown", 1, 1);
 	}

@@ -65,34 +65,34 @@ namespace Game
 		{
 			switch(iMsgType)
 			{
-			case 69:
+			case Msg.GET_POINT_SERVER_MSG:
 				HandleGetPointServer((byte[])pMsg,iMsgLen);
 				break;
-			case 55:
+			case Msg.SEND_GAME_NUMER_MSG:
 				HandleSendGameNumServer((byte[])pMsg,iMsgLen);
 				break;
-			case 72:
+			case Msg.POINT_DEMAND_SERVER_MSG:
 				HandlePointDemandServer((byte[])pMsg,iMsgLen);
 				break;
-			case 54:
+			case Msg.POINT_DEMAND_NOTICE_MSG:
 				HandlePointDemandNotice((byte[])pMsg,iMsgLen);
 				break;
-			case 71:
+			case Msg.DEAL_CARDS_SERVER_MSG:
 				HandleDealCardsServer((byte[])pMsg,iMsgLen);
 				break;
-			case 73:
+			case Msg.BASE_CARD_SERVER_MSG:
 				HandleBaseCardServer((byte[])pMsg,iMsgLen);
 				break;
-			case 68:
+			case Msg.SEE_CARDS_NOTICE_MSG:
 				HandleSeeCardsNotice((byte[])pMsg,iMsgLen);
 				break;
 			case 213:
 				HandleJackPotNotice((byte[])pMsg,iMsgLen);
 				break;
-			case 248:
+			case Msg.URGR_CARD_MSG:
 				HandleUrgrCard((byte[])pMsg,iMsgLen);
 				break;
-			case 58:
+			case Msg.PLAYER_NICK_NAME_MSG:
 				HandlePlayerNickName((byte[]) pMsg,iMsgLen);
 				break;
 			case 238:
@@ -101,19 +101,19 @@ namespace Game
 			case 236:
 				HandleKickOutServer((byte[]) pMsg,iMsgLen);
 				break;
-			case 64:
+			case Msg.SEND_ROOM_INFO_MSG:
 				HandleRoomInfoServer((byte[]) pMsg,iMsgLen);
 				break;
-			case 56:
+			case Msg.PILLAGE_BANKER_NOTICE_MSG:
 				HandlePillageBankerNotice((byte[]) pMsg,iMsgLen);
 				break;
-			case 65:
+			case Msg.PILLAGE_BANKER_RESULT_SERVER_MSG:
 				HandlePillageBankerResult((byte[]) pMsg,iMsgLen);
 				break;
-			case 53:
+			case Msg.MI_PAI_NOTICE_MSG:
                 HandleMiPaiNotice((byte[])pMsg, iMsgLen);
                 break;
-			case 66:
+			case Msg.PILLAGE_BANKER_SERVER_MSG:
                 HandlePillageBankerMultiple((byte[])pMsg, iMsgLen);
                 break;
 			default:
@@ -333,7 +333,7 @@ namespace Game
             {
                 if (this.m_TableItem.m_pTablePlayer[i] != null && this.m_TableItem.m_pTablePlayer[i].cTableNumExtra == againLoginResDef.cTableNumExtra)
                 {
-                    LRPlayerNode lrplayerNode = (LRPlayerNode)this.GetLRPlayerNode(i);
+                    LRPlayerNode lrplayerNode = this.GetLRPlayerNode(i);
                     m_TableItem.iBasePoint = againLoginResDef.iBasePoint;
                     lrplayerNode.iMinPoint = againLoginResDef.iMinPoint;
                     lrplayerNode.iMaxPoint = againLoginResDef.iMaxPoint;
@@ -352,7 +352,7 @@ namespace Game
             m_TableItem.cGetJiShu = againLoginResDef.cIsGetJiShuEd;
 
 
-            if (againLoginResDef.cBanker != (sbyte)100 && againLoginResDef.cBanker >= 0)
+            if (againLoginResDef.cBanker != 100 && againLoginResDef.cBanker >= 0)
                 m_TableItem.iBanker = TableItemBase.Server2ClientSeat(this.m_SelfPlayerNode.cTableNumExtra, this.GetMaxPlayers(), againLoginResDef.cBanker);
 			NGUILogger.Log("againLoginResDef.iGameState:"+againLoginResDef.iGameState,againLoginResDef.cBanker);
 			
@@ -367,9 +367,9 @@ namespace Game
 			
             for (int i = 0; i < this.m_TableItem.m_pTablePlayer.Length; i++)
             {
-                if (this.m_TableItem.m_pTablePlayer[i] != null && againLoginResDef.bOffLine[(int)(m_TableItem.m_pTablePlayer[i].cTableNumExtra)] == (sbyte)1)
+                if (this.m_TableItem.m_pTablePlayer[i] != null && againLoginResDef.bOffLine[m_TableItem.m_pTablePlayer[i].cTableNumExtra] == 1)
                 {
-                    LRPlayerNode lrplayerNode = (LRPlayerNode)this.GetLRPlayerNode(i);
+                    LRPlayerNode lrplayerNode = this.GetLRPlayerNode(i);
                     lrplayerNode.iPunishNum = 1;
                 }
             }
@@ -381,7 +381,7 @@ namespace Game
             {
                 if (m_TableItem.m_pTablePlayer[i] != null)
                 {
-                    LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(i);
+                    LRPlayerNode playerNode = GetLRPlayerNode(i);
 					m_TableItem.iBankTimes[i] = againLoginResDef.iPillageBankerMultiple[playerNode.cTableNumExtra];
                     m_TableItem.iPlayerTimes[i] = againLoginResDef.iDemandMultiple[playerNode.cTableNumExtra];
                     m_TableItem.iMiPaiStatus[i] = againLoginResDef.iMiPaiStatus[playerNode.cTableNumExtra];
@@ -486,7 +486,7 @@ namespace Game
 	        {
 		        if (null == m_TableItem.m_pTablePlayer[i])
 		        	continue;
-		        LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(i);
+		        LRPlayerNode playerNode = GetLRPlayerNode(i);
 		        if (0 == playerNode.iMaxCards[0])
 		            NBConvert.IntsToInts(maxCards, playerNode.cTableNumExtra, ref playerNode.iMaxCards);
 		        playerNode.iCardType = gameResultServer.cCardType[playerNode.cTableNumExtra];
@@ -603,7 +603,7 @@ namespace Game
 			NGUILogger.Log(iMoney);
             GetPointReqDef getPointReqDef = new GetPointReqDef();
             getPointReqDef.iPointNum = iMoney;
-            m_sConnector.ServerSocket.Send(40, getPointReqDef);
+            m_sConnector.ServerSocket.Send(Msg.GET_POINT_REQ_MSG, getPointReqDef);
         }
         public void SendPointDemandReq(int iDemandPoint,sbyte cIfAddDemand,sbyte cIfShowHand)
         {
@@ -612,14 +612,14 @@ namespace Game
             pointDemandReqDef.iDemandPoint = iDemandPoint;
             pointDemandReqDef.cIfAddDemand = cIfAddDemand;
             pointDemandReqDef.cIfShowHand = cIfShowHand;
-            m_sConnector.ServerSocket.Send(22, pointDemandReqDef);
+            m_sConnector.ServerSocket.Send(Msg.POINT_DEMAND_REQ_MSG, pointDemandReqDef);
         }
         public void SendBankerPointDemandReq(int iDemandMultiple)
 		{
 			NGUILogger.Log("通知服务器叫分,倍数",iDemandMultiple);
 			PointDemandReqDef pointDemandReqDef = new PointDemandReqDef();
             pointDemandReqDef.iDemandMultiple = iDemandMultiple;     
-            m_sConnector.ServerSocket.Send(22, pointDemandReqDef);
+            m_sConnector.ServerSocket.Send(Msg.POINT_DEMAND_REQ_MSG, pointDemandReqDef);
 			
         }
         
@@ -627,13 +627,13 @@ namespace Game
         {
             MiPaiReqDef miPaiReq = new MiPaiReqDef();
             
-            m_sConnector.ServerSocket.Send(25, miPaiReq);
+            m_sConnector.ServerSocket.Send(Msg.MI_PAI_REQ_MSG, miPaiReq);
         }
 		
         public void SendDealOkReq()
         {
             DealOKReqDef dealOKReqDef = new DealOKReqDef();
-            m_sConnector.ServerSocket.Send(23, dealOKReqDef);
+            m_sConnector.ServerSocket.Send(Msg.DEAL_OK_REQ_MSG, dealOKReqDef);
         }
         public void SendSeeCardsReq()
         {
@@ -644,20 +644,20 @@ namespace Game
         {
             PillageBankerReqDef pillageBankerReqDef = new PillageBankerReqDef();
             pillageBankerReqDef.iPillageBankerMultiple = times;
-            m_sConnector.ServerSocket.Send(24, pillageBankerReqDef);
+            m_sConnector.ServerSocket.Send(Msg.PILLAGE_BANKER_REQ_MSG, pillageBankerReqDef);
         }
         public void SendBaseCardOKReq(int iBaseCard)
         {
             BaseCardOKReqDef baseCardOKReqDef = new BaseCardOKReqDef();
             baseCardOKReqDef.iBaseCards = iBaseCard;
-            m_sConnector.ServerSocket.Send(39, baseCardOKReqDef);
+            m_sConnector.ServerSocket.Send(Msg.BASE_CARD_REQ_MSG, baseCardOKReqDef);
         }
         public void SendUrgeCardReq(int iWordID)
         {
             UrgeCardDef urgeCardDef = new UrgeCardDef();
             urgeCardDef.cWordID = (byte)iWordID;
             urgeCardDef.cTableNumExtra = (byte)m_SelfPlayerNode.cTableNumExtra;
-            m_sConnector.ServerSocket.Send(248, urgeCardDef);
+            m_sConnector.ServerSocket.Send(Msg.URGR_CARD_MSG, urgeCardDef);
         }
         /*************************网络回应处理接口*****************************/
         public void HandleGetPointServer(byte[] pMsg, int iMsgLen)
@@ -723,7 +723,7 @@ namespace Game
 			m_TableItem.iCurDemandPlayer = pointDemandServerDef.cTableNumExtra;
             int iClientNum = TableItemBase.Server2ClientSeat(this.m_SelfPlayerNode.cTableNumExtra, GetMaxPlayers(), pointDemandServerDef.cTableNumExtra);
 			NGUILogger.Log("通知叫分,客户端位置:"+iClientNum);			
-            LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(iClientNum);
+            LRPlayerNode playerNode = GetLRPlayerNode(iClientNum);
             playerNode.iMainPoint = pointDemandServerDef.iMainPoint;
             playerNode.cIfGameMoney = pointDemandServerDef.cIfGameMoney;
             GameController.GetInstance().BeginBet(iClientNum);
@@ -735,7 +735,7 @@ namespace Game
 			
             m_TableItem.iCurDemandPlayer = pointDemandNoticeDef.cTableNumExtra;
             int iClientNum = TableItemBase.Server2ClientSeat(this.m_SelfPlayerNode.cTableNumExtra, GetMaxPlayers(), pointDemandNoticeDef.cTableNumExtra);
-            LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(iClientNum);
+            LRPlayerNode playerNode = GetLRPlayerNode(iClientNum);
 			m_TableItem.iPlayerTimes[iClientNum] = pointDemandNoticeDef.iDemandMultiple;
 			if (GameInfo.GetInstance().iRoomType == 1)
 			{
@@ -781,7 +781,7 @@ namespace Game
             int[,] cards = NBConvert.SbytesToInts(dealCardsServerDef.cCards, 5);
             for (int i = 0; i < m_TableItem.iDealCardOrders.Count; ++i)
             {
-                LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(m_TableItem.iDealCardOrders[i]);
+                LRPlayerNode playerNode = GetLRPlayerNode(m_TableItem.iDealCardOrders[i]);
                 NBConvert.IntsToInts(cards, playerNode.cTableNumExtra,  ref playerNode.iSelfCards);
                 if (m_TableItem.iDealCardOrders[i] == 1 && dealCardsServerDef.cBoutNum == 5)
                 {
@@ -820,7 +820,7 @@ namespace Game
             {
                 if (null == m_TableItem.m_pTablePlayer[i])
                     continue;
-                LRPlayerNode playerNode = (LRPlayerNode)GetLRPlayerNode(i);
+                LRPlayerNode playerNode = GetLRPlayerNode(i);
                 NBConvert.IntsToInts(cards, playerNode.cTableNumExtra, ref playerNode.iSelfCards);
                 NBConvert.IntsToInts(maxCards, playerNode.cTableNumExtra, ref playerNode.iMaxCards);
                 playerNode.iCardType = baseCardsServerDef.cCardType[playerNode.cTableNumExtra];
@@ -851,7 +851,7 @@ namespace Game
 			int iBetMoney = 0;
             for (int i = 0; i < 5; ++i)
 			{
-				LRPlayerNode pNode = (LRPlayerNode)GetLRPlayerNode(i);
+				LRPlayerNode pNode = GetLRPlayerNode(i);
 				 if (null != pNode)
 				 	iBetMoney += pNode.iBetMoney;
 			}
@@ -908,7 +908,7 @@ namespace Game
                 PlayerNickNameNoticeDef playerInfo = XConvert.ToObject<PlayerNickNameNoticeDef>(pMsg, ref offset);
                 for (int j = 0; j < 5; ++j)
 				{
-                    LRPlayerNode playerNode = ((LRPlayerNode)GetLRPlayerNode(j));
+                    LRPlayerNode playerNode = GetLRPlayerNode(j);
 					if (null != playerNode && playerNode.cTableNumExtra == i)
 					{
 						playerNode.szNickName2 = playerInfo.szNickName;
@@ -955,7 +955,7 @@ namespace Game
 			int iClientNum = TableItemBase.Server2ClientSeat(this.m_SelfPlayerNode.cTableNumExtra, GetMaxPlayers(),pillageBankerNoticeDef.cTableNumExtra);
 			
 			NGUILogger.Log("HandleMiPaiNotice",iClientNum, pillageBankerNoticeDef.cCardType);
-			LRPlayerNode playerNode=(LRPlayerNode)GetLRPlayerNode(iClientNum);
+			LRPlayerNode playerNode=GetLRPlayerNode(iClientNum);
 			playerNode.iCardType=pillageBankerNoticeDef.cCardType;
 			NBConvert.SbytesToInts(pillageBankerNoticeDef.cCard,ref playerNode.iSelfCards);
 			NBConvert.SbytesToInts(pillageBankerNoticeDef.cMaxCard,ref playerNode.iMaxCards);
@@ -1015,7 +1015,7 @@ namespace Game
 		
 		public override int[] GetNoLockMsgType()
 		{
-			return new int[]{224,248};
+			return new int[]{224,Msg.URGR_CARD_MSG};
 		}
 		
 		public GameLogicRunner GetRunner()

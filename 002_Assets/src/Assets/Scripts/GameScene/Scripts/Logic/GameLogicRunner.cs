@@ -15,7 +15,7 @@ namespace Game
 			m_sGameLogic = new LRGameLogic(this);
 			m_sGameLogic.Initialise();
 
-            ((CTcpBaseClient)m_sGameLogic.GetConnector().ServerSocket).GetCryptor().EnableCrypt(true);
+            m_sGameLogic.GetConnector().ServerSocket.GetCryptor().EnableCrypt(true);
             m_sGameLogic.CentServerStart(Utilities.BootInfoUtils.GetPCBootInfo().strIP, (ushort)Utilities.BootInfoUtils.GetPCBootInfo().iPort);
 		}
 
