@@ -9,11 +9,11 @@ public class ChipController : MonoBehaviour
 	private GameObject objPrefabClip;
 	private Dictionary<string, List<GameObject>> objChipList = new Dictionary<string, List<GameObject>>();
 	private List<GameObject> objTempChipList = new List<GameObject>();
-	private List<GameObject>[] playerBetMoney = new List<GameObject>[5];
+	private List<GameObject>[] playerBetMoney = new List<GameObject>[GameConstant.PLAYER_NUM];
 	private List<BetChip> allBetChips = new List<BetChip>();
 	private List<GameObject> allChipsList = new List<GameObject>();
-	private List<int>[] playBetChipNum = new List<int>[5];
-	private List<int>[] playWinChipNum = new List<int>[5];
+	private List<int>[] playBetChipNum = new List<int>[GameConstant.PLAYER_NUM];
+	private List<int>[] playWinChipNum = new List<int>[GameConstant.PLAYER_NUM];
 	private Dictionary<string, Vector3> allChipPos = new Dictionary<string, Vector3>();
 	
 	void Awake()
@@ -473,8 +473,8 @@ public class ChipController : MonoBehaviour
 				allBetMoney.transform.position = Vector3.zero;
 			}
 			
-			int[] allMoney = new int[5];
-			for(int i=0; i<5; i++)
+			int[] allMoney = new int[GameConstant.PLAYER_NUM];
+			for(int i=0; i<GameConstant.PLAYER_NUM; i++)
 			{
 				LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(i);
 				if (pNode == null)

@@ -421,7 +421,7 @@ public class GameController : MonoBehaviour {
         StartCoroutine(GamePanel.betNormalPointOver());
 
         float wait = 0.7f;
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode player = GameInfo.GetInstance().GetPlayerNode(i);
             if (player != null && player.iBetMoney != 0) {
                 wait = 1.4f;
@@ -446,7 +446,7 @@ public class GameController : MonoBehaviour {
     /// </summary>
     public void BankerSendCard() {
         NGUILogger.Log("BankerSendCard");
-        if (GameInfo.GetInstance().m_TableItem.iBoutNum == 5) {
+        if (GameInfo.GetInstance().m_TableItem.iBoutNum == GameConstant.MAX_HAND_CARDS) {
             FunctionPanel.RemoveDealerCountdown();
             PlatformAPIWrapper.FlashWindow();
         }
@@ -469,7 +469,7 @@ public class GameController : MonoBehaviour {
         FunctionPanel.ResetBet();
         FunctionPanel.RemoveHaveCowEff();
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode player = GameInfo.GetInstance().GetPlayerNode(i);
             if (player != null) {
                 RemovePlayerAllIn(i);
@@ -649,7 +649,7 @@ public class GameController : MonoBehaviour {
         LobbyController.GetInstance().UpdateBagNum(9999, GameInfo.GetInstance().m_SelfPlayerNode.iMoney);
         SetJiShuMoney(GameInfo.GetInstance().m_SelfPlayerNode.iMoneyResult, GameInfo.GetInstance().m_SelfPlayerNode.iBuffB1, GameInfo.GetInstance().m_TableItem.iMaxWinChips);
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(i);
             if (pNode != null) {
                 PlayerPanel.RemovePlayerWin(i);
@@ -790,7 +790,7 @@ public class GameController : MonoBehaviour {
         LobbyController.GetInstance().UpdateBagNum(9999, GameInfo.GetInstance().m_SelfPlayerNode.iMoney);
         SetJiShuMoney(GameInfo.GetInstance().m_SelfPlayerNode.iMoneyResult, GameInfo.GetInstance().m_SelfPlayerNode.iBuffB1, GameInfo.GetInstance().m_TableItem.iMaxWinChips);
 
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(i);
             if (pNode != null) {
                 PlayerPanel.RemovePlayerWin(i);
@@ -847,7 +847,7 @@ public class GameController : MonoBehaviour {
             LobbyController.GetInstance().NoNextGame();
         } else {
             Game.LRGameLogic.sharedInst().LockMsg(false);
-            for (int i = 0; i < 5; i++) {
+            for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
                 LRPlayerNode playerNode = GameInfo.GetInstance().GetPlayerNode(i);
                 if (playerNode != null) {
                     playerNode.Reset();
@@ -913,7 +913,7 @@ public class GameController : MonoBehaviour {
         FunctionPanel.Remove();
         PlayerPanel.Reset();
         PlayerPanel.RemovePlayer();
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode playerNode = GameInfo.GetInstance().GetPlayerNode(i);
             if (playerNode != null) {
                 playerNode.Reset();
@@ -1115,7 +1115,7 @@ public class GameController : MonoBehaviour {
     }
 
     public void updatePlayerMoney() {
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(GameConstant.CLIENT_ORDER[i]);
             if (pNode != null) {
                 if (GameConstant.CLIENT_ORDER[i] == 1) {

@@ -80,7 +80,7 @@ public class CardController : MonoBehaviour
 		{
 			return;
 		}
-		if (GameInfo.GetInstance().m_TableItem.iBoutNum == 5 && pNode.ifAbandon != 1)
+		if (GameInfo.GetInstance().m_TableItem.iBoutNum == GameConstant.MAX_HAND_CARDS && pNode.ifAbandon != 1)
 		{
 			StartCoroutine(BaseCardMove(iClientIndex, 0.65f));
 		}
@@ -149,7 +149,7 @@ public class CardController : MonoBehaviour
 		{
 			return;
 		}
-		if (GameInfo.GetInstance().m_TableItem.iBoutNum == 5 && pNode.ifAbandon != 1)
+		if (GameInfo.GetInstance().m_TableItem.iBoutNum == GameConstant.MAX_HAND_CARDS && pNode.ifAbandon != 1)
 		{
 			StartCoroutine(BaseCardMove(iClientIndex, 0.15f));
 		}
@@ -501,7 +501,7 @@ public class CardController : MonoBehaviour
 			objCard.transform.position = cardPos;
 		}
 		StartCoroutine(AddCardCollider(1, 0.1f));
-		if (GameInfo.GetInstance().m_TableItem.iBoutNum != 5 && !GameInfo.GetInstance().m_TableItem.ifAgainLoginAfterBase)
+		if (GameInfo.GetInstance().m_TableItem.iBoutNum != GameConstant.MAX_HAND_CARDS && !GameInfo.GetInstance().m_TableItem.ifAgainLoginAfterBase)
 		{
 			StartCoroutine(haveCow(0.1f));
 		}
@@ -596,7 +596,7 @@ public class CardController : MonoBehaviour
 			}
 			ResetCardShadows(objCards[i]);
 		}
-		if (GameInfo.GetInstance().m_TableItem.iBoutNum != 5)
+		if (GameInfo.GetInstance().m_TableItem.iBoutNum != GameConstant.MAX_HAND_CARDS)
 		{
 			StartCoroutine(haveCow(0.1f));
 		}
@@ -671,7 +671,7 @@ public class CardController : MonoBehaviour
 
 	public void AutoSeeCard()
 	{
-		if (objPlayerCardList == null || !objPlayerCardList.ContainsKey(1) || objPlayerCardList[1] == null || objPlayerCardList[1].Count != 5)
+		if (objPlayerCardList == null || !objPlayerCardList.ContainsKey(1) || objPlayerCardList[1] == null || objPlayerCardList[1].Count != GameConstant.MAX_HAND_CARDS)
 		{
 			return;
 		}
@@ -733,7 +733,7 @@ public class CardController : MonoBehaviour
 			else if (GameInfo.GetInstance().iRoomType == 1)
 			{
 				GameController.GetInstance().SeeCardOtherCountdown();
-				if (GameInfo.GetInstance().m_TableItem.iBoutNum == 5)
+				if (GameInfo.GetInstance().m_TableItem.iBoutNum == GameConstant.MAX_HAND_CARDS)
 				{
 					StartCoroutine(BaseCardMove(1, 2.4f));
 					StartCoroutine(GameController.GetInstance().BankerAddSmallCardType(1, 2.6f));

@@ -11,7 +11,7 @@ public class GameInfo
     public bool ifCountdownOver = false;
     public GameObject objSelectChip = null;
     public int[] betMoneys = new int[3];
-    public int[] playerIcons = new int[5];
+    public int[] playerIcons = new int[GameConstant.PLAYER_NUM];
     public List<int> allIcons = new List<int>();
     public int pochanCount = 0;
     public int[] iPlayerTimes = new int[] { 5, 8, 12, 15 };

@@ -7,8 +7,8 @@ public class PlayerBetMoney : MonoBehaviour
 	//已经下注
 	public GameObject objPrefabBet;
 
-	private GameObject[] objSpareMoney = new GameObject[5];
-	private GameObject[] objBetMoney = new GameObject[5];
+	private GameObject[] objSpareMoney = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objBetMoney = new GameObject[GameConstant.PLAYER_NUM];
 
 	public void UpdateMoney(int iClientIndex,int iSpareMoney,int iBetMoney)
 	{

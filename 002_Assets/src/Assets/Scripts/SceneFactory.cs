@@ -105,7 +105,7 @@ public class SceneFactory {
         if (UnityEngine.Random.Range(0, 100) < 80) {
             iRan = 1;
         }
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             if (i == 1) {
                 continue;
             }

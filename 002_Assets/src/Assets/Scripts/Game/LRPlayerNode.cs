@@ -12,10 +12,10 @@ public class LRPlayerNode : PlayerNodeBase
     public bool iPreGiveUP;                 //预弃牌状态
     public bool iPrePass;                   //预过牌状态
 
-    public int[] iSelfCards = new int[5];   //手牌
+    public int[] iSelfCards = new int[GameConstant.MAX_HAND_CARDS];   //手牌
     public int iMainPoint = -1;             //首选型属下最大为5减
     public int iCardType = -1;              //牌类型  
-    public int[] iMaxCards = new int[5];    //最大牌型排序
+    public int[] iMaxCards = new int[GameConstant.MAX_HAND_CARDS];    //最大牌型排序
     public int iPlayerMaxTimes = 5;         //自己的所属当局的最大bei           
     public int iCardValue;                  //最大手排值作比较用
     public int iGetXijNum;                  //赢得喜钱
@@ -53,8 +53,8 @@ public class LRPlayerNode : PlayerNodeBase
         iSelfSpareMoney        = 0;
         iBetMoney              = 0;
         iTotalBetMoney         = 0;
-        iSelfCards             = new int[5];
-        iMaxCards              = new int[5];
+        iSelfCards             = new int[GameConstant.MAX_HAND_CARDS];
+        iMaxCards              = new int[GameConstant.MAX_HAND_CARDS];
         iCardType              = -1;
         iCardValue             = 0;
         iGetXijNum             = 0;

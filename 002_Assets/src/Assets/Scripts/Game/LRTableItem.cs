@@ -8,9 +8,9 @@ public class LRTableItem : TableItemBase
 {
     public int iGameState;              //游戏状态
     public int iBanker = -1;            //庄家玩家
-    public int[] iBankTimes = new int[5];     //玩家可坐庄的倍数
-    public int[] iPlayerTimes = new int[5];   //玩家可点数造成分数的倍数
-    public int[] iMiPaiStatus = new int[5];   //是否允许玩家密牌
+    public int[] iBankTimes = new int[GameConstant.PLAYER_NUM];     //玩家可坐庄的倍数
+    public int[] iPlayerTimes = new int[GameConstant.PLAYER_NUM];   //玩家可点数造成分数的倍数
+    public int[] iMiPaiStatus = new int[GameConstant.PLAYER_NUM];   //是否允许玩家密牌
     public int iRoomLimit;              //房间限制底分
     public bool haveCow;                //两幅牌
     public int iCentNum;                //以底分走的局数                       
@@ -40,10 +40,10 @@ public class LRTableItem : TableItemBase
 
     public string szGameNum = string.Empty;   //游戏局号
 
-    public int[] iPlayerIcons = new int[5];    //玩家头像
+    public int[] iPlayerIcons = new int[GameConstant.PLAYER_NUM];    //玩家头像
     public int[] iTakeMoney = new int[4];      //携带最低分数
     public int[] iKeepMoney = new int[4];      //保留最低分数
-    public int[] iLoadPlayerCharterBySeatIds = new int[5];    //根据座位编号存储玩家入座次序
+    public int[] iLoadPlayerCharterBySeatIds = new int[GameConstant.PLAYER_NUM];    //根据座位编号存储玩家入座次序
     public int[] iSaveAllPlayerIcons = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 
                                                   10, 11, 12, 13, 14, 15, 16 };    //存储所有头像
     public int[] iNotUsePlayerIcons = new int[] { 1, 2, 3, 4, 5, 6, 7, 8, 9,  10, 
@@ -66,7 +66,7 @@ public class LRTableItem : TableItemBase
     public bool bIfBull;                            //扑克有无百搭鬼牌
     public List<string> vcBullNotice = new List<string>();  //扑克鬼牌赠送金币时传入的相关信息
     public int iTotalMoneyIndex = 1;                //携带分数下标 
-    public bool[] bNicker = new bool[5];            //玩家抢庄状态
+    public bool[] bNicker = new bool[GameConstant.PLAYER_NUM];            //玩家抢庄状态
     public int iRoomType;                           //初，中，高倍场级别
     public sbyte cGetJiShu;                 //是否是捡鼠状态判断
 
@@ -81,7 +81,7 @@ public class LRTableItem : TableItemBase
     /// </summary>
     public void ResetNicker()
     {
-        bNicker = new bool[5];
+        bNicker = new bool[GameConstant.PLAYER_NUM];
     }
 
     //重置
@@ -89,9 +89,9 @@ public class LRTableItem : TableItemBase
     {
         iGameState              = 0;
         iBanker                 = -1;
-        iMiPaiStatus            = new int[5];
-        iBankTimes              = new int[5];
-        iPlayerTimes            = new int[5];
+        iMiPaiStatus            = new int[GameConstant.PLAYER_NUM];
+        iBankTimes              = new int[GameConstant.PLAYER_NUM];
+        iPlayerTimes            = new int[GameConstant.PLAYER_NUM];
         iRoomLimit              = 0;
         haveCow                 = false;
         iCentNum                = 0;

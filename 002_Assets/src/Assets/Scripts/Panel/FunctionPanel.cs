@@ -5,15 +5,15 @@ using UnityEngine;
 
 public class FunctionPanel : MonoBehaviour 
 {
-	private GameObject[]  objBetTips = new GameObject[5];
-	private GameObject[]  objHurryChats = new GameObject[5];
-	private GameObject[]  objSmallCardTypes = new GameObject[5];
-	private GameObject[]  objPlayerBetMoneyEff = new GameObject[5];         //玩家下注的金币特效
+	private GameObject[]  objBetTips = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[]  objHurryChats = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[]  objSmallCardTypes = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[]  objPlayerBetMoneyEff = new GameObject[GameConstant.PLAYER_NUM];         //玩家下注的金币特效
 	private GameObject[]  objGetBankers =  new GameObject[4];
 	private GameObject[]  objPlayerTimesBtn = new GameObject[4];//玩家叫倍按钮
-	private GameObject[]  objDealerLamp = new GameObject[5];
-	private GameObject[]  objPlayerBanker = new GameObject[5];              //头像框
-	private GameObject[]  objPlayerTimes = new GameObject[5];
+	private GameObject[]  objDealerLamp = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[]  objPlayerBanker = new GameObject[GameConstant.PLAYER_NUM];              //头像框
+	private GameObject[]  objPlayerTimes = new GameObject[GameConstant.PLAYER_NUM];
 	public  UIButton addBtn;
 	public  UIButton reduceBtn;
 	public  UISlider moneySlider;
@@ -130,7 +130,7 @@ public class FunctionPanel : MonoBehaviour
     	RemoveBetChip();
     	removTotalBetMoney();
     	RemoveHaveCowEff();
-    	for(int i = 0; i < 5; i++)
+    	for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
     	{
     		RemovePlayerGetBanker(i);
     	}
@@ -138,7 +138,7 @@ public class FunctionPanel : MonoBehaviour
     	ResetBankerBetTips();
     	objJiShuJiang.GetComponent<JiShuJiang>().ResetJiShuJiang();
     	objBigPileJack.GetComponent<BigPileJack>().ResetBigPileJack();
-    	for(int i = 0; i < 5; i++)
+    	for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
     	{
     		removePlayerMoney(i);
     	}
@@ -158,7 +158,7 @@ public class FunctionPanel : MonoBehaviour
 	    objJiShuJiang.SetActive(false);
 	    objBigPileJack.GetComponent<BigPileJack>().ResetBigPileJack();
     	objBigPileJack.SetActive(false);
-    	for(int i = 0; i < 5; i++)
+    	for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
     	{
     		removePlayerMoney(i);
     	}
@@ -394,7 +394,7 @@ public class FunctionPanel : MonoBehaviour
     	
     	
     	int maxBet = 0;
-    	for(int i = 0; i < 5; i++)
+    	for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
 		{
 			if(i == 1)
 			{
@@ -2012,7 +2012,7 @@ public class FunctionPanel : MonoBehaviour
 		objDealerLamp[iClientIndex].SetActive(false);
 		yield return new WaitForSeconds(0.2f);
 		
-		for(int i = 0; i < 5; i++)
+		for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
 		{
 			if(objDealerLamp[i] != null && i != iClientIndex)
 			{
@@ -2259,7 +2259,7 @@ public class FunctionPanel : MonoBehaviour
     
     public void ResetBankerBetTips()
     {
-    	for(int i = 0; i < 5; i++)
+    	for(int i = 0; i < GameConstant.PLAYER_NUM; i++)
     	{
     		if(objPlayerTimes[i] != null)
     		{

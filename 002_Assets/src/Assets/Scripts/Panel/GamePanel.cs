@@ -273,7 +273,7 @@ public class GamePanel : MonoBehaviour {
 
     public IEnumerator betNormalPointOver() {
         float delayTime = 0.01f;
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < GameConstant.PLAYER_NUM; i++) {
             LRPlayerNode pNode = GameInfo.GetInstance().GetPlayerNode(i);
             if (pNode != null && pNode.iBetMoney != 0) {
                 delayTime = 0.7f;

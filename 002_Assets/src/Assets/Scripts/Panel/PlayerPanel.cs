@@ -7,13 +7,13 @@ public class PlayerPanel : MonoBehaviour {
 	public GameObject objPrefabLineOff;
 	public GameObject objPrefabBankruptcyEffect;
 	
-	private GameObject[] objPlayers = new GameObject[5];
-	private GameObject[] objNickNames = new GameObject[5];
-	private GameObject[] objLineOffs =  new GameObject[5];
-	private GameObject[] objWinEffs  =  new GameObject[5];
-	private GameObject[] objAllInEffs =  new GameObject[5];
-	private GameObject[] objAgainLoginAllInEffs = new GameObject[5];
-	private GameObject[] objBankruptcyEffects = new GameObject[5];
+	private GameObject[] objPlayers = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objNickNames = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objLineOffs =  new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objWinEffs  =  new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objAllInEffs =  new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objAgainLoginAllInEffs = new GameObject[GameConstant.PLAYER_NUM];
+	private GameObject[] objBankruptcyEffects = new GameObject[GameConstant.PLAYER_NUM];
 	
 	public void AddPlayer(int iClientIndex)
 	{
@@ -261,7 +261,7 @@ public class PlayerPanel : MonoBehaviour {
 	
 	public void AddBankruptcyEffect()
 	{
-		for(int i = 0;i<5;i++)
+		for(int i = 0;i<GameConstant.PLAYER_NUM;i++)
 		{
 			if(i==1)   continue;
 			

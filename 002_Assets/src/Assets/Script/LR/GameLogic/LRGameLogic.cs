@@ -231,7 +231,7 @@ namespace Game
 			NGUILogger.Log("CheckReadyPlayerNum m_iNowPlayerNum:"+m_TableItem.m_iNowPlayerNum+" m_iReadyPlayerNum:"+m_TableItem.m_iReadyPlayerNum);
             if (GameInfo.GetInstance().iRoomType == 1)
             {
-                if (this.m_TableItem.m_iReadyPlayerNum == 5)
+                if (this.m_TableItem.m_iReadyPlayerNum == GameConstant.PLAYER_NUM)
                 {
                     m_pRunner.RemoveAutoChangeTable();
                     NGUILogger.Log("开始游戏 SendReadyReq");
@@ -262,7 +262,7 @@ namespace Game
             }
             else
             {
-                if (this.m_TableItem.m_iReadyPlayerNum == 5)
+                if (this.m_TableItem.m_iReadyPlayerNum == GameConstant.PLAYER_NUM)
                 {
                     m_pRunner.RemoveAutoChangeTable();
                     NGUILogger.Log("开始游戏 SendReadyReq");
@@ -374,8 +374,8 @@ namespace Game
                 }
             }
 
-            int[,] cards = NBConvert.SbytesToInts(againLoginResDef.cCards, 5);
-            int[,] maxCards = NBConvert.SbytesToInts(againLoginResDef.cMaxCards, 5);
+            int[,] cards = NBConvert.SbytesToInts(againLoginResDef.cCards, GameConstant.MAX_HAND_CARDS);
+            int[,] maxCards = NBConvert.SbytesToInts(againLoginResDef.cMaxCards, GameConstant.MAX_HAND_CARDS);
 
             for (int i = 0; i < m_TableItem.m_pTablePlayer.Length; ++i)
             {
@@ -480,7 +480,7 @@ namespace Game
 			GameResultServerDef gameResultServer = XConvert.ToObject<GameResultServerDef>(pMsg);
 			NGUILogger.Log("结算通知 踢人,技术奖:"+gameResultServer.cKickType+","+gameResultServer.iCentNum);
 			LockMsg(true);
-			int[,] maxCards = NBConvert.SbytesToInts(gameResultServer.cMaxCard,5);
+			int[,] maxCards = NBConvert.SbytesToInts(gameResultServer.cMaxCard,GameConstant.MAX_HAND_CARDS);
 			m_TableItem.iCentNum = gameResultServer.iCentNum;
 	        for (int i = 0; i < m_TableItem.m_pTablePlayer.Length; ++i)
 	        {
@@ -778,12 +778,12 @@ namespace Game
                 m_TableItem.iDealCardOrders = new List<int>();
             }
             m_TableItem.iDealCardOrders = LRTableItem.DealCardOrders(TableItemBase.Server2ClientSeat(m_SelfPlayerNode.cTableNumExtra, GetMaxPlayers(), dealCardsServerDef.cFirstDealPlayer), m_TableItem.m_pTablePlayer);
-            int[,] cards = NBConvert.SbytesToInts(dealCardsServerDef.cCards, 5);
+            int[,] cards = NBConvert.SbytesToInts(dealCardsServerDef.cCards, GameConstant.MAX_HAND_CARDS);
             for (int i = 0; i < m_TableItem.iDealCardOrders.Count; ++i)
             {
                 LRPlayerNode playerNode = GetLRPlayerNode(m_TableItem.iDealCardOrders[i]);
                 NBConvert.IntsToInts(cards, playerNode.cTableNumExtra,  ref playerNode.iSelfCards);
-                if (m_TableItem.iDealCardOrders[i] == 1 && dealCardsServerDef.cBoutNum == 5)
+                if (m_TableItem.iDealCardOrders[i] == 1 && dealCardsServerDef.cBoutNum == GameConstant.MAX_HAND_CARDS)
                 {
                     playerNode.iCardType = dealCardsServerDef.cCardType;
                     NBConvert.SbytesToInts(dealCardsServerDef.cMaxCards, ref playerNode.iMaxCards);
@@ -814,8 +814,8 @@ namespace Game
             BaseCardsServerDef baseCardsServerDef = XConvert.ToObject<BaseCardsServerDef>(pMsg);
             LockMsg(true);
             m_TableItem.iFirstBasePlayer = baseCardsServerDef.cFirstBasePlayer;
-            int[,] cards = NBConvert.SbytesToInts(baseCardsServerDef.cCard, 5);
-            int[,] maxCards = NBConvert.SbytesToInts(baseCardsServerDef.cMaxCard, 5);
+            int[,] cards = NBConvert.SbytesToInts(baseCardsServerDef.cCard, GameConstant.MAX_HAND_CARDS);
+            int[,] maxCards = NBConvert.SbytesToInts(baseCardsServerDef.cMaxCard, GameConstant.MAX_HAND_CARDS);
             for (int i = 0; i < m_TableItem.m_pTablePlayer.Length; ++i)
             {
                 if (null == m_TableItem.m_pTablePlayer[i])
@@ -849,7 +849,7 @@ namespace Game
 		private bool ifNormalBetOver()
 		{
 			int iBetMoney = 0;
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < GameConstant.PLAYER_NUM; ++i)
 			{
 				LRPlayerNode pNode = GetLRPlayerNode(i);
 				 if (null != pNode)
@@ -903,10 +903,10 @@ namespace Game
         {
             int offset = 0;
             MsgHeadDef msgHeadDef = XConvert.ToObject<MsgHeadDef>(pMsg, ref offset);
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < GameConstant.PLAYER_NUM; ++i)
             {
                 PlayerNickNameNoticeDef playerInfo = XConvert.ToObject<PlayerNickNameNoticeDef>(pMsg, ref offset);
-                for (int j = 0; j < 5; ++j)
+                for (int j = 0; j < GameConstant.PLAYER_NUM; ++j)
 				{
                     LRPlayerNode playerNode = GetLRPlayerNode(j);
 					if (null != playerNode && playerNode.cTableNumExtra == i)
